@@ -1,0 +1,15 @@
+using IXSAVIO.Logger.Model;
+using System;
+using System.Threading.Tasks;
+
+namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Logging
+{
+    /// <summary>
+    /// Saves an operation log entry with its creator, a typed description, the client date and the
+    /// details of the objects involved.
+    /// </summary>
+    public interface ILoggingBLL
+    {
+        Task SaveOperationLog<T, G>(int? CreatedBy, LogFullDescription<G> FullDesc, DateTime ClientDate, T ObjectsDetails) where G : class;
+    }
+}

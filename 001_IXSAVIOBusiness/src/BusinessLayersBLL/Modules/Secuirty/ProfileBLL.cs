@@ -1,0 +1,31 @@
+using IXSAVIO.Model.Model;
+using IXSAVIO.Model.ViewModel.Requests;
+using Microsoft.EntityFrameworkCore;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty
+{
+    public class ProfileBLL : IXSAVIOBaseBLL
+    {
+        public ProfileBLL(string LabID) : base(LabID)
+        {
+        }
+
+        public async Task<UpdateUserAppSettingsResponse> UpdateUserAppSettings(UpdateUserAppSettingsRequest model, int userId)
+        {
+            await using var db = new MELMEBEXContext(base.conString);
+            var user = db.users.Single(x => x.userid == userId);
+            user.UserAppSettings = model.UserAppSettings;
+            var Result = await db.SaveChangesAsync();
+            return Result > 0 ? new UpdateUserAppSettingsResponse("success") : new UpdateUserAppSettingsResponse("faild");
+        }
+
+        public async Task<GetUserAppSettingsResponse> GetUserAppSettings(int userId)
+        {
+            await using var db = new MELMEBEXContext(base.conString);
+            var user = await db.users.SingleAsync(x => x.userid == userId);
+            return new GetUserAppSettingsResponse(user.UserAppSettings);
+        }
+    }
+}

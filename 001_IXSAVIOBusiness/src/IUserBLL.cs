@@ -1,0 +1,17 @@
+using IXSAVIO.CoreModel.Context;
+using System.Collections.Generic;
+using IXSAVIO.Model.ViewModel.Requests;
+
+namespace IXSAVIO.Business
+{
+    /// <summary>
+    /// Reads user lists, either all users or users matched by name.
+    /// </summary>
+    public interface IUserBLL
+    {
+
+        List<GetAllUsersResponse> GetAllUsers();
+        List<GetAllUsersResponse> GetUsersByName(string UserName);
+
+    }
+}

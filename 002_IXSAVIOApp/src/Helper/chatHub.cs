@@ -1,0 +1,29 @@
+using Microsoft.AspNetCore.SignalR;
+using System;
+using System.Threading.Tasks;
+
+namespace IXSAVIO.App.Helper
+{
+    public class chatHub : Hub
+    {
+        public async Task SendMessage(string user, string message)
+        {
+            await Clients.All.SendAsync("ReceiveMessage", user, message);
+        }
+
+        public void Send(string name, string message)
+        {
+            Clients.All.SendAsync("addNewMessageToPage", name, message);
+        }
+
+        public void AddingLog(string labelColor, DateTime date, string message, int actionType, string docid, string custcode, int userid, string testcode, string fulldrsc, string objectDetails, string labid)
+        {
+            Clients.All.SendAsync("addNewLogToMainLog", labelColor, date.ToString("HH:mm:ss"), message, actionType);
+        }
+
+        public void OpenFileWindowsWithPC(string PcName, int userid, string QuickCode, string labid)
+        {
+            Clients.All.SendAsync("OpenFileWithPC", PcName, userid, QuickCode, labid);
+        }
+    }
+}

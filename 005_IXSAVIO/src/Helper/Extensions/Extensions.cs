@@ -1,0 +1,14 @@
+namespace IXSAVIO.Helper.Extensions;
+
+public static class Extensions
+{
+    public static string DateToString(this DateTime dateTime)
+    {
+        return dateTime.ToString("yyyy-MM-dd hh:mm:ss");
+    }
+    public static string DateToString(this DateTime? dateTime)
+    {
+        return dateTime.Value.ToString("yyyy-MM-dd hh:mm:ss");
+    }
+    
+}

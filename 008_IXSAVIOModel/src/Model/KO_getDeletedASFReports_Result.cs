@@ -1,0 +1,19 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+using IXSAVIO.Model.Model;
+
+namespace IXSAVIO.Model.Model;
+/// <summary>
+/// Same shape as the ASF report row, for deleted entries.
+/// </summary>
+[Keyless]
+public class KO_getDeletedASFReports_Result
+{
+    public int DaySerial { get; set; }
+    public decimal ID { get; set; }
+    public DateTime DOCDATE { get; set; }
+    public int custage { get; set; }
+    public string CUSTNAME { get; set; }
+    public string TestName { get; set; }
+    public int realtime { get; set; }
+}
