@@ -7,7 +7,6 @@ using System.Linq;
 using System.Data.Common;
 using IXSAVIO.Model.ViewModel;
 using System.Runtime.CompilerServices;
-using IXSAVIO.Model.ViewModel.Requests.Accounts;
 using IXSAVIO.Util;
 using System.Threading.Tasks;
 

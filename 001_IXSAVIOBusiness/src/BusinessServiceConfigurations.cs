@@ -6,9 +6,9 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
-using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
+//WAIT#11 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
-using IXSAVIO.Business.Helper;
+//WAIT#14 using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -27,13 +27,13 @@ namespace IXSAVIO.Business
             #region Lookups
             Services.AddScoped<IAccountantPaymentCategoryBLL,AccountantPaymentCategoryBLL>();
             Services.AddScoped<IAccountantPaymentBLL,AccountantPaymentBLL>();
-            Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
+            //WAIT#9 Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
             Services.AddScoped<IPermissionsBLL, PermissionsBLL>();
             Services.AddScoped<IUserPermissionsBLL, UserPermissionsBLL>();
-            Services.AddScoped<IUserBLL, UserBLL>(); 
+            //WAIT#10 Services.AddScoped<IUserBLL, UserBLL>(); 
             #endregion
             #region MedicalTests
-            Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
+            //WAIT#7 Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
             Services.AddScoped<IMedicalTestsBLL, MedicalTestsBLL>(); 
             #endregion
             #region Monitors
@@ -41,21 +41,21 @@ namespace IXSAVIO.Business
             Services.AddScoped<IReviewBLL, ReviewBLL>();
             Services.AddScoped<IRevisionBLL, RevisionBLL>();
             Services.AddScoped<ISamplingBLL, SamplingBLL>();
-            Services.AddScoped<IWhatsappBLL, WhatsappBLL>();
+            //WAIT#8 Services.AddScoped<IWhatsappBLL, WhatsappBLL>();
             #endregion
             #region Visit
             Services.AddScoped<IOperationEventBLL, OperationEventBLL>();
-            Services.AddScoped<IReportsBLL, ReportsBLL>();
+            //WAIT#9 Services.AddScoped<IReportsBLL, ReportsBLL>();
             #endregion
             #region Secuirty
             Services.AddScoped<IProfileBLL, ProfileBLL>();
             Services.AddScoped<ISecuirtyBLL, SecuirtyBLL>();
             #endregion
             #region Customer
-            Services.AddScoped<ICustomerBLL, CustomerBLL>(); 
+            //WAIT#5 Services.AddScoped<ICustomerBLL, CustomerBLL>(); 
             #endregion
             #region Visit
-            Services.AddScoped<IVisitBLL, VisitBLL>(); 
+            //WAIT#6 Services.AddScoped<IVisitBLL, VisitBLL>(); 
             #endregion
             #region Monitors
             Services.AddScoped<IStatisticsBLL, StatisticsBLL>(); 
@@ -67,16 +67,16 @@ namespace IXSAVIO.Business
             Services.AddScoped<ILaterCatchBLL, LaterCatchBLL>(); 
             #endregion
             #region Search
-            Services.AddScoped<ISearchServices, SearchServices>(); 
-            Services.AddScoped<IOpenCustomerFile, OpenCustomerFile>(); 
+            //WAIT#11 Services.AddScoped<ISearchServices, SearchServices>(); 
+            //WAIT#11 Services.AddScoped<IOpenCustomerFile, OpenCustomerFile>(); 
             #endregion
             #region Lookups
             Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();
             Services.AddScoped<ILookUpsBLL<Deel>, LookUpsBLL<Deel>>();
             Services.AddScoped<ILookUpsBLL<Title>, LookUpsBLL<Title>>();
-            Services.AddScoped<ILookUpsBLL<vacutianer>, LookUpsBLL<vacutianer>>();
-            Services.AddScoped<ILookUpsBLL<CoreModel.Models.CustomerMemberShip>, LookUpsBLL<CoreModel.Models.CustomerMemberShip>>();
-            Services.AddScoped<ILookUpsBLL<CoreModel.Models.CustomerTitle>, LookUpsBLL<CoreModel.Models.CustomerTitle>>();
+            Services.AddScoped<ILookUpsBLL<TestVacutainer>, LookUpsBLL<TestVacutainer>>();
+            Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();
+            Services.AddScoped<ILookUpsBLL<Title>, LookUpsBLL<Title>>();
             #endregion
             return Services;
         }

@@ -24,7 +24,7 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
 
-                var data = DB.UpdateBackDBTask();
+                var data = DB.UpdateBackDBTask().Result;
 
 
                 return data;

@@ -1,4 +1,3 @@
-using IXSAVIO.CoreModel.Context;
 using IXSAVIO.Model.Model;
 using System.Collections.Generic;
 

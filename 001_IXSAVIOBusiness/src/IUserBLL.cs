@@ -1,4 +1,4 @@
-using IXSAVIO.CoreModel.Context;
+using IXSAVIO.Model.Model;
 using System.Collections.Generic;
 using IXSAVIO.Model.ViewModel.Requests;
 

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace IXSAVIO.Business
 {
-   public class LaterCatchBLL : IXSAVIOBaseBLL
+   public class LaterCatchBLL : IXSAVIOBaseBLL, ILaterCatchBLL
     {
         public LaterCatchBLL(string LabID) : base (LabID)
         {
@@ -19,7 +19,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                return context.KO_AllCustomersHaveLaterValue(DateFrom,DateTo,BranchID).ToList();
+                return context.KO_AllCustomersHaveLaterValue(DateFrom,DateTo,BranchID).Result;
 
             }
         }

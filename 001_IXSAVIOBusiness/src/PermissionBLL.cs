@@ -1,5 +1,4 @@
 using IXSAVIO.Model.Model;
-using IXSAVIO.Model.ViewModel.Modules.Permissions;
 using IXSAVIO.Util;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace IXSAVIO.Business
 {
-    public class PermissionsBLL : IXSAVIOBaseBLL
+    public class PermissionsBLL : IXSAVIOBaseBLL, IPermissionsBLL
     {
         public PermissionsBLL(string LabID) : base(LabID)
         {

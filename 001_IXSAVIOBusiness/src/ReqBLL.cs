@@ -2,7 +2,6 @@ using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel;
 using IXSAVIO.Util;
-using IXSAVIO.Util.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

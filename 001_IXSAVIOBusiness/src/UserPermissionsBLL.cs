@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace IXSAVIO.Business;
 
-public class UserPermissionsBLL : IXSAVIOBaseBLL
+public class UserPermissionsBLL : IXSAVIOBaseBLL, IUserPermissionsBLL
 {
     public UserPermissionsBLL(string LabID) : base(LabID)
     {

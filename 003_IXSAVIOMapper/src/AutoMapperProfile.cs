@@ -1,6 +1,4 @@
 using AutoMapper;
-using IXSAVIO.Model.Entities;
-using IXSAVIO.Model.Models;
 
 namespace IXSAVIO.Mapper
 {

@@ -1,3 +1,4 @@
+using IXSAVIO.Model.ViewModel;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Notifications.Telegram;
 using System;

@@ -98,7 +98,7 @@ namespace IXSAVIO.Excel.Services
                     {
                         if (DateUtil.IsCellDateFormatted(cell))
                         {
-                            DateTime dd = cell.DateCellValue;
+                            DateTime dd = cell.DateCellValue.Value;
                             var _result_date_string_format = cell.CellStyle.GetDataFormatString();
                             if (_result_date_string_format.Contains('y'))
                             {

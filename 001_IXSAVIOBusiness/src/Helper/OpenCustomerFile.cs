@@ -1,5 +1,3 @@
-using IXSAVIO.CoreModel.Context;
-using IXSAVIO.CoreModel.Procedures.ResultModel;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Requests;
 using IXSAVIO.Util.Utils;
@@ -16,10 +14,10 @@ namespace IXSAVIO.Business.Helper
 
         private readonly MELMEBEXContext DB;
 
-        private readonly MELMEBEXCoreContext ixsavioDB;
+        private readonly MELMEBEXContext ixsavioDB;
 
         public static List<QuickCodeFC> ConfigList { get; set; }
-        public OpenCustomerFile(MELMEBEXContext db, MELMEBEXCoreContext ixsavioDB)
+        public OpenCustomerFile(MELMEBEXContext db, MELMEBEXContext ixsavioDB)
         {
             DB = db;
             this.ixsavioDB = ixsavioDB;

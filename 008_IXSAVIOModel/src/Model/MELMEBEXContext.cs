@@ -1,4 +1,3 @@
-using IXSAVIO.Model.View_Model;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using Microsoft.EntityFrameworkCore.Proxies;
@@ -6,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Console;
 using System.Threading.Tasks;
 using IXSAVIO.Util;
+using IXSAVIO.Helper.Extensions;
 using System.Data.SqlClient;
 using System.Data;
 using IXSAVIO.Model.ViewModel.Requests;

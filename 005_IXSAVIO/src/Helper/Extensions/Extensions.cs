@@ -4,11 +4,11 @@ public static class Extensions
 {
     public static string DateToString(this DateTime dateTime)
     {
-        return dateTime.ToString("yyyy-MM-dd hh:mm:ss");
+        return dateTime.ToString("yyyy-MM-dd HH:mm:ss");
     }
     public static string DateToString(this DateTime? dateTime)
     {
-        return dateTime.Value.ToString("yyyy-MM-dd hh:mm:ss");
+        return dateTime.Value.ToString("yyyy-MM-dd HH:mm:ss");
     }
     
 }

@@ -13,6 +13,11 @@ namespace IXSAVIO.Model.ViewModel.Requests
     {
         public int CurrentUserId { get; set; }
         public DateTime ClientDateTime { get; set; }
+        /// <summary>
+        /// The same values under the names the business layer reads.
+        /// </summary>
+        public int UserId { get => CurrentUserId; set => CurrentUserId = value; }
+        public DateTime ClientDate { get => ClientDateTime; set => ClientDateTime = value; }
     }
 
 
@@ -63,6 +68,13 @@ namespace IXSAVIO.Model.ViewModel.Requests
         {
             Result = result;
             Messages = Message;
+        }
+        /// <summary>
+        /// For results reported as text: "success" (any case) counts as Success, anything else as
+        /// Failed; the text itself is kept in Messages.
+        /// </summary>
+        public ResultResponse(string message) : this(string.Equals(message, "success", StringComparison.OrdinalIgnoreCase) ? ResultResponseEnum.Success : ResultResponseEnum.Failed, new List<string> { message })
+        {
         }
         public ResultResponseEnum Result { get; set; }
         public List<string> Messages { get; set; }
@@ -178,6 +190,7 @@ namespace IXSAVIO.Model.ViewModel.Requests
     public class ReviewParameter:FixedDataInRequest
     {
         public List<string> VisitsId { get; set; }
+        public string VisitId { get; set; }
         public bool Review { get; set; }
     }
     public class MarkWhatsAppParameters : FixedDataInRequest
@@ -188,6 +201,10 @@ namespace IXSAVIO.Model.ViewModel.Requests
         /// Lets visits that still have an amount due later be marked anyway.
         /// </summary>
         public bool EvenifLaterCash { get; set; }
+        /// <summary>
+        /// The acting user, i.e. CurrentUserId under the name the WhatsApp marking reads.
+        /// </summary>
+        public int WhatsAppBy { get => CurrentUserId; set => CurrentUserId = value; }
     }
     public class SamplingOperationParameters: FixedDataInRequest
     {
@@ -202,6 +219,11 @@ namespace IXSAVIO.Model.ViewModel.Requests
     /// </summary>
     public class SamplingOperationResponse
     {
+        public SamplingOperationResponse(string Result)
+        {
+            this.Result = Result;
+        }
+
         public SamplingOperationResponse(string Result,int VisitCount)
         {
             this.Result = Result;

@@ -8,7 +8,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Chat
     /// <summary>
     /// Chat user listing.
     /// </summary>
-    public class ChatUsersBLL : IXSAVIOBaseBLL
+    public class ChatUsersBLL : IXSAVIOBaseBLL, IChatUsersBLL
     {
         public ChatUsersBLL(string LabID) : base(LabID)
         {

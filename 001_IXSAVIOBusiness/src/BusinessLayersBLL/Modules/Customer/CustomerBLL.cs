@@ -1,5 +1,4 @@
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups;
-using IXSAVIO.CoreModel.Context;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Requests;
 using IXSAVIO.Util;

@@ -11,7 +11,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
     /// <summary>
     /// Doctor lookups, renaming, and building statistics charts.
     /// </summary>
-    public class DoctorsBLL : IXSAVIOBaseBLL
+    public class DoctorsBLL : IXSAVIOBaseBLL, IDoctorsBLL
     {
         public DoctorsBLL(string LabID) : base(LabID)
         {

@@ -3,7 +3,6 @@ using IXSAVIO.Logger.Model;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel;
 using IXSAVIO.Model.ViewModel.Requests;
-using IXSAVIO.Util.Methods;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Logging

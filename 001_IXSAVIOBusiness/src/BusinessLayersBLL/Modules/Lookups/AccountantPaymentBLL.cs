@@ -11,7 +11,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
     /// <summary>
     /// Expense payments: listing, editing, deleting, and adding them with a yearly serial.
     /// </summary>
-    public class AccountantPaymentBLL : IXSAVIOBaseBLL
+    public class AccountantPaymentBLL : IXSAVIOBaseBLL, IAccountantPaymentBLL
     {
         public AccountantPaymentBLL(string LabID) : base(LabID)
         {

@@ -8,7 +8,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
     /// <summary>
     /// Payment category lookup.
     /// </summary>
-    public class AccountantPaymentCategoryBLL : IXSAVIOBaseBLL
+    public class AccountantPaymentCategoryBLL : IXSAVIOBaseBLL, IAccountantPaymentCategoryBLL
     {
         public AccountantPaymentCategoryBLL(string LabID) : base(LabID)
         {

@@ -1,6 +1,6 @@
+using IXSAVIO.Model.Model;
 using AutoMapper;
 using AutoMapper.QueryableExtensions;
-using IXSAVIO.CoreModel.Context;
 using IXSAVIO.Model.ViewModel.Requests;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Generic;
@@ -14,9 +14,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
     /// </summary>
     public class LookUpsBLL<T> : ILookUpsBLL<T> where T : class
     {
-        public readonly MELMEBEXCoreContext DB;
+        public readonly MELMEBEXContext DB;
         private readonly IMapper _mapper;
-        public LookUpsBLL(MELMEBEXCoreContext db, IMapper mapper)
+        public LookUpsBLL(MELMEBEXContext db, IMapper mapper)
         {
             DB = db;
             _mapper = mapper;

@@ -9,7 +9,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
     /// <summary>
     /// Test lookups served by stored queries on the lab database.
     /// </summary>
-    public class MedicalTestsBLL : IXSAVIOBaseBLL
+    public class MedicalTestsBLL : IXSAVIOBaseBLL, IMedicalTestsBLL
     {
         public MedicalTestsBLL(string LabID) : base(LabID)
         {

@@ -9,7 +9,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
     /// <summary>
     /// Price list lookups.
     /// </summary>
-    public class PriceListsBLL : IXSAVIOBaseBLL
+    public class PriceListsBLL : IXSAVIOBaseBLL, IPriceListsBLL
     {
         public PriceListsBLL(string LabID) : base(LabID)
         {

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 {
-    public class DailyVisitsBLL : IXSAVIOBaseBLL
+    public class DailyVisitsBLL : IXSAVIOBaseBLL, IDailyVisitsBLL
     {
         public DailyVisitsBLL(string LabID) : base(LabID)
         {

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 {
-    public class IssueTrackerBLL : IXSAVIOBaseBLL
+    public class IssueTrackerBLL : IXSAVIOBaseBLL, IIssueTrackerBLL
     {
         public IssueTrackerBLL(string LabID) : base(LabID)
         {

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 {
-    public class ReviewBLL : IXSAVIOBaseBLL
+    public class ReviewBLL : IXSAVIOBaseBLL, IReviewBLL
     {
         public ReviewBLL(string LabID) : base(LabID)
         {

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 {
-    public class RevisionBLL : IXSAVIOBaseBLL
+    public class RevisionBLL : IXSAVIOBaseBLL, IRevisionBLL
     {
         public RevisionBLL(string LabID) : base(LabID)
         {

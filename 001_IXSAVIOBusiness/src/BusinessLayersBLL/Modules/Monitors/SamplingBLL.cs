@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 {
-    public class SamplingBLL : IXSAVIOBaseBLL
+    public class SamplingBLL : IXSAVIOBaseBLL, ISamplingBLL
     {
         public SamplingBLL(string MyLabID) : base(MyLabID) { }
         public List<AK_SamplingData_Result> GetAllSamplingData(DateTime dateFrom, DateTime dateTo, int pid)

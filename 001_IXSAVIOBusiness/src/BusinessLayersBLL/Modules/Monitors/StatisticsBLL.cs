@@ -3,7 +3,6 @@ using IXSAVIO.Model;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel;
 using IXSAVIO.Model.ViewModel.Requests;
-using IXSAVIO.Util.Methods;
 using System.Data;
 using System.Linq;
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors

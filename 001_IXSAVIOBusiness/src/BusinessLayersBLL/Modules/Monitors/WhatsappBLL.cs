@@ -1,6 +1,5 @@
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Requests;
-using IXSAVIO.Model.ViewModel.Requests.Monitors;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
  /// Business operations for marking visit results as sent by WhatsApp, each using a fresh context
  /// built from the lab's connection string.
  /// </summary>
- public class WhatsappBLL : IXSAVIOBaseBLL
+ public class WhatsappBLL : IXSAVIOBaseBLL, IWhatsappBLL
     {
         public WhatsappBLL(string LabID) : base(LabID)
         {

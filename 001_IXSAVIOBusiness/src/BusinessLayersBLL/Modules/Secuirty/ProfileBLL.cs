@@ -1,4 +1,6 @@
+using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
 using IXSAVIO.Model.Model;
+using IXSAVIO.Model.ViewModel.Modules.Secuirty;
 using IXSAVIO.Model.ViewModel.Requests;
 using Microsoft.EntityFrameworkCore;
 using System.Linq;
@@ -6,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty
 {
-    public class ProfileBLL : IXSAVIOBaseBLL
+    public class ProfileBLL : IXSAVIOBaseBLL, IProfileBLL
     {
         public ProfileBLL(string LabID) : base(LabID)
         {
@@ -26,6 +28,14 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty
             await using var db = new MELMEBEXContext(base.conString);
             var user = await db.users.SingleAsync(x => x.userid == userId);
             return new GetUserAppSettingsResponse(user.UserAppSettings);
+        }
+
+        public Task<LoginResponseAddon> LoadAllLoginAddons(int userId) => new SecuirtyBLL(BaseLabID).LoadAllLoginAddons(userId);
+
+        public List<AK_GetLastOperationForUser_Result> GetLastOperationForUser(int userId)
+        {
+            using var db = new MELMEBEXContext(base.conString);
+            return db.AK_GetLastOperationForUser(userId);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
         public List<KO_GetCustomerTop20ByName_Result> GetCustomerByName(string CustName, bool isAdvancedSearch, bool ByPhone)
         {
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
-            return DB.KO_GetCustomerTop20ByName(CustName, isAdvancedSearch, ByPhone).ToList();
+            return DB.KO_GetCustomerTop20ByName(CustName, isAdvancedSearch, ByPhone).Result;
         }
         public async Task<int> AddNewCardQueue(CardQueue model) 
         {

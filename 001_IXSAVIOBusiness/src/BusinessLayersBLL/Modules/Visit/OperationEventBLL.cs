@@ -1,5 +1,4 @@
 using IXSAVIO.Model.Model;
-using IXSAVIO.Model.SqlModels;
 using IXSAVIO.Util;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Generic;
@@ -7,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 {
-    public class OperationEventBLL : IXSAVIOBaseBLL
+    public class OperationEventBLL : IXSAVIOBaseBLL, IOperationEventBLL
     {
         public OperationEventBLL(string LabID) : base(LabID) { }
         public List<KHA_LoadPageEvent> LoadPageEvents(int PageId)

@@ -1,7 +1,6 @@
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.SP_ViewModel;
 using IXSAVIO.Model.ViewModel.Requests;
-using IXSAVIO.Model.ViewModel.Responses;
 using IXSAVIO.Util;
 using Microsoft.EntityFrameworkCore;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Modules.Secuirty;
-using IXSAVIO.Model.ViewModel.Modules.Visit;
 using IXSAVIO.Model.ViewModel.Requests;
-using IXSAVIO.Model.ViewModel.Responses;
 using IXSAVIO.Util;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -13,7 +11,7 @@ using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 {
-    public class SecuirtyBLL : IXSAVIOBaseBLL
+    public class SecuirtyBLL : IXSAVIOBaseBLL, ISecuirtyBLL
     {
         public SecuirtyBLL(string LabID) : base(LabID)
         {

@@ -1,0 +1,6 @@
+namespace IXSAVIO.Excel.Utils
+{
+    public class Helpers
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace IXSAVIO.Model.Model
+{
+    [Table("Deels")]
+    public class Deel
+    {
+        [Key]
+        public int docid { get; set; }
+        public string docname { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+
+namespace IXSAVIO.Model.Model;
+
+[Keyless]
+public class KO_CalculateAgeFromAgeAndType
+{
+    public bool Date { get; set; }
+}

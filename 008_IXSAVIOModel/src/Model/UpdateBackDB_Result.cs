@@ -1,0 +1,9 @@
+using System;
+using Microsoft.EntityFrameworkCore;
+
+namespace IXSAVIO.Model.Model;
+
+[Keyless]
+public class UpdateBackDB_Result
+{
+}

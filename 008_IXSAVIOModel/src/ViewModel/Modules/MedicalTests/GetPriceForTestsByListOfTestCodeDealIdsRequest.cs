@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using IXSAVIO.Model.Model;
+using IXSAVIO.Model.ViewModel.Requests;
+
+namespace IXSAVIO.Model.ViewModel.Modules.MedicalTests
+{
+    public class GetPriceForTestsByListOfTestCodeDealIdsRequest
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+using IXSAVIO.Model.Model;
+
+namespace IXSAVIO.Model.ViewModel.Requests
+{
+    public class AK_CompareStatisticsByBranchCharts_ParamsDetails
+    {
+        public DateTime DateFrom { get; set; }
+        public DateTime DateTo { get; set; }
+        public string TextLabel { get; set; }
+        public int BranchID { get; set; }
+    }
+}

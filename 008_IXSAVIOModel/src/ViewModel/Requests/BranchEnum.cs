@@ -1,0 +1,6 @@
+namespace IXSAVIO.Model.ViewModel.Requests
+{
+    public enum BranchEnum
+    {
+    }
+}

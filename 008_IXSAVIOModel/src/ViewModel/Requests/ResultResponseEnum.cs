@@ -1,0 +1,8 @@
+namespace IXSAVIO.Model.ViewModel.Requests
+{
+    public enum ResultResponseEnum
+    {
+        Success,
+        Failed,
+    }
+}

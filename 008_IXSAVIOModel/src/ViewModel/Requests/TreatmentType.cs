@@ -1,0 +1,9 @@
+namespace IXSAVIO.Model.ViewModel.Requests
+{
+    public enum TreatmentType
+    {
+        Acutecot,
+        LongtermTreatment,
+        ChronicIndicationTreatment,
+    }
+}

@@ -1,0 +1,8 @@
+namespace IXSAVIO.Model.ViewModel.SignalRModel
+{
+    public enum ConnectionDeviceType
+    {
+        Desktop,
+        WebApp,
+    }
+}
