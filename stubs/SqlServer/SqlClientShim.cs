@@ -101,7 +101,7 @@ namespace System.Data.SqlClient
         public byte Precision { get; set; }
         public byte Scale { get; set; }
         public bool IsNullable { get; set; }
-        public string TypeName { get; set; }   // TVP type name: ignored, the function takes an array
+        public string TypeName { get; set; }   // TVP type name: ignored, the function takes an array (one column) or jsonb (more)
         internal string Name => ParameterName.TrimStart('@');
 
         static readonly Dictionary<SqlDbType, (NpgsqlDbType Pg, Type Clr)> Map = new()
@@ -123,7 +123,13 @@ namespace System.Data.SqlClient
         {
             var p = new NpgsqlParameter { ParameterName = Name };
             object v = Value ?? DBNull.Value;
-            if (v is DataTable t) v = ToArray(t);                       // table-valued parameter -> int[] / text[]
+            if (v is DataTable { Columns.Count: > 1 } rows)              // many-column table-valued parameter -> jsonb rows
+            {
+                p.NpgsqlDbType = NpgsqlDbType.Jsonb;
+                v = System.Text.Json.JsonSerializer.Serialize(rows.Rows.Cast<DataRow>().Select(r =>
+                    rows.Columns.Cast<DataColumn>().ToDictionary(c => c.ColumnName.ToLowerInvariant(), c => r[c] is DBNull ? null : r[c])));
+            }
+            else if (v is DataTable t) v = ToArray(t);                  // one-column table-valued parameter -> int[] / text[]
             else if (_type is { } st && Map.TryGetValue(st, out var m))
             {
                 p.NpgsqlDbType = m.Pg;                                  // explicit SqlDbType wins, like SqlClient
@@ -136,7 +142,6 @@ namespace System.Data.SqlClient
 
         static Array ToArray(DataTable t)
         {
-            if (t.Columns.Count != 1) throw new NotSupportedException("Only one-column table-valued parameters map to arrays.");
             var type = t.Columns[0].DataType;
             var arr = Array.CreateInstance(type.IsValueType ? typeof(Nullable<>).MakeGenericType(type) : type, t.Rows.Count);
             for (int i = 0; i < t.Rows.Count; i++) arr.SetValue(t.Rows[i][0] is DBNull ? null : t.Rows[i][0], i);
