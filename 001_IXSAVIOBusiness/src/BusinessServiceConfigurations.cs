@@ -77,6 +77,12 @@ namespace IXSAVIO.Business
             Services.AddScoped<ILookUpsBLL<TestVacutainer>, LookUpsBLL<TestVacutainer>>();
             Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();
             Services.AddScoped<ILookUpsBLL<Title>, LookUpsBLL<Title>>();
+            Services.AddScoped<IDeelBLL, DeelBLL>();
+            Services.AddScoped<IMembershipBLL, MembershipBLL>();
+            Services.AddScoped<ITitleBll, TitleBll>();
+            Services.AddScoped<IVacutianerBLL, VacutianerBLL>();
+            Services.AddScoped<ITestDepartmentBLL, TestDepartmentBLL>();
+            Services.AddScoped<ITestSampleTypeBLL, TestSampleTypeBLL>();
             #endregion
             return Services;
         }

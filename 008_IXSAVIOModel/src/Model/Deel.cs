@@ -11,5 +11,13 @@ namespace IXSAVIO.Model.Model
         [Key]
         public int docid { get; set; }
         public string docname { get; set; }
+        public int PriceID { get; set; }
+        public bool isActive { get; set; }
+        public int? RowOrder { get; set; }
+        public decimal? RatioOnTotal { get; set; }
+        public int created_by { get; set; }
+        public DateTime created_at { get; set; }
+        public int? modify_by { get; set; }
+        public DateTime? modify_at { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace IXSAVIO.Model.Model
     {
         [Key]
         public int sampleID { get; set; }
+        public string sampleName { get; set; }
+        public bool isActive { get; set; }
         public virtual ICollection<Test> Tests { get; set; }
     }
 }

@@ -10,5 +10,7 @@ namespace IXSAVIO.Model.Model
     {
         [Key]
         public int TitleID { get; set; }
+        public string TitleName { get; set; }
+        public bool isActive { get; set; }
     }
 }
