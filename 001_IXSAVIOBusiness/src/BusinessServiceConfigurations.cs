@@ -30,7 +30,7 @@ namespace IXSAVIO.Business
             //WAIT#9 Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
             Services.AddScoped<IPermissionsBLL, PermissionsBLL>();
             Services.AddScoped<IUserPermissionsBLL, UserPermissionsBLL>();
-            //WAIT#10 Services.AddScoped<IUserBLL, UserBLL>(); 
+            Services.AddScoped<IUserBLL, UserBLL>(); 
             #endregion
             #region MedicalTests
             //WAIT#7 Services.AddScoped<IPriceListsBLL, PriceListsBLL>();

@@ -1,5 +1,6 @@
 using IXSAVIO.Model.Model;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using IXSAVIO.Model.ViewModel.Requests;
 
 namespace IXSAVIO.Business
@@ -12,6 +13,7 @@ namespace IXSAVIO.Business
 
         List<GetAllUsersResponse> GetAllUsers();
         List<GetAllUsersResponse> GetUsersByName(string UserName);
+        Task<ResultResponse> UpdateUserName(UpdateUserNameRequest model);
 
     }
 }

@@ -49,6 +49,53 @@ $$;
 
 -- ===== Users, permissions, profile and chat users (#10) =====
 
+-- AK_GetAllPermissionsAndUserGranted @userID, @CurrentUserId: every active permission, with whether the user holds it.
+DROP FUNCTION IF EXISTS ak_getallpermissionsandusergranted(integer, integer);
+CREATE FUNCTION ak_getallpermissionsandusergranted(userid integer, currentuserid integer)
+RETURNS TABLE (permissionid integer, permissioncode text, permissionname text, permissiondetails text, isgranted boolean)
+LANGUAGE sql STABLE AS $$
+    SELECT p.permissionid, p.permissioncode, p.permissionname, p.permissiondetails,
+           EXISTS (SELECT 1 FROM userpermissions up WHERE up.permissionid = p.permissionid AND up.userid = ak_getallpermissionsandusergranted.userid)
+    FROM permission p
+    WHERE p.isacive
+    ORDER BY p.permissionname
+$$;
+
+-- KHA_GetAllUsersForPermissionGranted @PermissionId: every active user, with whether the user holds the permission.
+DROP FUNCTION IF EXISTS kha_getallusersforpermissiongranted(integer);
+CREATE FUNCTION kha_getallusersforpermissiongranted(permissionid integer)
+RETURNS TABLE (userid integer, userfname text, isgranted boolean)
+LANGUAGE sql STABLE AS $$
+    SELECT u.userid, u.userfname,
+           EXISTS (SELECT 1 FROM userpermissions up WHERE up.userid = u.userid AND up.permissionid = kha_getallusersforpermissiongranted.permissionid)
+    FROM users u
+    WHERE u.active
+    ORDER BY u.userfname
+$$;
+
+-- AK_GetLastOperationForUser @userId: the user's latest operation log row.
+DROP FUNCTION IF EXISTS ak_getlastoperationforuser(integer);
+CREATE FUNCTION ak_getlastoperationforuser(userid integer)
+RETURNS TABLE (actiontype text, "time" text, fulldesctiption text, objectdetails text)
+LANGUAGE sql STABLE AS $$
+    SELECT o.actiontype::text, to_char(o.createdat, 'YYYY-MM-DD HH24:MI:SS'), o.fulldesctiption, o.objectdetails
+    FROM operationlog o
+    WHERE o.createdby = ak_getlastoperationforuser.userid
+    ORDER BY o.createdat DESC, o.operationlogid DESC
+    LIMIT 1
+$$;
+
+-- KHA_GetAllUsersForChat @OnlineUsers (ids of the users connected to the hubs): every active user, online ones first.
+DROP FUNCTION IF EXISTS kha_getallusersforchat(text[]);
+CREATE FUNCTION kha_getallusersforchat(onlineusers text[])
+RETURNS TABLE (userid integer, userfname text, isonline boolean)
+LANGUAGE sql STABLE AS $$
+    SELECT u.userid, u.userfname, u.userid::text = ANY (kha_getallusersforchat.onlineusers)
+    FROM users u
+    WHERE u.active
+    ORDER BY 3 DESC, u.userfname
+$$;
+
 
 
 -- ===== Search (#11) =====

@@ -6,4 +6,7 @@ namespace IXSAVIO.Model.Model;
 [Keyless]
 public class KHA_GetAllUsersForPermissionGranted_Result
 {
+    public int userid { get; set; }
+    public string userfname { get; set; }
+    public bool IsGranted { get; set; }
 }

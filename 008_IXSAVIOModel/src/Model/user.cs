@@ -35,5 +35,6 @@ namespace IXSAVIO.Model.Model
         public int PART { get; set; }
         public string userfname { get; set; }
         public string UserAppSettings { get; set; }
+        public string UserNameEn { get; set; }
     }
 }

@@ -22,7 +22,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Secuirty
 				[HttpGet]
 				public async Task<List<KHA_GetAllUsersForChat_Result>> GetAllChatUsers()
 				{
-						var resulting = await _service.GetAllChatUsers(IXSAVIO.Model.SignalRModel.SignalRContext.clientUserss);
+						var resulting = await _service.GetAllChatUsers(IXSAVIO.Model.SignalRModel.SignalRContext.clientUserss.ConvertAll(x => int.Parse(x.UserId)));
 						return resulting;
 				}
 
