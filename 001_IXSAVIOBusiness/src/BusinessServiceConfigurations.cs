@@ -8,7 +8,7 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
 //WAIT#11 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
-//WAIT#14 using IXSAVIO.Business.Helper;
+using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
 

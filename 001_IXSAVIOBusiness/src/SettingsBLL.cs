@@ -13,6 +13,10 @@ using System.Reflection;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json.Serialization;
 
+using depart = IXSAVIO.Model.Model.TestDepartment;
+using prices_det = IXSAVIO.Model.Model.PricesDetails;
+using sample = IXSAVIO.Model.Model.TestSampleType;
+using vacutianer = IXSAVIO.Model.Model.TestVacutainer;
 namespace IXSAVIO.Business
 {
     public class SettingsBLL : IXSAVIO.Business.IXSAVIOBaseBLL
@@ -1448,7 +1452,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
-                return db.KO_GetLastBackUps().ToList();
+                return db.KO_GetLastBackUps().Result;
             }
 
         }
@@ -1457,7 +1461,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
-                return db.KO_DeleteBackUpFile(FUllFileName).ToList();
+                return db.KO_DeleteBackUpFile(FUllFileName).Result;
             }
         }
     }

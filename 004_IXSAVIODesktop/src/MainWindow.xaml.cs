@@ -42,6 +42,8 @@ namespace IXSAVIO.Desktop
         }
         private void startSignalRConnection(string token, string labid)
         {
+            // The business layer runs in process here: its context reads the lab's connection string from the static.
+            Model.Model.MELMEBEXContext.ConnectionString = Util.IXSAVIOHelperUtilities.GetValueOfColumnBySeystemSecretID("SystemConectionString", labid);
             opencodebll = new Business.Helper.OpenCode(labid);
             string AuthUri = Configuration.GetSection("Settings").GetSection("AuthHubURI").Value;
             // AuthHubURI may list several hubs separated by commas, one connection per entry.

@@ -138,6 +138,7 @@ namespace IXSAVIO.Desktop.WPF_Forms
             string unicodeString = Encoding.UTF8.GetString(bytes);
 
 
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             Encoding utf8 = Encoding.GetEncoding("windows-1256");
 
             File.WriteAllText(_FilePath, unicodeString, utf8);

@@ -99,6 +99,12 @@ namespace IXSAVIO.Model.Model
         public virtual DbSet<DealExcludedFromStatistics> DealExcludedFromStatistics { get; set; }
         public virtual DbSet<PriceList> PriceLists { get; set; }
         public virtual DbSet<PricesDetails> PricesDetails { get; set; }
+        // The old names (SettingsBLL) of the same tables.
+        public DbSet<PriceList> prices => PriceLists;
+        public DbSet<PricesDetails> prices_det => PricesDetails;
+        public DbSet<TestDepartment> departs => TestDapartments;
+        public DbSet<TestSampleType> samples => TestSampleTypes;
+        public DbSet<TestVacutainer> vacutianers => TestVacutainers;
         public virtual DbSet<QuickCodeFC> QuickCodeFCs { get; set; }
         public virtual DbSet<RECIVED> RECIVEDs { get; set; }
         public virtual DbSet<ReportGroup> ReportGroups { get; set; }

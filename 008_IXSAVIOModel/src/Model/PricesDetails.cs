@@ -11,6 +11,9 @@ namespace IXSAVIO.Model.Model
         public int docid { get; set; }
         [Column("testcode")]
         public int TestId { get; set; }
+        // The old name (SettingsBLL) of the same column.
+        [NotMapped]
+        public int testcode { get => TestId; set => TestId = value; }
         public int RealTime { get; set; }
         public decimal? netvalue { get; set; }
         public int discrate { get; set; }
