@@ -52,7 +52,7 @@ namespace IXSAVIO.Business
             Services.AddScoped<ISecuirtyBLL, SecuirtyBLL>();
             #endregion
             #region Customer
-            //WAIT#5 Services.AddScoped<ICustomerBLL, CustomerBLL>(); 
+            Services.AddScoped<ICustomerBLL, BusinessLayersBLL.Modules.Customer.CustomerBLL>(); 
             #endregion
             #region Visit
             //WAIT#6 Services.AddScoped<IVisitBLL, VisitBLL>(); 

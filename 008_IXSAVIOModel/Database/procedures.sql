@@ -29,6 +29,71 @@ $$;
 
 -- ===== Customers (#5) =====
 
+-- KO_GetCustomerTop20ByName @CustName, @isAdvancedSearch, @ByPhone: up to 20 customers as one display string each
+-- (code - name - mobile). By phone: a mobile, WhatsApp or telephone number starting with the text; advanced: every word
+-- of the text somewhere in the name; else: the name starts with the text.
+DROP FUNCTION IF EXISTS ko_getcustomertop20byname(text, boolean, boolean);
+CREATE FUNCTION ko_getcustomertop20byname(custname text, isadvancedsearch boolean, byphone boolean)
+RETURNS TABLE (customer text)
+LANGUAGE sql STABLE AS $$
+    SELECT c.custcode || ' - ' || c.custname || coalesce(' - ' || c.custmob, '')
+    FROM customers c
+    WHERE CASE
+        WHEN byphone THEN c.custmob LIKE ko_getcustomertop20byname.custname || '%'
+            OR c.custwhatsapp LIKE ko_getcustomertop20byname.custname || '%'
+            OR c.custtel LIKE ko_getcustomertop20byname.custname || '%'
+        WHEN isadvancedsearch THEN NOT EXISTS (
+            SELECT 1 FROM regexp_split_to_table(trim(ko_getcustomertop20byname.custname), '\s+') AS w(word)
+            WHERE c.custname NOT ILIKE '%' || w.word || '%')
+        ELSE c.custname ILIKE ko_getcustomertop20byname.custname || '%'
+    END
+    ORDER BY c.custname
+    LIMIT 20
+$$;
+
+-- KO_GetCustomerDetailsByCustomerCode @CustomerCode: the customer's display string, as the search gives it.
+DROP FUNCTION IF EXISTS ko_getcustomerdetailsbycustomercode(text);
+CREATE FUNCTION ko_getcustomerdetailsbycustomercode(customercode text)
+RETURNS TABLE (customer text)
+LANGUAGE sql STABLE AS $$
+    SELECT c.custcode || ' - ' || c.custname || coalesce(' - ' || c.custmob, '')
+    FROM customers c
+    WHERE c.custcode = ko_getcustomerdetailsbycustomercode.customercode
+$$;
+
+-- KO_GetCustSerialByDateAndPid @createdDate, @BranchID: the branch's next customer serial in that date's year.
+DROP FUNCTION IF EXISTS ko_getcustserialbydateandpid(timestamp, integer);
+CREATE FUNCTION ko_getcustserialbydateandpid(createddate timestamp, branchid integer)
+RETURNS TABLE (num integer, status text)
+LANGUAGE sql STABLE AS $$
+    SELECT coalesce(max(c.serial), 0) + 1, 'new'
+    FROM customers c
+    WHERE c.pid = branchid AND c.cyear = extract(year FROM createddate)::integer
+$$;
+
+-- KO_CalculateAgeFromAgeAndType @age, @type: the birth date of someone that old today; type 1 years, 2 months,
+-- 3 days; no row for another type.
+DROP FUNCTION IF EXISTS ko_calculateagefromageandtype(integer, integer);
+CREATE FUNCTION ko_calculateagefromageandtype(age integer, type integer)
+RETURNS TABLE (date timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT (CURRENT_DATE - CASE type WHEN 1 THEN make_interval(years => age)
+                                     WHEN 2 THEN make_interval(months => age)
+                                     ELSE make_interval(days => age) END)::timestamp
+    WHERE type IN (1, 2, 3)
+$$;
+
+-- KO_GetCustomerVisitsByCustCode @custcode: the customer's visits, newest first.
+DROP FUNCTION IF EXISTS ko_getcustomervisitsbycustcode(text);
+CREATE FUNCTION ko_getcustomervisitsbycustcode(custcode text)
+RETURNS TABLE (docid text, dayserial integer, docdate timestamp, testcount double precision, thetotal double precision,
+               paied double precision, later double precision)
+LANGUAGE sql STABLE AS $$
+    SELECT r.docid, r.dayserial, r.docdate, r.testcount, r.thetotal, r.paied, r.later
+    FROM req r
+    WHERE r.custcode = ko_getcustomervisitsbycustcode.custcode
+    ORDER BY r.docdate DESC, r.created_at DESC
+$$;
 
 
 -- ===== Visits (#6) =====

@@ -136,6 +136,8 @@ namespace System.Data.SqlClient
                 if (v is IConvertible && v is not DBNull && v.GetType() != m.Clr)
                     v = Convert.ChangeType(v, m.Clr, CultureInfo.InvariantCulture);
             }
+            else if (v is string)                                       // untyped text (AddWithValue): the server infers the
+                p.NpgsqlDbType = NpgsqlDbType.Unknown;                  // column's type from the text, as SQL Server converts it
             p.Value = v;
             return p;
         }

@@ -25,5 +25,15 @@ namespace IXSAVIO.Model.Model
         public string CUSTTEL { get; set; }
         public string Card { get; set; }
         public int? TITLEID { get; set; }
+        public int PID { get; set; }
+        public int CYEAR { get; set; }
+        public int SERIAL { get; set; }
+        public int CUSTSEX { get; set; }
+        public int AGEUNIT { get; set; }
+        public string CUSTMAIL { get; set; }
+        public string CUSTWHATSAPP { get; set; }
+        public bool IsWhatsAppCustomer { get; set; }
+        public int CREATED_BY { get; set; }
+        public DateTime CREATED_AT { get; set; }
     }
 }

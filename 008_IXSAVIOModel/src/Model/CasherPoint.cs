@@ -9,5 +9,7 @@ namespace IXSAVIO.Model.Model
     {
         [Key]
         public int CasherPointID { get; set; }
+        public string CUSTCODE { get; set; }
+        public double Points { get; set; }
     }
 }

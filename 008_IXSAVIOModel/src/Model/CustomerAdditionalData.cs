@@ -9,5 +9,8 @@ namespace IXSAVIO.Model.Model
     {
         [Key]
         public int CustomerAdditionalDataID { get; set; }
+        public string CUSTCODE { get; set; }
+        public IXSAVIO.Model.ViewModel.Requests.CustomerAdditionalDataType DataType { get; set; }
+        public string DataValue { get; set; }
     }
 }

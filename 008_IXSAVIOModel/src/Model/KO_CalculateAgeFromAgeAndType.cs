@@ -6,5 +6,5 @@ namespace IXSAVIO.Model.Model;
 [Keyless]
 public class KO_CalculateAgeFromAgeAndType
 {
-    public bool Date { get; set; }
+    public DateTime Date { get; set; }
 }

@@ -28,7 +28,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         /// </summary>
         public List<KO_GetCustomerTop20ByName_Result> GetCustomerByName(string CustName, bool isAdvancedSearch, bool ByPhone)
         {
-            return DB.KO_GetCustomerTop20ByName(CustName,isAdvancedSearch, ByPhone).ToList();
+            return DB.KO_GetCustomerTop20ByName(CustName,isAdvancedSearch, ByPhone).Result;
         }
         public async Task<int> AddNewCardQueue(CardQueue model)
         {
@@ -197,6 +197,186 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         public async Task<int> UpdateCustomerTitle(UpdateCustomerTitleParameters model)
         {
             return await UpdateCustomer(model.CustomerCode, "TITLEID", model.TitleId);
+        }
+
+        public async Task<int> UpdateCustomerGender(UpdateCustomerGenderParameters model)
+        {
+            return await UpdateCustomer(model.CustomerCode, "CUSTSEX", ((int)model.Gender).ToString());
+        }
+
+        public async Task<int> MarkAsWhatsappCustomer(UpdateCustomerAsWhatsappCustomerParameters model)
+        {
+            return await UpdateCustomer(model.CustomerCode, "IsWhatsAppCustomer", model.isWhatsAppCustomer.ToString());
+        }
+
+        public async Task<int> UpdateCustomerWhatsappNumber(UpdateCustomerWhatsappNumberParameters model)
+        {
+            return await UpdateCustomer(model.CustomerCode, "CUSTWHATSAPP", model.WhatsappNumber);
+        }
+
+        /// <summary>
+        /// Moves the customer's number of the given type to the end of the address and puts the new
+        /// number in its place. Returns 0 when no customer has the code.
+        /// </summary>
+        public async Task<int> SendTelephoneToAddress(UpdateCustomerSendTelephoneToAddressParameters model)
+        {
+            var Customer = DB.CUSTOMERS.FirstOrDefault(c => c.CUSTCODE == model.CustomerCode);
+            if (Customer == null)
+                return 0;
+            // SendTelephone and CustomerAdditionalDataType share the numbers of Mobile, Whatsapp and Telephone.
+            var TelephoneType = (CustomerAdditionalDataType)model.TelephoneType;
+            Customer.CUSTADD = $"{Customer.CUSTADD} {GetCustomerValue(Customer, TelephoneType)}".Trim();
+            SetCustomerValue(Customer, TelephoneType, model.NewTelephone);
+            return await DB.SaveChangesAsync() > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// The remaining points are the sum of the customer's CasherPoints; a conversion is saved as a
+        /// negative row. Returns false when fewer points remain than asked.
+        /// </summary>
+        public async Task<bool> ConvertCustomerRemainingPoints(ConvertCustomerRemainingPointsParameters model)
+        {
+            var RemainingPoints = DB.CasherPoints.Where(x => x.CUSTCODE == model.CustomerCode).Sum(x => x.Points);
+            if (model.Points > RemainingPoints)
+                return false;
+            DB.CasherPoints.Add(new CasherPoint() { CUSTCODE = model.CustomerCode, Points = -model.Points });
+            return await DB.SaveChangesAsync() > 0;
+        }
+
+        public async Task<bool> AddAditionalCustomerData(AddAdditonalCustomerDataRequest model)
+        {
+            DB.CustomerAdditionalDatas.Add(new CustomerAdditionalData() { CUSTCODE = model.CustomerCode, DataType = model.DataType, DataValue = model.DataValue });
+            return await DB.SaveChangesAsync() > 0;
+        }
+
+        /// <summary>
+        /// Swaps the customer's additional value with the customer's own value of the same type; the row
+        /// then holds the original value, which is returned. Null when the customer has no such row.
+        /// </summary>
+        public async Task<SwitchAdditionalCustomerDataWithOriginalDataResponse> SwitchAdditionalCustomerDataWithOriginalData(SwitchAdditionalCustomerDataWithOriginalDataRequest model)
+        {
+            var Data = DB.CustomerAdditionalDatas.FirstOrDefault(x => x.CustomerAdditionalDataID == model.CustomerAdditionalDataID && x.CUSTCODE == model.CustomerCode && x.DataType == model.DataType);
+            var Customer = DB.CUSTOMERS.FirstOrDefault(c => c.CUSTCODE == model.CustomerCode);
+            if (Data == null || Customer == null)
+                return null;
+            var OriginalValue = GetCustomerValue(Customer, model.DataType);
+            SetCustomerValue(Customer, model.DataType, Data.DataValue);
+            Data.DataValue = OriginalValue;
+            await DB.SaveChangesAsync();
+            return new SwitchAdditionalCustomerDataWithOriginalDataResponse() { OriginalValue = OriginalValue };
+        }
+
+        public async Task<bool> RemoveAditionalCustomerData(RemoveAdditonalCustomerDataRequest model)
+        {
+            var Data = DB.CustomerAdditionalDatas.FirstOrDefault(x => x.CustomerAdditionalDataID == model.CustomerAdditionalDataID);
+            if (Data == null)
+                return false;
+            DB.CustomerAdditionalDatas.Remove(Data);
+            return await DB.SaveChangesAsync() > 0;
+        }
+
+        private static string GetCustomerValue(CUSTOMER Customer, CustomerAdditionalDataType DataType) => DataType switch
+        {
+            CustomerAdditionalDataType.Mobile => Customer.CUSTMOB,
+            CustomerAdditionalDataType.Whatsapp => Customer.CUSTWHATSAPP,
+            CustomerAdditionalDataType.Telephone => Customer.CUSTTEL,
+            _ => Customer.CUSTADD
+        };
+
+        private static void SetCustomerValue(CUSTOMER Customer, CustomerAdditionalDataType DataType, string Value)
+        {
+            switch (DataType)
+            {
+                case CustomerAdditionalDataType.Mobile: Customer.CUSTMOB = Value; break;
+                case CustomerAdditionalDataType.Whatsapp: Customer.CUSTWHATSAPP = Value; break;
+                case CustomerAdditionalDataType.Telephone: Customer.CUSTTEL = Value; break;
+                default: Customer.CUSTADD = Value; break;
+            }
+        }
+
+        /// <summary>
+        /// A customer with the same full name and mobile number is not created again: IsExist is set and
+        /// CustomerStr describes the one found. A new code is the branch, the year and the branch's next
+        /// serial in that year.
+        /// </summary>
+        public async Task<CreateCustomerResponse> CreateCustomer(CreateCustomerParameters model, int UserId)
+        {
+            var CustomerName = string.Join(" ", new[] { model.CustomerFirstName, model.CustomerSecondName, model.CustomerLastName }.Where(x => !string.IsNullOrWhiteSpace(x)));
+            var Exist = DB.CUSTOMERS.FirstOrDefault(c => c.CUSTNAME == CustomerName && c.CUSTMOB == model.CustomerMobilePhone);
+            if (Exist != null)
+            {
+                return new CreateCustomerResponse()
+                {
+                    IsSuccess = false,
+                    IsExist = true,
+                    CustomerStr = (await DB.KO_GetCustomerDetailsByCustomerCode(Exist.CUSTCODE)).FirstOrDefault()?.Customer
+                };
+            }
+            var CreatedAt = DateTime.Now;
+            var Serial = DB.KO_GetCustSerialByDateAndPid(CreatedAt, model.RegisterFromBranchId).FirstOrDefault().num;
+            CUSTOMER Customer = new CUSTOMER()
+            {
+                CUSTCODE = $"{model.RegisterFromBranchId}-{CreatedAt.Year}-{Serial}",
+                PID = model.RegisterFromBranchId,
+                CYEAR = CreatedAt.Year,
+                SERIAL = Serial,
+                TITLEID = model.TitleId,
+                CUSTFNAME = model.CustomerFirstName,
+                CUSTSNAME = model.CustomerSecondName,
+                CUSTLNAME = model.CustomerLastName,
+                CUSTNAME = CustomerName,
+                ename = model.CustomerFileCode,
+                CUSTSEX = model.CustomerGender,
+                AGEUNIT = model.CustomerAgeUnit,
+                CUSTBIRTH = model.CustomerBirthDate,
+                CUSTADD = model.CustomerAddress,
+                CUSTTEL = model.CustomerTelephone,
+                CUSTMOB = model.CustomerMobilePhone,
+                CUSTWHATSAPP = model.CustomerWhatsappNumber,
+                CUSTNAT = model.CustomerMembershipId.ToString(),
+                CUSTMAIL = model.CustomerEmail,
+                CREATED_BY = UserId,
+                CREATED_AT = CreatedAt
+            };
+            DB.CUSTOMERS.Add(Customer);
+            await DB.SaveChangesAsync();
+            return new CreateCustomerResponse()
+            {
+                CustomerStr = (await DB.KO_GetCustomerDetailsByCustomerCode(Customer.CUSTCODE)).FirstOrDefault()?.Customer
+            };
+        }
+
+        public async Task<List<KO_GetCustomerVisitsByCustCode>> GetCustomerVisits(string CustomerCode)
+        {
+            return await DB.KO_GetCustomerVisitsByCustCode(CustomerCode);
+        }
+
+        /// <summary>
+        /// Deletes the parts the flags select (cashers, visits with their tests, the customer row) in one
+        /// save and returns the number of rows deleted.
+        /// </summary>
+        public async Task<int> DeleteCustomer(DeleteCustomerRequest model, int UserId)
+        {
+            if (model.DeleteAllCashers)
+                DB.CASHERS.RemoveRange(DB.CASHERS.Where(x => x.CUSTCODE == model.CustomerCode));
+            if (model.DeleteAllVisits)
+            {
+                DB.REQDETs.RemoveRange(DB.REQDETs.Where(x => x.CUSTCODE == model.CustomerCode));
+                DB.REQs.RemoveRange(DB.REQs.Where(x => x.CUSTCODE == model.CustomerCode));
+            }
+            if (model.DeleteCustomerInfo)
+                DB.CUSTOMERS.RemoveRange(DB.CUSTOMERS.Where(x => x.CUSTCODE == model.CustomerCode));
+            return await DB.SaveChangesAsync();
+        }
+
+        public async Task<CalcCustomerResponse> CalcCustomerData(string CustomerCode)
+        {
+            return new CalcCustomerResponse()
+            {
+                CashersCount = await DB.CASHERS.CountAsync(x => x.CUSTCODE == CustomerCode),
+                ReqCount = await DB.REQs.CountAsync(x => x.CUSTCODE == CustomerCode),
+                TestsCount = await DB.REQDETs.CountAsync(x => x.CUSTCODE == CustomerCode)
+            };
         }
     }
 }

@@ -25,5 +25,17 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         Task<int> AddNewCardQueue(CardQueue model);
         Task<int> AddNewCardPrintQueue(string CustomerID);
         CalculateCustomerAgeByAgeAndTypeResponse CalculateBirthDate(CalculateCustomerAgeByAgeAndTypeRequest model);
+        Task<int> MarkAsWhatsappCustomer(UpdateCustomerAsWhatsappCustomerParameters model);
+        Task<int> UpdateCustomerGender(UpdateCustomerGenderParameters model);
+        Task<int> UpdateCustomerWhatsappNumber(UpdateCustomerWhatsappNumberParameters model);
+        Task<int> SendTelephoneToAddress(UpdateCustomerSendTelephoneToAddressParameters model);
+        Task<bool> ConvertCustomerRemainingPoints(ConvertCustomerRemainingPointsParameters model);
+        Task<bool> AddAditionalCustomerData(AddAdditonalCustomerDataRequest model);
+        Task<SwitchAdditionalCustomerDataWithOriginalDataResponse> SwitchAdditionalCustomerDataWithOriginalData(SwitchAdditionalCustomerDataWithOriginalDataRequest model);
+        Task<bool> RemoveAditionalCustomerData(RemoveAdditonalCustomerDataRequest model);
+        Task<CreateCustomerResponse> CreateCustomer(CreateCustomerParameters model, int UserId);
+        Task<List<KO_GetCustomerVisitsByCustCode>> GetCustomerVisits(string CustomerCode);
+        Task<int> DeleteCustomer(DeleteCustomerRequest model, int UserId);
+        Task<CalcCustomerResponse> CalcCustomerData(string CustomerCode);
     }
 }

@@ -320,7 +320,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Visit
             // Throws when CustomerSearchText is null, because StartsWith is called on it directly.
             // Text that begins with "01" is passed to the search as the third argument; for
             // example "0123" sets it to true and "Ahmed" sets it to false.
-            var data = await service.GetCustomerByName(customerSearch.CustomerSearchText, customerSearch.IsAdvancedSearch, customerSearch.CustomerSearchText.StartsWith("01"));
+            var data = service.GetCustomerByName(customerSearch.CustomerSearchText, customerSearch.IsAdvancedSearch, customerSearch.CustomerSearchText.StartsWith("01"));
             _ = Task.Run(() => logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.Customer_Customer, LogDataTypeEnum.CustomerSearchResult, new
             {
                 customerSearch = customerSearch,
