@@ -1,11 +1,12 @@
 using System.Text;
-//WAIT#13 using IXSAVIO.App.Helper;
-//WAIT#13 using IXSAVIO.App.SignalR.Hubs;
+using IXSAVIO.App.Helper;
+using IXSAVIO.App.SignalR.Hubs;
 using IXSAVIO.Business;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Logging;
 using IXSAVIO.Helper.ErrorManagement;
 using IXSAVIO.Mapper;
 using IXSAVIO.Model.Model;
+using IXSAVIO.Notifications.Telegram;
 using IXSAVIO.Util;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -59,8 +60,10 @@ app.UseStaticFiles();
 app.UseAuthentication();
 app.UseAuthorization();
 app.MapControllers();
-//WAIT#13 app.MapHub<AuthHub>("/hubs/auth");
-//WAIT#13 app.MapHub<chatHub>("/hubs/chat");
+app.MapHub<AuthHub>("/hubs/auth");
+app.MapHub<chatHub>("/hubs/chat");
+if (app.Configuration.GetSection("Telegram").Exists())
+    TelegramServer.Start(app.Lifetime.ApplicationStopping);
 app.Run();
 
 public partial class Program { }

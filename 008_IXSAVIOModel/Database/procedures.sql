@@ -61,6 +61,83 @@ $$;
 
 -- ===== Hubs and Telegram (#13) =====
 
+-- KO_Dashboard @DateFrom, @DateTo: the drawer movements (CASHERS) of the range summed per branch and type
+-- (1 cash of new visits, 2 debts collected, 3 refunds).
+DROP FUNCTION IF EXISTS ko_dashboard(timestamp, timestamp);
+CREATE FUNCTION ko_dashboard(datefrom timestamp, dateto timestamp)
+RETURNS TABLE (total integer, mytypename text, doctype integer, pidname text, pid integer)
+LANGUAGE sql STABLE AS $$
+    SELECT coalesce(sum(c.thevalue), 0)::int,
+           CASE c.doctype WHEN 1 THEN 'سداد كاش' WHEN 2 THEN 'تحصيل ديون' WHEN 3 THEN 'استرداد مبلغ' ELSE 'متحصلات اخري' END,
+           c.doctype, max(p.pname), c.pid
+    FROM cashers c LEFT JOIN pranches p ON p.pid = c.pid
+    WHERE c.docdate BETWEEN datefrom AND dateto
+    GROUP BY c.pid, c.doctype
+$$;
+
+-- KO_Dashboard_Payemnts @DateFrom, @DateTo: the expenses (PAYMENTS of type 8) of the range summed per branch.
+DROP FUNCTION IF EXISTS ko_dashboard_payemnts(timestamp, timestamp);
+CREATE FUNCTION ko_dashboard_payemnts(datefrom timestamp, dateto timestamp)
+RETURNS TABLE (total integer, mytypename text, doctype integer, pidname text, pid integer)
+LANGUAGE sql STABLE AS $$
+    SELECT coalesce(sum(x.thevalue), 0)::int, 'إجمالي المصروفات', 8, max(p.pname), x.pid
+    FROM payments x LEFT JOIN pranches p ON p.pid = x.pid
+    WHERE x.doctype = 8 AND x.docdate BETWEEN datefrom AND dateto
+    GROUP BY x.pid
+$$;
+
+-- KO_Dashboard_Number_Statistics @DateFrom, @DateTo: per branch, the visits of the range and how many of them are
+-- printed (Quest7), in review (result ready, not reviewed), delivered (Quest6), sent by WhatsApp, reviewed (Quest5),
+-- and what their patients still owe.
+DROP FUNCTION IF EXISTS ko_dashboard_number_statistics(timestamp, timestamp);
+CREATE FUNCTION ko_dashboard_number_statistics(datefrom timestamp, dateto timestamp)
+RETURNS TABLE (count integer, printed integer, revision integer, deliverd integer, whatsapp integer, reviewed integer,
+               laters double precision, pid integer)
+LANGUAGE sql STABLE AS $$
+    SELECT count(*)::int, count(*) FILTER (WHERE r.quest7)::int,
+           count(*) FILTER (WHERE r.computerin_by IS NOT NULL AND NOT r.quest5)::int, count(*) FILTER (WHERE r.quest6)::int,
+           count(r.whatsapp_by)::int, count(*) FILTER (WHERE r.quest5)::int, coalesce(sum(r.later), 0), r.pid
+    FROM req r
+    WHERE r.docdate BETWEEN datefrom AND dateto
+    GROUP BY r.pid
+$$;
+
+-- KO_GetDrawer @BranchID, @DateFrom, @DateTo (the caller passes a drawer id; named branch_id since a result column is
+-- branchid): the rows of one drawer (0: all drawers) in the range: MyType 1 cash of new visits, 2 debts collected, 3 refunds
+-- (CASHERS), 4 cash paid out, 5 other income (PAYMENTS going out / coming in).
+DROP FUNCTION IF EXISTS ko_getdrawer(integer, timestamp, timestamp);
+CREATE FUNCTION ko_getdrawer(branch_id integer, datefrom timestamp, dateto timestamp)
+RETURNS TABLE (mytype integer, docdate text, docid text, drawerid integer, branchid integer, dayserial integer, custname text,
+               trtype integer, doctype text, thevalue double precision, credit double precision, debit numeric, userfname text)
+LANGUAGE sql STABLE AS $$
+    SELECT CASE c.doctype WHEN 1 THEN 1 WHEN 2 THEN 2 WHEN 3 THEN 3 ELSE 5 END, c.docdate::text, c.docid, c.drawerid, c.pid,
+           r.dayserial, r.custname, CASE c.doctype WHEN 3 THEN 2 ELSE 1 END, c.doctype::text, c.thevalue,
+           CASE WHEN c.doctype <> 3 THEN c.thevalue END, CASE WHEN c.doctype = 3 THEN c.thevalue::numeric END, u.userfname
+    FROM cashers c LEFT JOIN req r ON r.docid = c.visiid LEFT JOIN users u ON u.userid = c.created_by
+    WHERE c.docdate BETWEEN datefrom AND dateto AND (branch_id = 0 OR c.drawerid = branch_id)
+    UNION ALL
+    SELECT CASE x.trtype WHEN 2 THEN 4 ELSE 5 END, x.docdate::text, x.docid, x.drawerid, x.pid, x.serial, x.comment, x.trtype,
+           x.doctype::text, x.thevalue::float8, CASE WHEN x.trtype <> 2 THEN x.thevalue::float8 END,
+           CASE WHEN x.trtype = 2 THEN x.thevalue END, u.userfname
+    FROM payments x LEFT JOIN users u ON u.userid = x.created_by
+    WHERE x.docdate BETWEEN datefrom AND dateto AND (branch_id = 0 OR x.drawerid = branch_id)
+$$;
+
+-- KO_GetCashers @DateFrom, @DateTo, @BranchID: one row of the drawer's totals (the same rows as KO_GetDrawer).
+DROP FUNCTION IF EXISTS ko_getcashers(timestamp, timestamp, integer);
+CREATE FUNCTION ko_getcashers(datefrom timestamp, dateto timestamp, branchid integer)
+RETURNS TABLE (allincome double precision, allout double precision, allindrawer double precision, allcashnewvisit double precision,
+               allcasholdvisit double precision, allpaiedvisit double precision, allpaiedother double precision,
+               allcashother double precision)
+LANGUAGE sql STABLE AS $$
+    SELECT sum(d.thevalue) FILTER (WHERE d.mytype IN (1, 2, 5)), sum(d.thevalue) FILTER (WHERE d.mytype IN (3, 4)),
+           coalesce(sum(d.thevalue) FILTER (WHERE d.mytype IN (1, 2, 5)), 0) - coalesce(sum(d.thevalue) FILTER (WHERE d.mytype IN (3, 4)), 0),
+           sum(d.thevalue) FILTER (WHERE d.mytype = 1), sum(d.thevalue) FILTER (WHERE d.mytype = 2),
+           sum(d.thevalue) FILTER (WHERE d.mytype = 3), sum(d.thevalue) FILTER (WHERE d.mytype = 4),
+           sum(d.thevalue) FILTER (WHERE d.mytype = 5)
+    FROM ko_getdrawer(ko_getcashers.branchid, datefrom, dateto) d
+$$;
+
 
 
 -- ===== Desktop (#14) =====

@@ -11,6 +11,7 @@ namespace IXSAVIO.Tests;
 /// <summary>
 /// Starts the API in process against a fresh stand-in database (a new PostgreSQL database with the procedures loaded),
 /// adds a first user through the context as the README says, and logs in through /Secuirty/Authenticate.
+/// The Telegram stand-in runs beside it (TelegramUrl); the API's bot and notifications talk to it.
 /// </summary>
 public class ApiFixture : WebApplicationFactory<Program>
 {
@@ -20,6 +21,8 @@ public class ApiFixture : WebApplicationFactory<Program>
     public string ConnectionString { get; }
     public HttpClient Client { get; }
     public int UserId { get; }
+    public string TelegramUrl { get; }
+    readonly Microsoft.AspNetCore.Builder.WebApplication telegram;
 
     public ApiFixture()
     {
@@ -32,6 +35,8 @@ public class ApiFixture : WebApplicationFactory<Program>
         ConnectionString = builder.ConnectionString;
         Execute(ConnectionString, File.ReadAllText(Path.Combine(root, "008_IXSAVIOModel/Database/procedures.sql")));
         Environment.SetEnvironmentVariable($"Labs__{LabId}__SystemConectionString", ConnectionString);
+        (telegram, TelegramUrl) = TelegramStandIn.BotApi.Start().Result;
+        Environment.SetEnvironmentVariable("Telegram__BaseUrl", TelegramUrl);
 
         Client = CreateClient();
         using (var db = Db())
@@ -74,6 +79,8 @@ public class ApiFixture : WebApplicationFactory<Program>
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
+        telegram.StopAsync().Wait();
+        telegram.DisposeAsync().AsTask().Wait();
         var builder = new NpgsqlConnectionStringBuilder(ConnectionString);
         var database = builder.Database;
         builder.Database = "postgres";
