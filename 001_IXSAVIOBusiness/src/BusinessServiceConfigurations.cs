@@ -8,6 +8,7 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
 //WAIT#11 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
+using IXSAVIO.Business.BusinessLayersBLL.Modules.WhatsApp;
 //WAIT#14 using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
@@ -41,7 +42,8 @@ namespace IXSAVIO.Business
             Services.AddScoped<IReviewBLL, ReviewBLL>();
             Services.AddScoped<IRevisionBLL, RevisionBLL>();
             Services.AddScoped<ISamplingBLL, SamplingBLL>();
-            //WAIT#8 Services.AddScoped<IWhatsappBLL, WhatsappBLL>();
+            Services.AddScoped<IWhatsappBLL, WhatsappBLL>();
+            Services.AddScoped<ISendWhatsapp, IXSAVIOMessegingSenderBLL>();
             #endregion
             #region Visit
             Services.AddScoped<IOperationEventBLL, OperationEventBLL>();

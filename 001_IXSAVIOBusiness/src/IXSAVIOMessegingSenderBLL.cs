@@ -1,12 +1,15 @@
+using IXSAVIO.Business.BusinessLayersBLL.Modules.WhatsApp;
 using IXSAVIO.Model.Model;
+using IXSAVIO.Model.ViewModel.Requests;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace IXSAVIO.Business
 {
-    public class IXSAVIOMessegingSenderBLL : IXSAVIOBaseBLL
+    public class IXSAVIOMessegingSenderBLL : IXSAVIOBaseBLL, ISendWhatsapp
     {
 
         public IXSAVIOMessegingSenderBLL(string LabID) : base(LabID)
@@ -31,6 +34,27 @@ namespace IXSAVIO.Business
 
                 DB.MessageQueues.Add(ObjToAdd);
                 return DB.SaveChanges() > 0;
+            }
+        }
+
+        public Task<bool> SendWhatsappMessage(SendWhatsAppRequest model) => Task.FromResult(SendWhatsappMessage(model.MessageTo, model.MessageBody, model.Type, model.ImageURl));
+
+        public async Task<ResultResponse> UpdateWhatsAppTemplates(UpdateWhatsAppTemplatesRequest model)
+        {
+            using (MELMEBEXContext DB = new MELMEBEXContext(conString))
+            {
+                var Setting = DB.Settings.FirstOrDefault(x => x.SettingKey == "WhatsAppTemplates");
+                if (Setting == null) DB.Settings.Add(Setting = new Setting() { SettingKey = "WhatsAppTemplates" });
+                Setting.SettingValue = model.WhatsAppTemplates;
+                return (await DB.SaveChangesAsync()) > 0 ? new ResultResponse("success") : new ResultResponse("faild");
+            }
+        }
+
+        public string GetWhatsAppTemplates()
+        {
+            using (MELMEBEXContext DB = new MELMEBEXContext(conString))
+            {
+                return DB.Settings.FirstOrDefault(x => x.SettingKey == "WhatsAppTemplates")?.SettingValue;
             }
         }
 

@@ -23,7 +23,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
         public async Task<List<AK_Whatsapp_result>> AK_WhatsappSearch(WhatsappParameters model)
         {
             await using MELMEBEXContext db = new MELMEBEXContext(conString);
-            return await db.AK_WhatsappSearch(model.BranchIDs, model.DateFrom, model.DateTo, model.IsPrinted, model.IsSentByWhatsapp);
+            return await db.AK_WhatsappSearch(model);
         }
       
         /// <summary>

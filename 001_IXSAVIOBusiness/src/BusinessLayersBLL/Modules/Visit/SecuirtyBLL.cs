@@ -68,7 +68,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
         public async Task<LoginResponseAddon> LoadAllLoginAddons(int userId)
         {
             var UserAppSettings = await new ProfileBLL(BaseLabID).GetUserAppSettings(userId);
-            return new LoginResponseAddon() {UserAppSettings = UserAppSettings.Result};
+            return new LoginResponseAddon() {UserAppSettings = UserAppSettings.Result, WhatsAppTemplates = new IXSAVIOMessegingSenderBLL(BaseLabID).GetWhatsAppTemplates()};
         }
     }
 }

@@ -41,7 +41,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Monitors
         public async Task<SamplingOperationResponse> SamplingOperations(SamplingOperationParameters model)
         {
             // The operation completes before logging, so the logged data reflects its response.
-            var data = await service.Operations(model);
+            var data = service.Operations(model);
             #region LOG
             // Uses the client's ClientDateTime rather than server time. Logging runs in the
             // background, and its failures are not observed.
