@@ -11,6 +11,9 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
 //WAIT#14 using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
+using IXSAVIO.Excel.Services;
+using IXSAVIO.Excel.Utils;
+using Utils.Services;
 
 namespace IXSAVIO.Business
 {
@@ -77,6 +80,10 @@ namespace IXSAVIO.Business
             Services.AddScoped<ILookUpsBLL<TestVacutainer>, LookUpsBLL<TestVacutainer>>();
             Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();
             Services.AddScoped<ILookUpsBLL<Title>, LookUpsBLL<Title>>();
+            #endregion
+            #region Excel
+            Services.AddScoped<IExcelService, ExcelService>();
+            Services.AddScoped<IExportService, ExportService>();
             #endregion
             return Services;
         }
