@@ -36,7 +36,7 @@ namespace IXSAVIO.Business
             //WAIT#10 Services.AddScoped<IUserBLL, UserBLL>(); 
             #endregion
             #region MedicalTests
-            //WAIT#7 Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
+            Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
             Services.AddScoped<IMedicalTestsBLL, MedicalTestsBLL>(); 
             #endregion
             #region Monitors

@@ -37,6 +37,99 @@ $$;
 
 -- ===== Medical tests and price lists (#7) =====
 
+-- The main price list is the first one made (lowest docid); prices are prices_det.netvalue per (list, test).
+
+-- AK_GetTestByStartWith @TestCap, @TestPriceList, @BranchIds: active tests whose shortcut name or name starts with
+-- TestCap, with their price in the list TestPriceList (null when unpriced), leaving out the test codes in BranchIds
+-- (the tests already chosen; the parameter is left out when there are none).
+DROP FUNCTION IF EXISTS ak_gettestbystartwith(text, integer, text[]);
+CREATE FUNCTION ak_gettestbystartwith(testcap text, testpricelist integer, branchids text[] DEFAULT NULL)
+RETURNS TABLE (testcode integer, testname text, testcap text, price numeric)
+LANGUAGE sql STABLE AS $$
+    SELECT t.testcode, t.testname, t.testcap, p.netvalue
+    FROM tests t
+    LEFT JOIN prices_det p ON p.testcode = t.testcode AND p.docid = ak_gettestbystartwith.testpricelist
+    WHERE t.isactive
+      AND (t.testcap ILIKE ak_gettestbystartwith.testcap || '%' OR t.testname ILIKE ak_gettestbystartwith.testcap || '%')
+      AND (ak_gettestbystartwith.branchids IS NULL OR t.testcode::text <> ALL (ak_gettestbystartwith.branchids))
+    ORDER BY t.testcap, t.testcode
+$$;
+
+-- AK_GetPriceForTestsByListOfTestCode @PriceListID, @ListOfTestCode (one-column tables): each test's price in each list.
+DROP FUNCTION IF EXISTS ak_getpricefortestsbylistoftestcode(text[], text[]);
+CREATE FUNCTION ak_getpricefortestsbylistoftestcode(pricelistid text[], listoftestcode text[])
+RETURNS TABLE (pricelistid integer, testcode integer, price numeric)
+LANGUAGE sql STABLE AS $$
+    SELECT d.docid, d.testcode, d.netvalue
+    FROM prices_det d
+    WHERE d.docid::text = ANY (ak_getpricefortestsbylistoftestcode.pricelistid)
+      AND d.testcode::text = ANY (ak_getpricefortestsbylistoftestcode.listoftestcode)
+    ORDER BY d.docid, d.testcode
+$$;
+
+-- KO_GetPriceForTestsByListOfTestCode @DealIds, @ListOfTestCode (one-column tables): each test's price for each deal,
+-- a deal being priced by the price list of its docid.
+DROP FUNCTION IF EXISTS ko_getpricefortestsbylistoftestcode(text[], text[]);
+CREATE FUNCTION ko_getpricefortestsbylistoftestcode(dealids text[], listoftestcode text[])
+RETURNS TABLE (deelid integer, testcode integer, price numeric)
+LANGUAGE sql STABLE AS $$
+    SELECT d.docid, d.testcode, d.netvalue
+    FROM prices_det d
+    WHERE d.docid::text = ANY (ko_getpricefortestsbylistoftestcode.dealids)
+      AND d.testcode::text = ANY (ko_getpricefortestsbylistoftestcode.listoftestcode)
+    ORDER BY d.docid, d.testcode
+$$;
+
+-- KO_GetListOfPriceLists @isActive: the price lists (all when isActive is null) with the number of tests priced.
+DROP FUNCTION IF EXISTS ko_getlistofpricelists(boolean);
+CREATE FUNCTION ko_getlistofpricelists(isactive boolean)
+RETURNS TABLE (docid integer, docname text, isactive boolean, testscount integer)
+LANGUAGE sql STABLE AS $$
+    SELECT p.docid, p.docname, p.isactive, (SELECT count(*) FROM prices_det d WHERE d.docid = p.docid)::int
+    FROM prices p
+    WHERE ko_getlistofpricelists.isactive IS NULL OR p.isactive = ko_getlistofpricelists.isactive
+    ORDER BY p.docid
+$$;
+
+-- KO_CreatePriceList @name, @addSubt, @value: a new active list priced as the main price list, raised (addSubt 1) or
+-- lowered (any other addSubt) by value percent; one row, the new list's docid.
+DROP FUNCTION IF EXISTS ko_createpricelist(text, integer, integer);
+CREATE FUNCTION ko_createpricelist(name text, addsubt integer, value integer)
+RETURNS TABLE (myresut text)
+LANGUAGE sql AS $$
+    WITH main AS (SELECT min(docid) AS docid FROM prices),
+    new_list AS (INSERT INTO prices (docname, isactive) VALUES (ko_createpricelist.name, true) RETURNING docid),
+    new_prices AS (
+        INSERT INTO prices_det (docid, testcode, realtime, netvalue, discrate, discvalue, testprice)
+        SELECT n.docid, d.testcode, d.realtime,
+               round(d.netvalue * (100 + CASE WHEN ko_createpricelist.addsubt = 1 THEN ko_createpricelist.value ELSE -ko_createpricelist.value END) / 100.0, 2),
+               0, 0, 0
+        FROM new_list n CROSS JOIN main m JOIN prices_det d ON d.docid = m.docid)
+    SELECT docid::text FROM new_list
+$$;
+
+-- KO_UpdatePriceListPrecentageFromMainPriceID @SelectedPriceList, @Precentage: the selected list's price of every test
+-- of the main price list becomes the main price changed by Precentage percent; returns the rows written.
+DROP FUNCTION IF EXISTS ko_updatepricelistprecentagefrommainpriceid(integer, integer);
+CREATE FUNCTION ko_updatepricelistprecentagefrommainpriceid(selectedpricelist integer, precentage integer)
+RETURNS TABLE (docid integer, testcode integer, netvalue numeric)
+LANGUAGE sql AS $$
+    INSERT INTO prices_det AS x (docid, testcode, realtime, netvalue, discrate, discvalue, testprice)
+    SELECT ko_updatepricelistprecentagefrommainpriceid.selectedpricelist, d.testcode, d.realtime,
+           round(d.netvalue * (100 + ko_updatepricelistprecentagefrommainpriceid.precentage) / 100.0, 2), 0, 0, 0
+    FROM prices_det d
+    WHERE d.docid = (SELECT min(p.docid) FROM prices p)
+    ON CONFLICT (docid, testcode) DO UPDATE SET netvalue = EXCLUDED.netvalue
+    RETURNING x.docid, x.testcode, x.netvalue
+$$;
+
+-- KO_UpdatePriceListByMainPriceList @SelectedPriceList: the selected list takes the main price list's prices.
+DROP FUNCTION IF EXISTS ko_updatepricelistbymainpricelist(integer);
+CREATE FUNCTION ko_updatepricelistbymainpricelist(selectedpricelist integer)
+RETURNS TABLE (docid integer, testcode integer, netvalue numeric)
+LANGUAGE sql AS $$
+    SELECT * FROM ko_updatepricelistprecentagefrommainpriceid(ko_updatepricelistbymainpricelist.selectedpricelist, 0)
+$$;
 
 
 -- ===== Monitors, WhatsApp and operation events (#8) =====

@@ -6,4 +6,7 @@ namespace IXSAVIO.Model.Model;
 [Keyless]
 public class KO_UpdatePriceListByMainPriceList_Result
 {
+    public int docid { get; set; }
+    public int TestCode { get; set; }
+    public decimal? netvalue { get; set; }
 }

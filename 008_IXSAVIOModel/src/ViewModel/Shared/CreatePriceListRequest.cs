@@ -7,5 +7,8 @@ namespace IXSAVIO.Model.ViewModel.Shared
 {
     public class CreatePriceListRequest
     {
+        public string PriceListName { get; set; }
+        public int AddSubt { get; set; }
+        public int Value { get; set; }
     }
 }

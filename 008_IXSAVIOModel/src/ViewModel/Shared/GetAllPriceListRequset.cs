@@ -5,7 +5,8 @@ using IXSAVIO.Model.ViewModel.Requests;
 
 namespace IXSAVIO.Model.ViewModel.Shared
 {
-    public class GetAllPriceListRequset
+    public class GetAllPriceListRequset : DataTableFilitration
     {
+        public bool? isActive { get; set; }
     }
 }

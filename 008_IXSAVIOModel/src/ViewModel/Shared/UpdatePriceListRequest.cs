@@ -7,5 +7,8 @@ namespace IXSAVIO.Model.ViewModel.Shared
 {
     public class UpdatePriceListRequest
     {
+        public int PriceListID { get; set; }
+        public string PriceListName { get; set; }
+        public bool isActive { get; set; }
     }
 }

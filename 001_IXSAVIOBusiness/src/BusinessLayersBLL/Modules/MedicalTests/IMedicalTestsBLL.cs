@@ -1,4 +1,7 @@
+using IXSAVIO.Business.ExcelExporter.NPOI;
 using IXSAVIO.Model.Model;
+using IXSAVIO.Model.ViewModel.Modules.MedicalTests;
+using IXSAVIO.Model.ViewModel.Shared;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -12,5 +15,15 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
         Task<List<AK_GetTestByStartWith_Result>> GetTestByStartWith(GetTestByStartWithNameRequest model);
         List<AK_GetTestByName_Result> GetTestByNameOrShortCutName(string TestName);
         Task<List<AK_GetPriceForTestsByListOfTestCode_Result>> GetPriceForTestsByListOfTestCode(GetPriceForTestsByListOfTestCodeRequest model);
+        Task<List<KO_GetPriceForTestsByListOfTestCode_Result>> GetPriceForTestsByListOfTestCodeByDeelIds(GetPriceForTestsByListOfTestCodeDealIdsRequest model);
+        Task<int> CreateTest(CreateOrUpdateTestRequest request);
+        Task<int> UpdateTest(CreateOrUpdateTestRequest request);
+        Task<PaginatedList<GetAllMedicalTestsResponse>> GetAllTests(DataTableFilitration request);
+        Task<List<GroupWithTests>> GetAllGroupsWithTests();
+        Task<Test> GetTestById(int id);
+        Task<int> DeleteTest(int id);
+        Task<FileDto> ExportTests(DataTableFilitration model);
+        Task<bool> SaveTestConfigTask(PatientResultTestConfigurationRequest model);
+        Task<PatientResultTestConfiguration> GetTestConfigTask(GetTestConfigRequest model);
     }
 }

@@ -7,5 +7,7 @@ namespace IXSAVIO.Model.ViewModel.Modules.MedicalTests
 {
     public class GetPriceForTestsByListOfTestCodeDealIdsRequest
     {
+        public List<int> TestCodes { get; set; }
+        public List<int> DealIds { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace IXSAVIO.Model.ViewModel.Modules.MedicalTests
 {
     public class GetTestConfigRequest
     {
+        public int TestCode { get; set; }
     }
 }

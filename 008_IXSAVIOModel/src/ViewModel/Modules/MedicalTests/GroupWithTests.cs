@@ -7,5 +7,8 @@ namespace IXSAVIO.Model.ViewModel.Modules.MedicalTests
 {
     public class GroupWithTests
     {
+        public int GroupId { get; set; }
+        public string GroupName { get; set; }
+        public List<IdNameDropDown> Tests { get; set; }
     }
 }

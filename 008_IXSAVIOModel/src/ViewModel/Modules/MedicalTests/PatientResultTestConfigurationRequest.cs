@@ -5,7 +5,7 @@ using IXSAVIO.Model.ViewModel.Requests;
 
 namespace IXSAVIO.Model.ViewModel.Modules.MedicalTests
 {
-    public class PatientResultTestConfigurationRequest
+    public class PatientResultTestConfigurationRequest : PatientResultTestConfiguration
     {
     }
 }

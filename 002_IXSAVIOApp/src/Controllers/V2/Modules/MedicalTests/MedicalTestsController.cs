@@ -1,13 +1,11 @@
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Logging;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests;
 using IXSAVIO.Business.ExcelExporter.NPOI;
-using IXSAVIO.Config;
 using IXSAVIO.Logger.Helper;
 using IXSAVIO.Logger.Model;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Modules.MedicalTests;
 using IXSAVIO.Model.ViewModel.Shared;
-using IXSAVIO.ServiceConfiguration.CommonServices.Authorization;
 
 using Microsoft.AspNetCore.Mvc;
 
