@@ -8,7 +8,7 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
 //WAIT#11 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
-//WAIT#14 using IXSAVIO.Business.Helper;
+using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
 using IXSAVIO.Excel.Services;
@@ -33,7 +33,7 @@ namespace IXSAVIO.Business
             //WAIT#9 Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
             Services.AddScoped<IPermissionsBLL, PermissionsBLL>();
             Services.AddScoped<IUserPermissionsBLL, UserPermissionsBLL>();
-            //WAIT#10 Services.AddScoped<IUserBLL, UserBLL>(); 
+            Services.AddScoped<IUserBLL, UserBLL>(); 
             #endregion
             #region MedicalTests
             Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
@@ -80,6 +80,12 @@ namespace IXSAVIO.Business
             Services.AddScoped<ILookUpsBLL<TestVacutainer>, LookUpsBLL<TestVacutainer>>();
             Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();
             Services.AddScoped<ILookUpsBLL<Title>, LookUpsBLL<Title>>();
+            Services.AddScoped<IDeelBLL, DeelBLL>();
+            Services.AddScoped<IMembershipBLL, MembershipBLL>();
+            Services.AddScoped<ITitleBll, TitleBll>();
+            Services.AddScoped<IVacutianerBLL, VacutianerBLL>();
+            Services.AddScoped<ITestDepartmentBLL, TestDepartmentBLL>();
+            Services.AddScoped<ITestSampleTypeBLL, TestSampleTypeBLL>();
             #endregion
             #region Excel
             Services.AddScoped<IExcelService, ExcelService>();
