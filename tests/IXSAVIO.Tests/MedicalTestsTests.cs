@@ -44,9 +44,9 @@ public class MedicalTestsTests(ApiFixture api)
     (int Department, int SampleType, int Vacutainer) Lookups()
     {
         using var db = api.Db();
-        var department = new TestDepartment();
-        var sampleType = new TestSampleType();
-        var vacutainer = new TestVacutainer();
+        var department = new TestDepartment { departName = "Chemistry", isActive = true };
+        var sampleType = new TestSampleType { sampleName = "Serum", isActive = true };
+        var vacutainer = new TestVacutainer { vacName = "Red top", isActive = true };
         db.Add(department);
         db.Add(sampleType);
         db.Add(vacutainer);
@@ -91,6 +91,8 @@ public class MedicalTestsTests(ApiFixture api)
         var listed = page.GetProperty("items")[0];
         Assert.Equal(id, listed.GetProperty("id").GetInt32());
         Assert.Equal(25m, listed.GetProperty("priceInMainPriceList").GetDecimal());
+        Assert.Equal(("Chemistry", "Serum", "Red top"), (listed.GetProperty("testDepartmentName").GetString(),
+            listed.GetProperty("testSampleTypeName").GetString(), listed.GetProperty("testVacutainerName").GetString()));
 
         var group = Get<List<GroupWithTests>>("/MedicalTests/GetAllGroupsWithTests").Single(x => x.GroupId == id);
         Assert.Equal(name, group.GroupName);

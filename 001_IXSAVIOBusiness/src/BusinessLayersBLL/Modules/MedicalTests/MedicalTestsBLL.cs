@@ -120,8 +120,11 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
                 TestName = x.TestName,
                 TestShortcutName = x.TestCap,
                 TestDepartmentId = x.TestDep,
+                TestDepartmentName = x.TestDepartment.departName,
                 TestSampleTypeId = x.TestSmp,
+                TestSampleTypeName = x.TestSampleType.sampleName,
                 TestVacutainerId = x.TestVac,
+                TestVacutainerName = x.TestVacutainer.vacName,
                 PriceInMainPriceList = DB.PricesDetails.Where(p => p.docid == mainPriceListId && p.TestId == x.TestCode).Select(p => p.netvalue).FirstOrDefault() ?? 0,
                 isActive = x.isActive
             });

@@ -22,7 +22,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
         public async Task<List<GetAllPriceListsResponse>> GetAllPriceLists()
         {
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
-            return await DB.PriceLists.Where(x => x.isActive == true)
+            return await DB.prices.Where(x => x.isActive == true)
                 .Select(x => new GetAllPriceListsResponse
                 {
                     PriceListID = x.docid,
