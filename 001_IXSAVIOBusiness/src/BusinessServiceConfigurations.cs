@@ -12,6 +12,9 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.WhatsApp;
 using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
 using Microsoft.Extensions.DependencyInjection;
+using IXSAVIO.Excel.Services;
+using IXSAVIO.Excel.Utils;
+using Utils.Services;
 
 namespace IXSAVIO.Business
 {
@@ -34,7 +37,7 @@ namespace IXSAVIO.Business
             Services.AddScoped<IUserBLL, UserBLL>(); 
             #endregion
             #region MedicalTests
-            //WAIT#7 Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
+            Services.AddScoped<IPriceListsBLL, PriceListsBLL>();
             Services.AddScoped<IMedicalTestsBLL, MedicalTestsBLL>(); 
             #endregion
             #region Monitors
@@ -85,6 +88,10 @@ namespace IXSAVIO.Business
             Services.AddScoped<IVacutianerBLL, VacutianerBLL>();
             Services.AddScoped<ITestDepartmentBLL, TestDepartmentBLL>();
             Services.AddScoped<ITestSampleTypeBLL, TestSampleTypeBLL>();
+            #endregion
+            #region Excel
+            Services.AddScoped<IExcelService, ExcelService>();
+            Services.AddScoped<IExportService, ExportService>();
             #endregion
             return Services;
         }
