@@ -55,7 +55,7 @@ namespace IXSAVIO.Business
             //WAIT#5 Services.AddScoped<ICustomerBLL, CustomerBLL>(); 
             #endregion
             #region Visit
-            //WAIT#6 Services.AddScoped<IVisitBLL, VisitBLL>(); 
+            Services.AddScoped<IVisitBLL, VisitBLL>(); 
             #endregion
             #region Monitors
             Services.AddScoped<IStatisticsBLL, StatisticsBLL>(); 

@@ -98,5 +98,10 @@ namespace IXSAVIO.Model.Model
         public int Verfiy_by { get; set; }
         public DateTime? WhatsApp_At { get; set; }
         public decimal ID { get; set; }
+        public int? FollowUpResult { get; set; }
+        public int? FollowUp_by { get; set; }
+        public DateTime? FollowUp_At { get; set; }
+        public string FollowComment { get; set; }
+        public string ProthComment { get; set; }
     }
 }

@@ -34,5 +34,6 @@ namespace IXSAVIO.Model.Model
         public string TID { get; set; }
         public int DaySerial { get; set; }
         public int TESTTYPE { get; set; }
+        public int? LabToLabId { get; set; }
     }
 }

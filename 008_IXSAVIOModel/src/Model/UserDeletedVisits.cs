@@ -9,5 +9,13 @@ namespace IXSAVIO.Model.Model
     {
         [Key]
         public int UserDeletedVisitsID { get; set; }
+        public string VisitId { get; set; }
+        public int DaySerial { get; set; }
+        public string Customer { get; set; }
+        public string DeleteReason { get; set; }
+        public string VisitObject { get; set; }
+        public int UserId { get; set; }
+        public DateTime? VisitCreatedAt { get; set; }
+        public DateTime DeletedAt { get; set; }
     }
 }

@@ -70,10 +70,10 @@ namespace IXSAVIO.Model.ViewModel.Requests
             Messages = Message;
         }
         /// <summary>
-        /// For results reported as text: "success" (any case) counts as Success, anything else as
-        /// Failed; the text itself is kept in Messages.
+        /// For results reported as text: "success" (any case, also at the end as in "unmarksuccess")
+        /// counts as Success, anything else as Failed; the text itself is kept in Messages.
         /// </summary>
-        public ResultResponse(string message) : this(string.Equals(message, "success", StringComparison.OrdinalIgnoreCase) ? ResultResponseEnum.Success : ResultResponseEnum.Failed, new List<string> { message })
+        public ResultResponse(string message) : this(message.EndsWith("success", StringComparison.OrdinalIgnoreCase) ? ResultResponseEnum.Success : ResultResponseEnum.Failed, new List<string> { message })
         {
         }
         public ResultResponseEnum Result { get; set; }
@@ -90,6 +90,10 @@ namespace IXSAVIO.Model.ViewModel.Requests
             this.VisitId = visitId;
         }
         public ResultWithVisitIdResponse(string visitId, ResultResponseEnum result, List<string> message) : base(result, message)
+        {
+            this.VisitId = visitId;
+        }
+        public ResultWithVisitIdResponse(string visitId, string message) : base(message)
         {
             this.VisitId = visitId;
         }

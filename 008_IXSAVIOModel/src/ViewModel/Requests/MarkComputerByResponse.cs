@@ -4,14 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class MarkComputerByResponse
+    public class MarkComputerByResponse : ResultWithVisitIdResponse
     {
-        public MarkComputerByResponse(string VisitId, string Result)
+        public MarkComputerByResponse(string VisitId, string Result) : base(VisitId, Result)
         {
-            this.VisitId = VisitId;
-            this.Result = Result;
         }
-        public string VisitId { get; set; }
-        public string Result { get; set; }
     }
 }

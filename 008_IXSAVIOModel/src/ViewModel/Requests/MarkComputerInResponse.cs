@@ -4,14 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class MarkComputerInResponse
+    public class MarkComputerInResponse : ResultWithVisitIdResponse
     {
-        public MarkComputerInResponse(string VisitId, string Result)
+        public MarkComputerInResponse(string VisitId, string Result) : base(VisitId, Result)
         {
-            this.VisitId = VisitId;
-            this.Result = Result;
         }
-        public string VisitId { get; set; }
-        public string Result { get; set; }
     }
 }

@@ -4,14 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class PrintResponse
+    public class PrintResponse : ResultWithVisitIdResponse
     {
-        public PrintResponse(string VisitId, string Result)
+        public PrintResponse(string VisitId, string Result) : base(VisitId, Result)
         {
-            this.VisitId = VisitId;
-            this.Result = Result;
         }
-        public string VisitId { get; set; }
-        public string Result { get; set; }
     }
 }

@@ -4,12 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class UpdateVisitCommentResponse
+    public class UpdateVisitCommentResponse : ResultWithVisitIdResponse
     {
-        public UpdateVisitCommentResponse(string Result)
+        public UpdateVisitCommentResponse(string Result) : base(null, Result)
         {
-            this.Result = Result;
         }
-        public string Result { get; set; }
     }
 }

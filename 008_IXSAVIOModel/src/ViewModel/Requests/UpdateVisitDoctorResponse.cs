@@ -4,12 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class UpdateVisitDoctorResponse
+    public class UpdateVisitDoctorResponse : ResultWithVisitIdResponse
     {
-        public UpdateVisitDoctorResponse(string Result)
+        public UpdateVisitDoctorResponse(string Result) : base(null, Result)
         {
-            this.Result = Result;
         }
-        public string Result { get; set; }
     }
 }

@@ -4,12 +4,10 @@ using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Model.ViewModel.Requests
 {
-    public class UpdateVisitTreatmentResponse
+    public class UpdateVisitTreatmentResponse : ResultWithVisitIdResponse
     {
-        public UpdateVisitTreatmentResponse(string Result)
+        public UpdateVisitTreatmentResponse(string Result) : base(null, Result)
         {
-            this.Result = Result;
         }
-        public string Result { get; set; }
     }
 }

@@ -1,16 +1,11 @@
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Logging;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
-using IXSAVIO.Business.Model.StaticData;
-using IXSAVIO.Logger.IXSAVIOLogHelper;
 using IXSAVIO.Logger.Helper;
 using IXSAVIO.Logger.Model;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.SP_ViewModel;
 using IXSAVIO.Model.ViewModel.Requests;
 using IXSAVIO.Util;
-using IXSAVIO.Util.Excpeptions;
-using IXSAVIO.Util.Helper;
-using IXSAVIO.Util.Static;
 
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;

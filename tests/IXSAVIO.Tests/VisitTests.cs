@@ -1,0 +1,172 @@
+using System.Net.Http.Json;
+using System.Text.Json;
+using IXSAVIO.Model.Model;
+using IXSAVIO.Model.SP_ViewModel;
+
+namespace IXSAVIO.Tests;
+
+[Collection("api")]
+public class VisitTests(ApiFixture api)
+{
+    public record Res(int Result, List<string> Messages, string VisitId, int? DaySerial, double? Later, string CustomerName);
+
+    record Seed(string CustomerCode, string CustomerName, int PriceListId, int TestA, int TestB, string CapA, string CapB);
+
+    /// <summary>A customer, two tests in two tubes and a price list with their prices (their own issues' routes are not ours to use).</summary>
+    Seed SeedCustomerAndTests()
+    {
+        var tag = Guid.NewGuid().ToString("N")[..8];
+        using var db = api.Db();
+        var customer = new CUSTOMER { CUSTCODE = "C" + tag, CUSTNAME = "Visitor " + tag, ename = "Visitor", CUSTBIRTH = new DateTime(1990, 5, 1) };
+        var a = new Test { TestName = "Glucose " + tag, TestCap = "GLU" + tag, TestVac = 1, TestSmp = 1, TestType = 1 };
+        var b = new Test { TestName = "Blood count " + tag, TestCap = "CBC" + tag, TestVac = 2, TestSmp = 2, TestType = 1 };
+        var list = new PriceList { docname = "List " + tag, isActive = true };
+        db.CUSTOMERS.Add(customer);
+        db.Tests.AddRange(a, b);
+        db.PriceLists.Add(list);
+        db.SaveChanges();
+        db.PricesDetails.AddRange(new PricesDetails { docid = list.docid, TestId = a.TestCode, testprice = 40 },
+            new PricesDetails { docid = list.docid, TestId = b.TestCode, testprice = 60 });
+        db.SaveChanges();
+        return new Seed(customer.CUSTCODE, customer.CUSTNAME, list.docid, a.TestCode, b.TestCode, a.TestCap, b.TestCap);
+    }
+
+    object NewVisit(Seed seed, int branch = 1, double paid = 100, double later = 0, int? doctorId = null, int? deelId = null, int[] tests = null) => new
+    {
+        CurrentUserId = api.UserId,
+        ClientDateTime = DateTime.Now,
+        DoctorId = doctorId,
+        DeelId = deelId,
+        RegisterFromBranchId = branch,
+        RegisterFromDrawerId = 7,
+        PriceListId = seed.PriceListId,
+        CustomerCode = seed.CustomerCode,
+        VisitComment = "first comment",
+        Total = paid + later,
+        AfterDealDiscount = paid + later,
+        NeedToPaied = paid + later,
+        Others = 0.0,
+        Paid = paid,
+        Later = later,
+        Sugar = true,
+        Thyroid = false,
+        Proth = false,
+        IsUrgent = false,
+        Tests = (tests ?? [seed.TestA, seed.TestB]).Select(t => new { TestCode = t }).ToList(),
+        CreateVisitDateTime = DateTime.Now,
+        DiscountDetails = new[] { new { DiscountType = 1, DiscountValue = 5.0, DiscountComment = "staff" } }
+    };
+
+    T Post<T>(string url, object body)
+    {
+        var response = api.Client.PostAsJsonAsync(url, body).Result;
+        Assert.True(response.IsSuccessStatusCode, response.Content.ReadAsStringAsync().Result);
+        return response.Content.ReadFromJsonAsync<T>().Result;
+    }
+
+    T Get<T>(string url)
+    {
+        var response = api.Client.GetAsync(url).Result;
+        Assert.True(response.IsSuccessStatusCode, response.Content.ReadAsStringAsync().Result);
+        return response.Content.ReadFromJsonAsync<T>().Result;
+    }
+
+    string CreateVisit(Seed seed, int branch = 1, double paid = 100, double later = 0)
+    {
+        var created = Post<Res>("/Visit/SaveVisit", NewVisit(seed, branch, paid, later));
+        Assert.Equal(0, created.Result);
+        return created.VisitId;
+    }
+
+    AK_GetVisitDetailsWithTests_Result Details(string visitId) =>
+        Get<List<AK_GetVisitDetailsWithTests_Result>>("/Visit/GetVisitDetailsByID?VisitID=" + visitId).Single();
+
+    [Fact]
+    public void CreateUpdateAndDeleteAVisitThenItShowsInTheDeletedLists()
+    {
+        var seed = SeedCustomerAndTests();
+        var created = Post<Res>("/Visit/SaveVisit", NewVisit(seed, paid: 80, later: 20));
+        Assert.Equal(0, created.Result);
+        var visitId = created.VisitId;
+        using (var db = api.Db())
+        {
+            var req = db.REQs.Single(r => r.DOCID == visitId);
+            Assert.Equal(seed.CustomerCode, req.CUSTCODE);
+            Assert.Equal(created.DaySerial, req.DaySerial);
+            Assert.Equal(20, req.LATER);
+            Assert.Equal(2, db.REQDETs.Count(d => d.DOCID == visitId));
+            Assert.Equal(2, db.RESULTs.Count(d => d.DOCID == visitId));
+            Assert.Equal(2, db.PatientResults.Count(d => d.DOCID == visitId));
+            Assert.Single(db.VisitDisountDetails.Where(d => d.VisitId == visitId));
+            var casher = db.CASHERS.Single(c => c.VISIID == visitId);
+            Assert.Equal(80, casher.THEVALUE);
+            Assert.Equal(7, casher.DrawerID);
+        }
+
+        var update = NewVisit(seed, paid: 40, tests: [seed.TestA]);
+        var updated = Post<Res>("/Visit/UpdateVisit", JsonSerializer.SerializeToNode(update)!.AsObject().Also(o => { o["VisitId"] = visitId; o["VisitComment"] = "changed"; }));
+        Assert.Equal(0, updated.Result);
+        using (var db = api.Db())
+        {
+            var req = db.REQs.Single(r => r.DOCID == visitId);
+            Assert.Equal("changed", req.COMMENT);
+            Assert.Equal(40, req.PAIED);
+            Assert.Equal(seed.TestA, db.REQDETs.Single(d => d.DOCID == visitId).TESTCODE);
+            Assert.Equal(40, db.CASHERS.Single(c => c.VISIID == visitId).THEVALUE);
+        }
+
+        var deleted = Post<Res>("/Visit/DeleteVisit", new { VisitId = visitId, Reason = "entered twice", ClientDateTime = DateTime.Now });
+        Assert.Equal(0, deleted.Result);
+        using (var db = api.Db())
+        {
+            Assert.False(db.REQs.Any(r => r.DOCID == visitId));
+            Assert.False(db.REQDETs.Any(d => d.DOCID == visitId));
+            Assert.False(db.CASHERS.Any(c => c.VISIID == visitId));
+            Assert.Equal("entered twice", db.UserDeletedVisits.Single(v => v.VisitId == visitId).DeleteReason);
+        }
+        var mine = Get<List<KO_GetDeletedVisitsByUserId_Result>>("/Visit/GetDeletedVisitsByUserId?UserId=" + api.UserId).Single(v => v.VisitId == visitId);
+        Assert.Equal(seed.CustomerName, mine.Customer);
+        Assert.Equal(ApiFixture.UserName, mine.UserNameEnglish);
+        Assert.Contains("changed", mine.VisitObject);
+        Assert.Contains(Get<List<KO_GetDeletedVisitsByUserId_Result>>("/Visit/GetAllDeletedVisits"), v => v.VisitId == visitId && v.DeleteReason == "entered twice");
+        Assert.DoesNotContain(Get<List<KO_GetDeletedVisitsByUserId_Result>>("/Visit/GetDeletedVisitsByUserId?UserId=" + (api.UserId + 1000)), v => v.VisitId == visitId);
+    }
+
+    [Fact]
+    public void VisitsOfABranchOnADayTakeTheNextSerials()
+    {
+        var seed = SeedCustomerAndTests();
+        var first = Post<Res>("/Visit/SaveVisit", NewVisit(seed, branch: 3));
+        var second = Post<Res>("/Visit/SaveVisit", NewVisit(seed, branch: 3));
+        Assert.Equal(first.DaySerial + 1, second.DaySerial);
+        Assert.Equal(long.Parse(first.VisitId) + 1, long.Parse(second.VisitId));
+        Assert.StartsWith(DateTime.Now.ToString("yy") + "03", first.VisitId);
+        Assert.StartsWith("3", first.DaySerial.ToString());
+    }
+
+    [Fact]
+    public void AVisitForAnUnknownCustomerOrTestIsRefusedAndNothingIsWritten()
+    {
+        var seed = SeedCustomerAndTests();
+        int before;
+        using (var db = api.Db()) before = db.REQs.Count();
+
+        var noCustomer = Post<Res>("/Visit/SaveVisit", NewVisit(seed with { CustomerCode = "missing-" + Guid.NewGuid() }));
+        Assert.Equal(1, noCustomer.Result);
+        Assert.Equal(["Customer Not Found"], noCustomer.Messages);
+
+        var noTest = Post<Res>("/Visit/SaveVisit", NewVisit(seed, tests: [seed.TestA, -5]));
+        Assert.Equal(1, noTest.Result);
+        Assert.Equal(["Test Not Found:-5"], noTest.Messages);
+        using (var db = api.Db()) Assert.Equal(before, db.REQs.Count());
+    }
+}
+
+static class JsonNodeExtensions
+{
+    public static T Also<T>(this T value, Action<T> change)
+    {
+        change(value);
+        return value;
+    }
+}
