@@ -160,6 +160,48 @@ public class VisitTests(ApiFixture api)
         Assert.Equal(["Test Not Found:-5"], noTest.Messages);
         using (var db = api.Db()) Assert.Equal(before, db.REQs.Count());
     }
+
+    [Fact]
+    public void AVisitsDetailsReceiptBarcodesAndCommentLogsShowWhatItHolds()
+    {
+        var seed = SeedCustomerAndTests();
+        var doctor = new Doctor { DoctorName = "Dr " + seed.CustomerCode, created_at = DateTime.Now };
+        var deel = new Deel { docname = "Deal " + seed.CustomerCode };
+        using (var db = api.Db())
+        {
+            db.Doctors.Add(doctor);
+            db.Deels.Add(deel);
+            db.SaveChanges();
+        }
+        var visitId = Post<Res>("/Visit/SaveVisit", NewVisit(seed, paid: 90, later: 10, doctorId: doctor.DoctorID, deelId: deel.docid)).VisitId;
+
+        var details = Details(visitId);
+        Assert.Contains(seed.CustomerName, details.Customer);
+        Assert.Contains(seed.CapA, details.Tests);
+        Assert.Contains(seed.CapB, details.Tests);
+        Assert.Equal(doctor.DoctorName, details.VisitDoctorName);
+        Assert.Equal(deel.docname, details.VisitDeel);
+        Assert.Equal(ApiFixture.UserName, details.UserCreatedBy);
+        Assert.Equal(10, details.VisitLater);
+        Assert.Contains("staff", details.VisitDiscountDetails);
+        Assert.Contains("\"Value\" : 90", details.VisitCasherData);
+        Assert.True(details.CheckSugar);
+
+        var receipt = Post<List<KO_GetReceiptByVisitId>>("/Visit/GetReceiptByVisitId?visitId=" + visitId, new { });
+        Assert.Equal([40.0, 60.0], receipt.Select(r => r.TestPrice));
+        Assert.All(receipt, r => Assert.Equal(seed.CustomerName, r.CustomerName));
+
+        var barcodes = Post<List<KO_GetVisitBarcodes>>("/Visit/GetBarcodesByVisitId?visitId=" + visitId, new { });
+        Assert.Equal([seed.CapA, seed.CapB], barcodes.Select(b => b.Tests));
+        Assert.Equal([1, 2], barcodes.Select(b => b.VacId));
+
+        var updated = Post<Res>("/Visit/UpdateComment", new { VisitId = visitId, Comment = "call the doctor", ClientDateTime = DateTime.Now });
+        Assert.Equal(0, updated.Result);
+        Assert.Equal("call the doctor", Details(visitId).VisitComment);
+        var logs = ApiFixture.Eventually(() => Get<List<KO_GetCommentsLogsForVisit_Result>>("/Visit/GetCommentsLogsForVisit?visitId=" + visitId), l => l.Count > 0);
+        var log = Assert.Single(logs);
+        Assert.Equal(("Comment", "call the doctor", ApiFixture.UserName), (log.CommentType, log.Comment, log.UserNameEnglish));
+    }
 }
 
 static class JsonNodeExtensions
