@@ -202,6 +202,118 @@ public class VisitTests(ApiFixture api)
         var log = Assert.Single(logs);
         Assert.Equal(("Comment", "call the doctor", ApiFixture.UserName), (log.CommentType, log.Comment, log.UserNameEnglish));
     }
+
+    object Marks(object visits, object more) =>
+        JsonSerializer.SerializeToNode(more)!.AsObject().Also(o =>
+        {
+            o["VisitsId"] = JsonSerializer.SerializeToNode(visits);
+            o["CurrentUserId"] = api.UserId;
+            o["ClientDateTime"] = JsonSerializer.SerializeToNode(DateTime.Now);
+        });
+
+    [Fact]
+    public void WorkflowMarksOverVisitsShowInTheirDetails()
+    {
+        var seed = SeedCustomerAndTests();
+        var visitId = CreateVisit(seed);
+        var other = CreateVisit(seed);
+        string[] one = [visitId];
+
+        var printed = Post<List<Res>>("/Visit/MarkPrint", Marks(new[] { visitId, other }, new { PrintCheck = true }));
+        Assert.Equal([0, 0], printed.Select(r => r.Result));
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkReview", Marks(one, new { Review = true })).Single().Result);
+        var delivered = Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = true })).Single();
+        Assert.Equal((0, seed.CustomerName), (delivered.Result, delivered.CustomerName));
+        Assert.Equal(["WhatsappSuccess"], Post<List<Res>>("/Visit/MarkWhatsApp", Marks(one, new { WhatsappCheck = true })).Single().Messages);
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkFolloowUp", Marks(one, new { FollowUpCheck = true, FollowUpResult = 2 })).Single().Result);
+        Assert.Equal(0, Post<List<Res>>("/Visit/UpdateFollowUpComment", Marks(one, new { FollowComment = "called twice" })).Single().Result);
+        Assert.Equal(0, Post<List<Res>>("/Visit/UpdateProthComment", Marks(one, new { ProthComment = "on warfarin" })).Single().Result);
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkComputerIn", Marks(one, new { ComputerInCheck = true })).Single().Result);
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkComputerBy", Marks(one, new { ComputerByCheck = true })).Single().Result);
+        Assert.Equal(0, Post<Res>("/Visit/ReviewOneTest", new { VisitId = visitId, TestCode = seed.TestA, Check = true, CurrentUserId = api.UserId }).Result);
+        Assert.Equal(0, Post<Res>("/Visit/DeliverOneTest", new { VisitId = visitId, TestCode = seed.TestA, Check = true, CurrentUserId = api.UserId }).Result);
+
+        var details = Details(visitId);
+        var user = ApiFixture.UserName;
+        Assert.Equal([user, user, user, user, user, user, user],
+            [details.UserPrintedBy, details.UserReviewBy, details.UserDeliverBy, details.UserWhatsAppDeliverBy, details.UserFollowUpBy, details.UserComputerIn, details.UserComputerBy]);
+        Assert.Equal((2, "called twice", "on warfarin"), (details.FollowUpResult, details.FollowComment, details.ProthComment));
+        Assert.NotNull(details.DatePrintCreatedAt);
+        Assert.Equal(user, Details(other).UserPrintedBy);
+        using var db = api.Db();
+        var result = db.PatientResults.Single(p => p.DOCID == visitId && p.TestCode == seed.TestA);
+        Assert.Equal((true, api.UserId, true, api.UserId), (result.Reviewed, result.ReviewedBy, result.Delivered, result.DeliveredBy));
+        var req = db.REQs.Single(r => r.DOCID == visitId);
+        Assert.True(req.Quest7 == true && req.Quest5 && req.Quest6);
+    }
+
+    [Fact]
+    public void ReviewBeforePrintIsRefused()
+    {
+        var visitId = CreateVisit(SeedCustomerAndTests());
+        var review = Post<List<Res>>("/Visit/MarkReview", Marks(new[] { visitId }, new { Review = true })).Single();
+        Assert.Equal((1, "Not Print"), (review.Result, review.Messages.Single()));
+        using var db = api.Db();
+        Assert.False(db.REQs.Single(r => r.DOCID == visitId).Quest5);
+    }
+
+    [Fact]
+    public void PrintingAgainFailsAndUnprintingTakesBackTheReview()
+    {
+        var visitId = CreateVisit(SeedCustomerAndTests());
+        string[] one = [visitId];
+        Post<List<Res>>("/Visit/MarkPrint", Marks(one, new { PrintCheck = true }));
+        Post<List<Res>>("/Visit/MarkReview", Marks(one, new { Review = true }));
+        Assert.Equal(["faild"], Post<List<Res>>("/Visit/MarkPrint", Marks(one, new { PrintCheck = true })).Single().Messages);
+
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkPrint", Marks(one, new { PrintCheck = false })).Single().Result);
+        using var db = api.Db();
+        var req = db.REQs.Single(r => r.DOCID == visitId);
+        Assert.Equal((false, false, null), (req.Quest7, req.Quest5, req.PRINTED_BY));
+    }
+
+    [Fact]
+    public void AVisitIsDeliveredOnlyReviewedAndWithNothingLeftToPayNorSentByWhatsAppWithAnAmountLeft()
+    {
+        var visitId = CreateVisit(SeedCustomerAndTests(), paid: 70, later: 30);
+        string[] one = [visitId];
+        Post<List<Res>>("/Visit/MarkPrint", Marks(one, new { PrintCheck = true }));
+        Assert.Equal(["Not Reviewed"], Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = true })).Single().Messages);
+
+        Post<List<Res>>("/Visit/MarkReview", Marks(one, new { Review = true }));
+        var delivered = Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = true })).Single();
+        Assert.Equal((1, "Have Later", 30.0), (delivered.Result, delivered.Messages.Single(), delivered.Later));
+        var whatsApp = Post<List<Res>>("/Visit/MarkWhatsApp", Marks(one, new { WhatsappCheck = true })).Single();
+        Assert.Equal((1, "HaveLater:30"), (whatsApp.Result, whatsApp.Messages.Single()));
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkWhatsApp", Marks(one, new { WhatsappCheck = true, EvenifLaterCash = true })).Single().Result);
+        using var db = api.Db();
+        Assert.False(db.REQs.Single(r => r.DOCID == visitId).Quest6);
+    }
+
+    [Fact]
+    public void OnlyTheUserWhoMarkedAVisitComputerInMayUnmarkIt()
+    {
+        var visitId = CreateVisit(SeedCustomerAndTests());
+        using (var db = api.Db())
+        {
+            db.REQs.Single(r => r.DOCID == visitId).computerin_by = api.UserId + 1000;
+            db.SaveChanges();
+        }
+        Assert.Equal(["YouCantNot"], Post<List<Res>>("/Visit/MarkComputerIn", Marks(new[] { visitId }, new { ComputerInCheck = false })).Single().Messages);
+        using (var db = api.Db())
+            Assert.Equal(api.UserId + 1000, db.REQs.Single(r => r.DOCID == visitId).computerin_by);
+    }
+
+    [Fact]
+    public void ATestIsDeliveredOnlyOnceReviewed()
+    {
+        var seed = SeedCustomerAndTests();
+        var visitId = CreateVisit(seed);
+        var deliver = Post<Res>("/Visit/DeliverOneTest", new { VisitId = visitId, TestCode = seed.TestB, Check = true, CurrentUserId = api.UserId });
+        Assert.Equal((1, "Not Reviewed"), (deliver.Result, deliver.Messages.Single()));
+        using var db = api.Db();
+        Assert.False(db.PatientResults.Single(p => p.DOCID == visitId && p.TestCode == seed.TestB).Delivered);
+    }
 }
 
 static class JsonNodeExtensions
