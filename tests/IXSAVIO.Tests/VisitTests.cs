@@ -1,5 +1,6 @@
 using System.Net.Http.Json;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.SP_ViewModel;
 
@@ -57,6 +58,13 @@ public class VisitTests(ApiFixture api)
         DiscountDetails = new[] { new { DiscountType = 1, DiscountValue = 5.0, DiscountComment = "staff" } }
     };
 
+    static JsonObject With(object body, Action<JsonObject> change)
+    {
+        var json = JsonSerializer.SerializeToNode(body)!.AsObject();
+        change(json);
+        return json;
+    }
+
     T Post<T>(string url, object body)
     {
         var response = api.Client.PostAsJsonAsync(url, body).Result;
@@ -104,7 +112,7 @@ public class VisitTests(ApiFixture api)
         }
 
         var update = NewVisit(seed, paid: 40, tests: [seed.TestA]);
-        var updated = Post<Res>("/Visit/UpdateVisit", JsonSerializer.SerializeToNode(update)!.AsObject().Also(o => { o["VisitId"] = visitId; o["VisitComment"] = "changed"; }));
+        var updated = Post<Res>("/Visit/UpdateVisit", With(update, o => { o["VisitId"] = visitId; o["VisitComment"] = "changed"; }));
         Assert.Equal(0, updated.Result);
         using (var db = api.Db())
         {
@@ -204,7 +212,7 @@ public class VisitTests(ApiFixture api)
     }
 
     object Marks(object visits, object more) =>
-        JsonSerializer.SerializeToNode(more)!.AsObject().Also(o =>
+        With(more, o =>
         {
             o["VisitsId"] = JsonSerializer.SerializeToNode(visits);
             o["CurrentUserId"] = api.UserId;
@@ -314,13 +322,61 @@ public class VisitTests(ApiFixture api)
         using var db = api.Db();
         Assert.False(db.PatientResults.Single(p => p.DOCID == visitId && p.TestCode == seed.TestB).Delivered);
     }
-}
 
-static class JsonNodeExtensions
-{
-    public static T Also<T>(this T value, Action<T> change)
+    [Fact]
+    public void EditsOfAVisitChangeWhatItShows()
     {
-        change(value);
-        return value;
+        var seed = SeedCustomerAndTests();
+        var doctor = new Doctor { DoctorName = "Dr edit " + seed.CustomerCode, created_at = DateTime.Now };
+        var deel = new Deel { docname = "Deal edit " + seed.CustomerCode };
+        using (var db = api.Db())
+        {
+            db.Doctors.Add(doctor);
+            db.Deels.Add(deel);
+            db.SaveChanges();
+        }
+        var visitId = CreateVisit(seed, paid: 60, later: 40);
+        int detailId;
+        using (var db = api.Db()) detailId = db.REQDETs.Single(d => d.DOCID == visitId && d.TESTCODE == seed.TestA).REQDETID;
+        var now = DateTime.Now;
+
+        Assert.Equal(0, Post<Res>("/Visit/UpdateVisitDoctor", new { VisitId = visitId, NewDoctorId = doctor.DoctorID, ClientDateTime = now }).Result);
+        Assert.Equal(0, Post<Res>("/Visit/UpdateVisitDeel", new { VisitId = visitId, NewDeelId = deel.docid, ClientDateTime = now }).Result);
+        Assert.Equal(0, Post<Res>("/Visit/UpdateCustomerTreatment", new { VisitId = visitId, CustomerCode = seed.CustomerCode, TreatmentType = 2, Value = true, ClientDateTime = now }).Result);
+        Assert.Equal(0, Post<Res>("/Visit/UpdateVisitTestToLabToLab", new { VisitDetailsIds = new[] { detailId }, LabId = 5, ClientDateTime = now }).Result);
+        Assert.Equal(0, Post<Res>("/Visit/UpdateLater", new { VisitId = visitId, Later = 10.0, RegisterFromBranchId = 1, RegisterFromDrawerId = 9, CurrentUserId = api.UserId, ClientDateTime = now }).Result);
+
+        var details = Details(visitId);
+        Assert.Equal((doctor.DoctorName, deel.docname, true), (details.VisitDoctorName, details.VisitDeel, details.CheckProth));
+        Assert.Equal((10.0, 90.0), (details.VisitLater, details.VisitPaied));
+        var labToLab = JsonDocument.Parse(details.Tests).RootElement.EnumerateArray().ToDictionary(t => t.GetProperty("TestCode").GetInt32(), t => t.GetProperty("IsLabToLab").GetInt32());
+        Assert.Equal((1, 0), (labToLab[seed.TestA], labToLab[seed.TestB]));
+
+        var refund = Post<Res>("/Visit/RefundAmount", new
+        {
+            VisitId = visitId, RefundAmount = 20.0, AfterDealDiscount = 80.0, NeedToPaied = 80.0, Others = 0.0, Paid = 70.0, Later = 10.0,
+            RegisterFromBranchId = 1, RegisterFromDrawerId = 9, CurrentUserId = api.UserId, ClientDateTime = now
+        });
+        Assert.Equal(0, refund.Result);
+        using (var db = api.Db())
+        {
+            var req = db.REQs.Single(r => r.DOCID == visitId);
+            Assert.Equal((20.0, 70.0, 80.0), (req.REFUND, req.PAIED, req.AFTERDISC));
+            Assert.Equal([60.0, 30.0, -20.0], db.CASHERS.Where(c => c.VISIID == visitId).OrderBy(c => c.DOCSERIAL).Select(c => c.THEVALUE.Value).ToList());
+            Assert.Equal(5, db.REQDETs.Single(d => d.REQDETID == detailId).LabToLabId);
+        }
+    }
+
+    [Fact]
+    public void TheCurrentVisitCountCountsTheMainBranchsVisitsSinceTheGivenTime()
+    {
+        var seed = SeedCustomerAndTests();
+        var from = new { DateFrom = DateTime.Now.AddMinutes(-1), DateTo = DateTime.Now.AddDays(1) };
+        var before = Post<int>("/Visit/GetCurrntVisitCounts", from);
+        CreateVisit(seed, branch: 1);
+        CreateVisit(seed, branch: 2);
+        Assert.Equal(before + 1, Post<int>("/Visit/GetCurrntVisitCounts", from));
+        using var db = api.Db();
+        Assert.Equal(before + 1, db.REQs.Count(r => r.DOCDATE > from.DateFrom && r.PID == 1));
     }
 }
