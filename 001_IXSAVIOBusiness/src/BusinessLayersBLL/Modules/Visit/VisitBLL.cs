@@ -5,7 +5,6 @@ using IXSAVIO.Business.BusinessLayersBLL;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
