@@ -60,7 +60,7 @@ namespace IXSAVIO.Business
             Services.AddScoped<ICustomerBLL, BusinessLayersBLL.Modules.Customer.CustomerBLL>(); 
             #endregion
             #region Visit
-            //WAIT#6 Services.AddScoped<IVisitBLL, VisitBLL>(); 
+            Services.AddScoped<IVisitBLL, VisitBLL>(); 
             #endregion
             #region Monitors
             Services.AddScoped<IStatisticsBLL, StatisticsBLL>(); 
