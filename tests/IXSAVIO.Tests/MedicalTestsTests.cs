@@ -238,7 +238,7 @@ public class MedicalTestsTests(ApiFixture api)
     {
         var main = MainPriceList();
         var testId = CreateTest(Unique("Ca "), Unique("CA"), 80m);
-        decimal MainPrice(MELMEBEXContext db, int test) => db.PricesDetails.Single(x => x.docid == main && x.TestId == test).netvalue.Value;
+        decimal? MainPrice(MELMEBEXContext db, int test) => db.PricesDetails.Single(x => x.docid == main && x.TestId == test).netvalue;
 
         var name = Unique("Insurance ");
         Assert.True(Post<bool>("/PriceLists/CreatePriceList", new CreatePriceListRequest { PriceListName = name, AddSubt = 1, Value = 10 }));
@@ -271,7 +271,7 @@ public class MedicalTestsTests(ApiFixture api)
         using (var db = api.Db())
         {
             Assert.Equal(96m, db.PricesDetails.Single(x => x.docid == id && x.TestId == testId).netvalue);
-            Assert.All(db.PricesDetails.Where(x => x.docid == id).ToList(), p => Assert.Equal(Math.Round(MainPrice(db, p.TestId) * 1.2m, 2), p.netvalue));
+            Assert.All(db.PricesDetails.Where(x => x.docid == id).ToList(), p => Assert.Equal(MainPrice(db, p.TestId) is decimal m ? Math.Round(m * 1.2m, 2) : null, p.netvalue));
         }
 
         var reset = Get<List<KO_UpdatePriceListByMainPriceList_Result>>($"/PriceLists/UpdatePriceListByMainPriceList?selectedPriceList={id}");

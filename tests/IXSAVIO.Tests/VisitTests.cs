@@ -39,7 +39,7 @@ public class VisitTests(ApiFixture api)
         DoctorId = doctorId,
         DeelId = deelId,
         RegisterFromBranchId = branch,
-        RegisterFromDrawerId = 7,
+        RegisterFromDrawerId = 8,
         PriceListId = seed.PriceListId,
         CustomerCode = seed.CustomerCode,
         VisitComment = "first comment",
@@ -108,7 +108,7 @@ public class VisitTests(ApiFixture api)
             Assert.Single(db.VisitDisountDetails.Where(d => d.VisitId == visitId));
             var casher = db.CASHERS.Single(c => c.VISIID == visitId);
             Assert.Equal(80, casher.THEVALUE);
-            Assert.Equal(7, casher.DrawerID);
+            Assert.Equal(8, casher.DrawerID);
         }
 
         var update = NewVisit(seed, paid: 40, tests: [seed.TestA]);
