@@ -613,36 +613,11 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
         /// </summary>
         public async Task<List<ResultWithCashLaterResponse>> MarkWhatsApp(MarkWhatsAppParameters model)
         {
-            List<ResultWithCashLaterResponse> res = new List<ResultWithCashLaterResponse>();
+            var results = new WhatsappBLL(BaseLabID).WhatsApp(model);
             using (var DB = new MELMEBEXContext(conString))
             {
-                var reqs = DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToList();
-                reqs.ForEach(req =>
-                {
-                    string result;
-                    if (req.Quest7 != true) result = "Not Print";
-                    else if (!model.WhatsappCheck)
-                    {
-                        if (req.WhatsApp_by == model.WhatsAppBy)
-                        {
-                            req.WhatsApp_by = null;
-                            req.WhatsApp_At = null;
-                            result = "UnWhatsappSuccess";
-                        }
-                        else result = "YouAreNotUserThatCreateTheAction";
-                    }
-                    else if (!model.EvenifLaterCash && req.LATER > 0.0) result = "HaveLater:" + Convert.ToString(req.LATER);
-                    else if (req.WhatsApp_by == null)
-                    {
-                        req.WhatsApp_by = model.WhatsAppBy;
-                        req.WhatsApp_At = model.ClientDateTime;
-                        result = "WhatsappSuccess";
-                    }
-                    else result = "YouAreNotUserThatCreateTheAction";
-                    res.Add(CashLaterResponse(req, result));
-                });
-                await DB.SaveChangesAsync();
-                return res;
+                var reqs = await DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToListAsync();
+                return results.Select(x => CashLaterResponse(reqs.Single(r => r.DOCID == x.VisitId), x.Result)).ToList();
             }
         }
         private ResultWithCashLaterResponse CashLaterResponse(REQ req, string result)
