@@ -31,7 +31,7 @@ namespace IXSAVIO.Business
             #region Lookups
             Services.AddScoped<IAccountantPaymentCategoryBLL,AccountantPaymentCategoryBLL>();
             Services.AddScoped<IAccountantPaymentBLL,AccountantPaymentBLL>();
-            //WAIT#9 Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
+            Services.AddScoped<IDoctorsBLL, DoctorsBLL>();
             Services.AddScoped<IPermissionsBLL, PermissionsBLL>();
             Services.AddScoped<IUserPermissionsBLL, UserPermissionsBLL>();
             Services.AddScoped<IUserBLL, UserBLL>(); 
@@ -50,7 +50,7 @@ namespace IXSAVIO.Business
             #endregion
             #region Visit
             Services.AddScoped<IOperationEventBLL, OperationEventBLL>();
-            //WAIT#9 Services.AddScoped<IReportsBLL, ReportsBLL>();
+            Services.AddScoped<IReportsBLL, ReportsBLL>();
             #endregion
             #region Secuirty
             Services.AddScoped<IProfileBLL, ProfileBLL>();

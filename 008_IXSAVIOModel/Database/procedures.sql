@@ -316,6 +316,81 @@ $$;
 
 -- ===== Doctors and reports (#9) =====
 
+-- KO_GetDoctorStartWith @DoctorName, @SearchMode: the doctors whose name starts with the text (search mode 1: has it
+-- anywhere), with their number of visits and their rank (Range) by that number among the doctors found.
+DROP FUNCTION IF EXISTS ko_getdoctorstartwith(text, integer);
+CREATE FUNCTION ko_getdoctorstartwith(doctorname text, searchmode integer)
+RETURNS TABLE (doctorid integer, doctorname text, telephone text, visitcount integer, "range" integer)
+LANGUAGE sql STABLE AS $$
+    SELECT d.doctorid, d.doctorname, d.telephone, v.visitcount, (rank() OVER (ORDER BY v.visitcount DESC))::integer
+    FROM doctors d
+    CROSS JOIN LATERAL (SELECT count(*)::integer AS visitcount FROM req r WHERE r.doctorid = d.doctorid) AS v
+    WHERE CASE WHEN ko_getdoctorstartwith.searchmode = 1
+               THEN strpos(d.doctorname, ko_getdoctorstartwith.doctorname) > 0
+               ELSE starts_with(d.doctorname, ko_getdoctorstartwith.doctorname) END
+    ORDER BY v.visitcount DESC, d.doctorname
+$$;
+
+-- KO_GetLastVisitsForDoctor @DoctorId: the doctor's 20 latest visits, newest first, with their tests.
+DROP FUNCTION IF EXISTS ko_getlastvisitsfordoctor(integer);
+CREATE FUNCTION ko_getlastvisitsfordoctor(doctorid integer)
+RETURNS TABLE (docid text, docdate timestamp, custcode text, custname text, tests text, thetotal double precision)
+LANGUAGE sql STABLE AS $$
+    SELECT r.docid, r.docdate, r.custcode, coalesce(c.custname, r.custname), ak_visittests(r.docid), r.thetotal
+    FROM req r LEFT JOIN customers c ON c.custcode = r.custcode
+    WHERE r.doctorid = ko_getlastvisitsfordoctor.doctorid
+    ORDER BY r.docdate DESC, r.docid DESC
+    LIMIT 20
+$$;
+
+-- AK_GetDoctorStatistics @DoctorId, @DateFrom, @DateTo: for each day of the range with visits of the doctor (label
+-- yyyy-MM-dd), the number of visits (type 100) and their total (type 1).
+DROP FUNCTION IF EXISTS ak_getdoctorstatistics(integer, timestamp, timestamp);
+CREATE FUNCTION ak_getdoctorstatistics(doctorid integer, datefrom timestamp, dateto timestamp)
+RETURNS TABLE (textlabel text, typecode integer, total integer)
+LANGUAGE sql STABLE AS $$
+    SELECT g.day, x.typecode, x.total
+    FROM (SELECT to_char(r.docdate, 'YYYY-MM-DD') AS day, count(*)::integer AS visits,
+                 round(coalesce(sum(r.thetotal), 0))::integer AS amount
+          FROM req r
+          WHERE r.doctorid = ak_getdoctorstatistics.doctorid
+            AND r.docdate::date BETWEEN ak_getdoctorstatistics.datefrom::date AND ak_getdoctorstatistics.dateto::date
+          GROUP BY 1) AS g
+    CROSS JOIN LATERAL (VALUES (100, g.visits), (1, g.amount)) AS x(typecode, total)
+    ORDER BY 1, 2 DESC
+$$;
+
+-- KHA_GetAllVisitsByDeelIDInRange @DeelId, @DateFrom, @DateTo: the deal's visits of those days, with the customer,
+-- the doctor, the tests and what the deal and the customer pay.
+DROP FUNCTION IF EXISTS kha_getallvisitsbydeelidinrange(integer, timestamp, timestamp);
+CREATE FUNCTION kha_getallvisitsbydeelidinrange(deelid integer, datefrom timestamp, dateto timestamp)
+RETURNS TABLE (docid text, dayserial integer, docdate timestamp, custcode text, custname text, doctorname text,
+               tests text, thetotal double precision, deelamount double precision, custamount double precision)
+LANGUAGE sql STABLE AS $$
+    SELECT r.docid, r.dayserial, r.docdate, r.custcode, coalesce(c.custname, r.custname), d.doctorname,
+           ak_visittests(r.docid), r.thetotal, r.deelamount, r.custamount
+    FROM req r
+    LEFT JOIN customers c ON c.custcode = r.custcode
+    LEFT JOIN doctors d ON d.doctorid = r.doctorid
+    WHERE r.deelid = kha_getallvisitsbydeelidinrange.deelid
+      AND r.docdate::date BETWEEN kha_getallvisitsbydeelidinrange.datefrom::date
+                              AND kha_getallvisitsbydeelidinrange.dateto::date
+    ORDER BY r.docdate, r.dayserial
+$$;
+
+-- KO_GetPatientResultByDocidAndTestCode @docid, @testcode: the visit's result of that test (slots R1 to R30 and the
+-- comments), with the test's name.
+DROP FUNCTION IF EXISTS ko_getpatientresultbydocidandtestcode(text, integer);
+CREATE FUNCTION ko_getpatientresultbydocidandtestcode(docid text, testcode integer)
+RETURNS TABLE (docid text, testcode integer, testname text, r1 text, r2 text, r3 text, r4 text, r5 text, r6 text, r7 text, r8 text, r9 text, r10 text, r11 text, r12 text, r13 text, r14 text, r15 text,
+               r16 text, r17 text, r18 text, r19 text, r20 text, r21 text, r22 text, r23 text, r24 text, r25 text, r26 text, r27 text, r28 text, r29 text, r30 text, comment1 text, comment2 text, comment3 text)
+LANGUAGE sql STABLE AS $$
+    SELECT p.docid, p.testcode, t.testname, p.r1, p.r2, p.r3, p.r4, p.r5, p.r6, p.r7, p.r8, p.r9, p.r10, p.r11, p.r12, p.r13, p.r14, p.r15,
+           p.r16, p.r17, p.r18, p.r19, p.r20, p.r21, p.r22, p.r23, p.r24, p.r25, p.r26, p.r27, p.r28, p.r29, p.r30, p.comment1, p.comment2, p.comment3
+    FROM patientresult p LEFT JOIN tests t ON t.testcode = p.testcode
+    WHERE p.docid = ko_getpatientresultbydocidandtestcode.docid
+      AND p.testcode = ko_getpatientresultbydocidandtestcode.testcode
+$$;
 
 
 -- ===== Users, permissions, profile and chat users (#10) =====

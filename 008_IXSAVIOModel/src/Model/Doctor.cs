@@ -11,6 +11,7 @@ namespace IXSAVIO.Model.Model
         [Key]
         public int DoctorID { get; set; }
         public string DoctorName { get; set; }
+        public string Telephone { get; set; }
         public DateTime created_at { get; set; }
         public int Created_by { get; set; }
     }

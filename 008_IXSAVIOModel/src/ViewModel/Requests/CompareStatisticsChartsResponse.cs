@@ -6,7 +6,7 @@ namespace IXSAVIO.Model.ViewModel.Requests
 {
     public class CompareStatisticsChartsResponse
     {
-        public List<string> Labels { get; set; }
-        public List<ChartDataSet> DataSets { get; set; }
+        public List<string> Labels { get; set; } = new List<string>();
+        public List<ChartDataSet> DataSets { get; set; } = new List<ChartDataSet>();
     }
 }

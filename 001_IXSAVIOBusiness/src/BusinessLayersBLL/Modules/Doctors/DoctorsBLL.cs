@@ -1,3 +1,6 @@
+using IXSAVIO.Business.ExcelExporter.NPOI;
+using IXSAVIO.Excel.Services;
+using IXSAVIO.Excel.Utils;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Modules.Doctors;
 using IXSAVIO.Model.ViewModel.Requests;
@@ -26,10 +29,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
             return await Task.Run(()=> db.KO_GetLastVisitsForDoctor(DoctorId));
         }
 
-        public async Task<List<KO_GetDoctorStartWith_Result>> GetDoctorByNameStartWith(string DoctorName)
+        public async Task<List<KO_GetDoctorStartWith_Result>> GetDoctorByNameStartWith(string DoctorName, int SearchMode)
         {
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
-            return await Task.Run(()=>DB.KO_GetDoctorStartWith(DoctorName));
+            return await Task.Run(()=>DB.KO_GetDoctorStartWith(DoctorName, SearchMode));
         }
 
         public async Task<List<DoctorNameIDResponse>> GetDoctorByName(string DoctorName)
@@ -42,6 +45,28 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
                     DoctorName = x.DoctorName,
                     DoctorID = x.DoctorID
                 }).ToListAsync();
+        }
+
+        public async Task<FileDto> GetDoctorByNameForExcel(string DoctorName)
+        {
+            var rows = await GetDoctorByName(DoctorName);
+            var bytes = new ExcelService().ExportFile(new List<ExportInfo<DoctorNameIDResponse>>
+            {
+                new ExportInfo<DoctorNameIDResponse>
+                {
+                    ExcelVersion = ExcelVersions.xlsx,
+                    SheetName = "Doctors",
+                    HeaderRowIndex = 0,
+                    IsRightToLeft = true,
+                    DataList = rows,
+                    Columns = new List<ExcelColumn>
+                    {
+                        new ExcelColumn { ObjectPropertyName = nameof(DoctorNameIDResponse.DoctorID), ColumnTitle = "DoctorID", ColumnIndex = 0, ColumnType = ExcelColumnTypes.Int },
+                        new ExcelColumn { ObjectPropertyName = nameof(DoctorNameIDResponse.DoctorName), ColumnTitle = "DoctorName", ColumnIndex = 1, ColumnType = ExcelColumnTypes.String },
+                    }
+                }
+            });
+            return new FileDto("Doctors.xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", bytes);
         }
 
         /// <summary>
@@ -62,6 +87,30 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
             return new UpdateDoctorResponse(model.DoctorId, oldDoctorName, model.NewDoctorName);
         }
 
+        public async Task<CreateDoctorResponse> CreateDoctorName(CreateDoctorRequest model, int UserId)
+        {
+            using MELMEBEXContext DB = new MELMEBEXContext(conString);
+            Doctor doc = new Doctor { DoctorName = model.NewDoctorName, created_at = DateTime.Now, Created_by = UserId };
+            DB.Doctors.Add(doc);
+            await DB.SaveChangesAsync();
+            return new CreateDoctorResponse(doc.DoctorID, doc.DoctorName);
+        }
+
+        /// <summary>
+        /// Same convention as UpdateDoctorName: an empty ("Failed") response when the ID doesn't exist.
+        /// </summary>
+        public async Task<UpdateDoctorTelephoneResponse> UpdateDoctorTelePhone(UpdateDoctorTelephoneParameters model, int UserId)
+        {
+            using MELMEBEXContext DB = new MELMEBEXContext(conString);
+            Doctor doc = DB.Doctors.FirstOrDefault(x => x.DoctorID == model.DoctorId);
+            if (doc == null)
+            {
+                return new UpdateDoctorTelephoneResponse();
+            }
+            doc.Telephone = model.TelephoneNumber;
+            await DB.SaveChangesAsync();
+            return new UpdateDoctorTelephoneResponse(model.DoctorId, model.TelephoneNumber);
+        }
        
         public async Task<CompareStatisticsChartsResponse> GetDoctorStatistics(DateRangeWithDoctor model)
         {

@@ -1,3 +1,4 @@
+using IXSAVIO.Business.ExcelExporter.NPOI;
 using IXSAVIO.Model.Model;
 using IXSAVIO.Model.ViewModel.Modules.Doctors;
 using IXSAVIO.Model.ViewModel.Requests;
@@ -12,9 +13,12 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
     public interface IDoctorsBLL
     {
         Task<List<KO_GetLastVisitsForDoctor_Result>> GetLastVisitsForDoctor(int DoctorId);
-        Task<List<KO_GetDoctorStartWith_Result>> GetDoctorByNameStartWith(string DoctorName);
+        Task<List<KO_GetDoctorStartWith_Result>> GetDoctorByNameStartWith(string DoctorName, int SearchMode);
         Task<List<DoctorNameIDResponse>> GetDoctorByName(string DoctorName);
+        Task<FileDto> GetDoctorByNameForExcel(string DoctorName);
         Task<UpdateDoctorResponse> UpdateDoctorName(UpdateDoctorRequest model);
+        Task<CreateDoctorResponse> CreateDoctorName(CreateDoctorRequest model, int UserId);
+        Task<UpdateDoctorTelephoneResponse> UpdateDoctorTelePhone(UpdateDoctorTelephoneParameters model, int UserId);
         Task<CompareStatisticsChartsResponse> GetDoctorStatistics(DateRangeWithDoctor model);
     }
 }
