@@ -252,7 +252,7 @@ namespace IXSAVIO.Business
             }
         }
 
-        private int CalcDaySerial(int pid, int daySerialFromDB)
+        internal static int CalcDaySerial(int pid, int daySerialFromDB)
         {
             if (daySerialFromDB == 1)
             {

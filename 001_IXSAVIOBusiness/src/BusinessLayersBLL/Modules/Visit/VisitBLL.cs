@@ -213,7 +213,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                     DOCID = model.CreateVisitDateTime.ToString("yy") + model.RegisterFromBranchId.ToString("00") + x.ToString("00000"),
                     TID = "0",
                     SampleNo = long.Parse("1" + x.ToString()),
-                    DaySerial = CalcDaySerial(model.RegisterFromBranchId, y),
+                    DaySerial = ReqBLL.CalcDaySerial(model.RegisterFromBranchId, y),
                     DOCDATE = model.CreateVisitDateTime,
                     DOCTIME = model.CreateVisitDateTime.ToString("HH:mm"),
                     DELVDATE = model.CreateVisitDateTime,
@@ -466,46 +466,6 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                 MODIFY_BY = userId
             });
         }
-        private int CalcDaySerial(int pid, int daySerialFromDB)
-        {
-            if (daySerialFromDB == 1)
-            {
-                if (pid == 1)
-                    return daySerialFromDB;
-                else
-                {
-                    var temp = pid + "00" + daySerialFromDB;
-                    var tempd = Convert.ToInt32(temp);
-                    return tempd;
-                }
-            }
-
-            else
-            {
-                var tmp = Convert.ToString(daySerialFromDB);
-                if (tmp.Length > 3)
-                {
-                    string tmp2 = Convert.ToString(daySerialFromDB).Substring(1, 3);
-                    var serial = Convert.ToInt32(tmp2);
-                    var zero = "";
-                    if (serial.ToString().Length == 1)
-                        zero = "00";
-                    else if (serial.ToString().Length == 2)
-                        zero = "0";
-                    else if (serial.ToString().Length == 3)
-                        zero = "";
-                    var tmp3 = tmp.Substring(0, 1) + zero + Convert.ToString(serial);
-
-                    return Convert.ToInt32(tmp3);
-                }
-                else
-                {
-                    int x = Convert.ToInt32(tmp);
-                    string stringNumber = Convert.ToString(x);
-                    return Convert.ToInt32(stringNumber);
-                }
-            }
-        }
         public async Task<List<KO_GetReceiptByVisitId>> GetReceiptByVisitId(string visitId)
         {
             using MELMEBEXContext db = new MELMEBEXContext(conString);
@@ -521,51 +481,22 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             using MELMEBEXContext db = new MELMEBEXContext(conString);
             return await db.KO_GetCommentsLogsForVisit(visitId);
         }
-        public async Task<List<ResultWithVisitIdResponse>> MarkFollowUp(FollowUpRequestParameters model)
+        public Task<List<ResultWithVisitIdResponse>> MarkFollowUp(FollowUpRequestParameters model) => UpdateEachVisit(model.VisitsId, req =>
         {
-            List<ResultWithVisitIdResponse> res = new List<ResultWithVisitIdResponse>();
+            req.FollowUpResult = model.FollowUpCheck ? model.FollowUpResult : null;
+            req.FollowUp_by = model.FollowUpCheck ? model.UserId : null;
+            req.FollowUp_At = model.FollowUpCheck ? model.ClientDate : null;
+        });
+        public Task<List<ResultWithVisitIdResponse>> UpdateFollowUpComment(FollowUpCommentRequestParameters model) => UpdateEachVisit(model.VisitsId, req => req.FollowComment = model.FollowComment);
+        public Task<List<ResultWithVisitIdResponse>> UpdateProthComment(ProthCommentRequestParameters model) => UpdateEachVisit(model.VisitsId, req => req.ProthComment = model.ProthComment);
+        private async Task<List<ResultWithVisitIdResponse>> UpdateEachVisit(List<string> visitsId, Action<REQ> change)
+        {
             using (var DB = new MELMEBEXContext(conString))
             {
-                var reqs = DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToList();
-                reqs.ForEach(req =>
-                {
-                    req.FollowUpResult = model.FollowUpCheck ? model.FollowUpResult : null;
-                    req.FollowUp_by = model.FollowUpCheck ? model.UserId : null;
-                    req.FollowUp_At = model.FollowUpCheck ? model.ClientDate : null;
-                    res.Add(new ResultWithVisitIdResponse(req.DOCID, "success"));
-                });
+                var reqs = DB.REQs.Where(r => visitsId.Contains(r.DOCID)).ToList();
+                reqs.ForEach(change);
                 await DB.SaveChangesAsync();
-                return res;
-            }
-        }
-        public async Task<List<ResultWithVisitIdResponse>> UpdateFollowUpComment(FollowUpCommentRequestParameters model)
-        {
-            List<ResultWithVisitIdResponse> res = new List<ResultWithVisitIdResponse>();
-            using (var DB = new MELMEBEXContext(conString))
-            {
-                var reqs = DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToList();
-                reqs.ForEach(req =>
-                {
-                    req.FollowComment = model.FollowComment;
-                    res.Add(new ResultWithVisitIdResponse(req.DOCID, "success"));
-                });
-                await DB.SaveChangesAsync();
-                return res;
-            }
-        }
-        public async Task<List<ResultWithVisitIdResponse>> UpdateProthComment(ProthCommentRequestParameters model)
-        {
-            List<ResultWithVisitIdResponse> res = new List<ResultWithVisitIdResponse>();
-            using (var DB = new MELMEBEXContext(conString))
-            {
-                var reqs = DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToList();
-                reqs.ForEach(req =>
-                {
-                    req.ProthComment = model.ProthComment;
-                    res.Add(new ResultWithVisitIdResponse(req.DOCID, "success"));
-                });
-                await DB.SaveChangesAsync();
-                return res;
+                return reqs.Select(req => new ResultWithVisitIdResponse(req.DOCID, "success")).ToList();
             }
         }
         /// <summary>
