@@ -306,16 +306,17 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- KO_GetPriceForTestsByListOfTestCode @DealIds, @ListOfTestCode (one-column tables): each test's price for each deal,
--- a deal being priced by the price list of its docid.
+-- in the deal's price list.
 DROP FUNCTION IF EXISTS ko_getpricefortestsbylistoftestcode(text[], text[]);
 CREATE FUNCTION ko_getpricefortestsbylistoftestcode(dealids text[], listoftestcode text[])
 RETURNS TABLE (deelid integer, testcode integer, price numeric)
 LANGUAGE sql STABLE AS $$
-    SELECT d.docid, d.testcode, d.netvalue
-    FROM prices_det d
-    WHERE d.docid::text = ANY (ko_getpricefortestsbylistoftestcode.dealids)
+    SELECT dl.docid, d.testcode, d.netvalue
+    FROM deels dl
+    JOIN prices_det d ON d.docid = dl.priceid
+    WHERE dl.docid::text = ANY (ko_getpricefortestsbylistoftestcode.dealids)
       AND d.testcode::text = ANY (ko_getpricefortestsbylistoftestcode.listoftestcode)
-    ORDER BY d.docid, d.testcode
+    ORDER BY dl.docid, d.testcode
 $$;
 
 -- KO_GetListOfPriceLists @isActive: the price lists (all when isActive is null) with the number of tests priced.

@@ -151,9 +151,15 @@ public class MedicalTestsTests(ApiFixture api)
         Assert.Equal(new[] { 40m, 15m }, prices.OrderBy(x => x.TestCode).Select(x => x.Price.Value));
         Assert.All(prices, x => Assert.Equal(main, x.PriceListID));
 
+        var deal = new Deel { docname = Unique("Deal "), PriceID = main };
+        using (var db = api.Db())
+        {
+            db.Deels.Add(deal);
+            db.SaveChanges();
+        }
         var byDeal = Post<List<KO_GetPriceForTestsByListOfTestCode_Result>>("/MedicalTests/GetPriceForTestsByListOfTestCodeByDeelIds",
-            new GetPriceForTestsByListOfTestCodeDealIdsRequest { TestCodes = new List<int> { second }, DealIds = new List<int> { main } });
-        Assert.Equal((main, second, 15m), byDeal.Select(x => (x.DeelID, x.TestCode, x.Price.Value)).Single());
+            new GetPriceForTestsByListOfTestCodeDealIdsRequest { TestCodes = new List<int> { second }, DealIds = new List<int> { deal.docid } });
+        Assert.Equal((deal.docid, second, 15m), byDeal.Select(x => (x.DeelID, x.TestCode, x.Price.Value)).Single());
     }
 
     [Fact]
