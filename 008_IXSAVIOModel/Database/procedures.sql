@@ -436,8 +436,9 @@ $$;
 
 -- AK_Whatsapp @BranchIds, @Params (one row of filters): the visits of those branches and that range; each filter
 -- left NULL applies no condition, TRUE keeps the visits that have it and FALSE those that don't: IsPrinted (Quest7),
--- IsWhatsapp (sent by WhatsApp), WithDeel (a deal), WithLater (an amount left to pay). WithAllHomeVisits,
--- WithWhatsAppCustomers and IncludeUrgent have no column in the lab's tables and apply no condition.
+-- IsWhatsapp (sent by WhatsApp), WithDeel (a deal), WithLater (an amount left to pay), WithWhatsAppCustomers (the
+-- customer is marked as a WhatsApp customer). WithAllHomeVisits and IncludeUrgent have no column in the lab's tables
+-- and apply no condition.
 DROP FUNCTION IF EXISTS ak_whatsapp(text[], jsonb);
 CREATE FUNCTION ak_whatsapp(branchids text[], params jsonb)
 RETURNS TABLE (dayserial integer, customername text, filecode text, comment text, visitid text, customerid text,
@@ -456,6 +457,7 @@ LANGUAGE sql STABLE AS $$
       AND (p.iswhatsapp IS NULL OR (r.whatsapp_by IS NOT NULL) = p.iswhatsapp)
       AND (p.withdeel IS NULL OR (coalesce(r.deelid, 0) <> 0) = p.withdeel)
       AND (p.withlater IS NULL OR (coalesce(r.later, 0) > 0) = p.withlater)
+      AND (p.withwhatsappcustomers IS NULL OR coalesce(c.iswhatsappcustomer, false) = p.withwhatsappcustomers)
     ORDER BY r.docdate, r.dayserial
 $$;
 
