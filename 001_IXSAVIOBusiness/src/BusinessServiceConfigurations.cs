@@ -61,6 +61,7 @@ namespace IXSAVIO.Business
             #endregion
             #region Visit
             Services.AddScoped<IVisitBLL, VisitBLL>(); 
+            Services.AddScoped<IHomeVisitBLL, HomeVisitBLL>();
             #endregion
             #region Monitors
             Services.AddScoped<IStatisticsBLL, StatisticsBLL>(); 

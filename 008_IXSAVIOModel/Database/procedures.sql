@@ -548,7 +548,33 @@ $$;
 
 -- ===== Home visits (#12) =====
 
-
+-- KO_GetAllHomeVisitRequest: the waiting home visit requests (not yet converted into a visit), soonest agreed date
+-- first, with their customer, doctor, deel and creating user; Tests holds the test names, TestIDS the stored codes.
+DROP FUNCTION IF EXISTS ko_getallhomevisitrequest();
+CREATE FUNCTION ko_getallhomevisitrequest()
+RETURNS TABLE (homevisitrequestid integer, customercode text, customername text, customeraddress text,
+    customermobile text, requestcomment text, doctorname text, doctorid integer, visitdeelname text,
+    visitdeelid integer, customertelephone text, usernamearabic text, tests text, testids text, medecinobjec text,
+    customer text, total double precision, afterdealdiscount double precision, homevisitfees double precision,
+    needtopaied double precision, visitagreeddate timestamp, createddate timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT h.customerhomevistrequestid, h.customercode, c.custname, c.custadd, c.custmob, h.requestcomment,
+        doc.doctorname, h.doctorid, deel.docname, h.deelid, c.custtel, u.userfname,
+        (SELECT string_agg(t.testname, ', ' ORDER BY x.n)
+         FROM unnest(string_to_array(h.tests, ',')) WITH ORDINALITY AS x(code, n)
+         JOIN tests t ON t.testcode::text = trim(x.code)),
+        h.tests, h.medecinobjec,
+        (SELECT json_build_object('CustomerCode', c.custcode, 'CustomerName', c.custname, 'CustomerNameEn', c.ename,
+            'CustomerMobile', c.custmob, 'CustomerBirthDate', c.custbirth, 'Card', c.card)::text),
+        h.total, h.afterdealdiscount, h.homevisitfees, h.needtopaied, h.visitagreeddate, h.createddate
+    FROM customerhomevistrequest h
+    LEFT JOIN customers c ON c.custcode = h.customercode
+    LEFT JOIN doctors doc ON doc.doctorid = h.doctorid
+    LEFT JOIN deels deel ON deel.docid = h.deelid
+    LEFT JOIN users u ON u.userid = h.createdby
+    WHERE h.visitid IS NULL
+    ORDER BY h.visitagreeddate, h.customerhomevistrequestid
+$$;
 
 -- ===== Hubs and Telegram (#13) =====
 

@@ -10,6 +10,6 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Logging
     /// </summary>
     public interface ILoggingBLL
     {
-        Task SaveOperationLog<T, G>(int? CreatedBy, LogFullDescription<G> FullDesc, DateTime ClientDate, T ObjectsDetails) where G : class;
+        Task SaveOperationLog<T, G>(int? userId, LogFullDescription<G> dataLog, DateTime entryDate, T model) where G : class;
     }
 }
