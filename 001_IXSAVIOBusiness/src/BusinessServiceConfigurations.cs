@@ -6,7 +6,7 @@ using IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Secuirty;
-//WAIT#11 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
+using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.WhatsApp;
 using IXSAVIO.Business.Helper;
@@ -72,8 +72,8 @@ namespace IXSAVIO.Business
             Services.AddScoped<ILaterCatchBLL, LaterCatchBLL>(); 
             #endregion
             #region Search
-            //WAIT#11 Services.AddScoped<ISearchServices, SearchServices>(); 
-            //WAIT#11 Services.AddScoped<IOpenCustomerFile, OpenCustomerFile>(); 
+            Services.AddScoped<ISearchServices, SearchServices>(); 
+            Services.AddScoped<IOpenCustomerFile, OpenCustomerFile>(); 
             #endregion
             #region Lookups
             Services.AddScoped<ILookUpsBLL<Membership>, LookUpsBLL<Membership>>();

@@ -619,6 +619,47 @@ $$;
 
 -- ===== Search (#11) =====
 
+-- KO_GetRequestData @dateFrom, @dateTo, @Dayserial: the visit of that day serial registered in the range (a quick code
+-- names a visit by its day serial and day): its code, customer name and customer code.
+DROP FUNCTION IF EXISTS ko_getrequestdata(timestamp, timestamp, integer);
+CREATE FUNCTION ko_getrequestdata(datefrom timestamp, dateto timestamp, dayserial integer)
+RETURNS TABLE (docid text, custname text, custcode text)
+LANGUAGE sql STABLE AS $$
+    SELECT r.docid, r.custname, r.custcode
+    FROM req r
+    WHERE r.docdate BETWEEN ko_getrequestdata.datefrom AND ko_getrequestdata.dateto
+      AND r.dayserial = ko_getrequestdata.dayserial
+    ORDER BY r.docdate DESC
+$$;
+
+-- AK_GetLastSearchsForUser @UserID: the user's last 20 searches (the operation logs of the quick code page's QuickCode
+-- entries, whose details are the request), newest first, each code and search type once.
+DROP FUNCTION IF EXISTS ak_getlastsearchsforuser(integer);
+CREATE FUNCTION ak_getlastsearchsforuser(userid integer)
+RETURNS TABLE (quiccodestring text, searchtype integer, createdat timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT s.quiccodestring, s.searchtype, s.createdat
+    FROM (SELECT DISTINCT ON (1, 2) o.objectdetails::jsonb ->> 'QuicCodeString' AS quiccodestring,
+              (o.objectdetails::jsonb ->> 'SearchType')::integer AS searchtype, o.createdat
+          FROM operationlog o
+          WHERE o.createdby = ak_getlastsearchsforuser.userid AND o.fulldesctiption LIKE '{"PageId":14,"DataType":47,%'
+          ORDER BY 1, 2, o.createdat DESC) AS s
+    ORDER BY s.createdat DESC
+    LIMIT 20
+$$;
+
+-- AK_GetTestByName @testname: the active tests with the text in their name or shortcut name.
+DROP FUNCTION IF EXISTS ak_gettestbyname(text);
+CREATE FUNCTION ak_gettestbyname(testname text)
+RETURNS TABLE (testcode integer, testname text, testcap text)
+LANGUAGE sql STABLE AS $$
+    SELECT t.testcode, t.testname, t.testcap
+    FROM tests t
+    WHERE t.isactive
+      AND (t.testname ILIKE '%' || ak_gettestbyname.testname || '%' OR t.testcap ILIKE '%' || ak_gettestbyname.testname || '%')
+    ORDER BY t.testname, t.testcode
+$$;
+
 
 
 -- ===== Home visits (#12) =====

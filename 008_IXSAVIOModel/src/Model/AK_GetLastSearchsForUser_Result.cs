@@ -6,4 +6,7 @@ namespace IXSAVIO.Model.Model;
 [Keyless]
 public class AK_GetLastSearchsForUser_Result
 {
+    public string QuicCodeString { get; set; }
+    public int SearchType { get; set; }
+    public DateTime? CreatedAt { get; set; }
 }

@@ -6,4 +6,7 @@ namespace IXSAVIO.Model.Model;
 [Keyless]
 public class AK_GetTestByName_Result
 {
+    public int TestCode { get; set; }
+    public string TestName { get; set; }
+    public string TestCap { get; set; }
 }

@@ -40,5 +40,6 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
         Task<List<KO_GetCommentsLogsForVisit_Result>> GetCommentsLogsForVisit(string visitId);
         Task<List<ResultWithVisitIdResponse>> MarkReview(ReviewParameter model);
         Task<List<ResultWithCashLaterResponse>> MarkWhatsApp(MarkWhatsAppParameters model);
+        string Deliverd(int userid, string docid, System.DateTime clientDate, bool doLater = true);
     }
 }

@@ -609,6 +609,13 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             }
         }
         /// <summary>
+        /// One visit delivered by its code (the quick code's '/'): the old ReqBLL.Deliverd.
+        /// </summary>
+        public string Deliverd(int userid, string docid, DateTime clientDate, bool doLater = true)
+        {
+            return new ReqBLL(BaseLabID).Deliverd(userid, docid, clientDate, doLater);
+        }
+        /// <summary>
         /// WhatsappBLL.WhatsApp(MarkWhatsAppParameters) with the visit's amount left to pay in the answer.
         /// </summary>
         public async Task<List<ResultWithCashLaterResponse>> MarkWhatsApp(MarkWhatsAppParameters model)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using AutoMapper;
 using IXSAVIO.App.Controllers;
-using IXSAVIO.Business.BusinessLayersBLL.Modules.ExcelExporter;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Logging;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Logger.Helper;
