@@ -167,7 +167,7 @@ LANGUAGE sql STABLE AS $$
          FROM (SELECT o.docid, o.dayserial, o.docdate FROM req o
                WHERE o.custcode = r.custcode AND o.docid <> r.docid ORDER BY o.docdate DESC LIMIT 3) l),
         r.comment, r.quest1, r.quest2, r.quest3, r.prothcomment, r.testcount,
-        doc.doctorname, NULL, r.doctorid, deel.docname, r.deelid, r.followupresult, r.pid, NULL, NULL::integer, NULL,
+        doc.doctorname, doc.telephone, r.doctorid, deel.docname, r.deelid, r.followupresult, r.pid, NULL, NULL::integer, r.a44,
         u1.username, r.followcomment, u2.username, u3.username, u4.username, u5.username, u6.username, u7.username,
         u8.username, u9.username, u10.username, u11.username,
         u1.userfname, u2.userfname, u3.userfname, u4.userfname, u5.userfname, u6.userfname, u7.userfname,
@@ -222,7 +222,7 @@ RETURNS TABLE (visitid text, dayserial integer, customercode text, customername 
     visitlater double precision, usercreatedby text)
 LANGUAGE sql STABLE AS $$
     SELECT r.docid, r.dayserial, r.custcode, r.custname, to_char(r.docdate, 'YYYY-MM-DD HH24:MI:SS'),
-        d.testcode, t.testname, p.testprice, r.thetotal, r.discvalue, r.others, r.paied, r.later, u.username
+        d.testcode, t.testname, p.netvalue::float8, r.thetotal, r.discvalue, r.others, r.paied, r.later, u.username
     FROM req r
     JOIN reqdet d ON d.docid = r.docid
     LEFT JOIN tests t ON t.testcode = d.testcode
@@ -437,8 +437,8 @@ $$;
 -- AK_Whatsapp @BranchIds, @Params (one row of filters): the visits of those branches and that range; each filter
 -- left NULL applies no condition, TRUE keeps the visits that have it and FALSE those that don't: IsPrinted (Quest7),
 -- IsWhatsapp (sent by WhatsApp), WithDeel (a deal), WithLater (an amount left to pay), WithWhatsAppCustomers (the
--- customer is marked as a WhatsApp customer). WithAllHomeVisits and IncludeUrgent have no column in the lab's tables
--- and apply no condition.
+-- customer is marked as a WhatsApp customer), IncludeUrgent (Quest4, urgent), WithAllHomeVisits (made from a home
+-- visit request).
 DROP FUNCTION IF EXISTS ak_whatsapp(text[], jsonb);
 CREATE FUNCTION ak_whatsapp(branchids text[], params jsonb)
 RETURNS TABLE (dayserial integer, customername text, filecode text, comment text, visitid text, customerid text,
@@ -458,6 +458,9 @@ LANGUAGE sql STABLE AS $$
       AND (p.withdeel IS NULL OR (coalesce(r.deelid, 0) <> 0) = p.withdeel)
       AND (p.withlater IS NULL OR (coalesce(r.later, 0) > 0) = p.withlater)
       AND (p.withwhatsappcustomers IS NULL OR coalesce(c.iswhatsappcustomer, false) = p.withwhatsappcustomers)
+      AND (p.includeurgent IS NULL OR coalesce(r.quest4, false) = p.includeurgent)
+      AND (p.withallhomevisits IS NULL
+           OR EXISTS (SELECT 1 FROM customerhomevistrequest h WHERE h.visitid = r.docid) = p.withallhomevisits)
     ORDER BY r.docdate, r.dayserial
 $$;
 
@@ -645,7 +648,8 @@ LANGUAGE sql STABLE AS $$
     FROM (SELECT DISTINCT ON (1, 2) o.objectdetails::jsonb ->> 'QuicCodeString' AS quiccodestring,
               (o.objectdetails::jsonb ->> 'SearchType')::integer AS searchtype, o.createdat
           FROM operationlog o
-          WHERE o.createdby = ak_getlastsearchsforuser.userid AND o.fulldesctiption LIKE '{"PageId":14,"DataType":47,%'
+          WHERE o.createdby = ak_getlastsearchsforuser.userid
+            AND (o.fulldesctiption::jsonb ->> 'PageId')::integer = 14 AND (o.fulldesctiption::jsonb ->> 'DataType')::integer = 47
           ORDER BY 1, 2, o.createdat DESC) AS s
     ORDER BY s.createdat DESC
     LIMIT 20
@@ -723,7 +727,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- KO_Dashboard_Number_Statistics @DateFrom, @DateTo: per branch, the visits of the range and how many of them are
--- printed (Quest7), in review (result ready, not reviewed), delivered (Quest6), sent by WhatsApp, reviewed (Quest5),
+-- printed (Quest7), in revision (result ready, not printed), delivered (Quest6), sent by WhatsApp, reviewed (Quest5),
 -- and what their patients still owe.
 DROP FUNCTION IF EXISTS ko_dashboard_number_statistics(timestamp, timestamp);
 CREATE FUNCTION ko_dashboard_number_statistics(datefrom timestamp, dateto timestamp)
@@ -731,7 +735,7 @@ RETURNS TABLE (count integer, printed integer, revision integer, deliverd intege
                laters double precision, pid integer)
 LANGUAGE sql STABLE AS $$
     SELECT count(*)::int, count(*) FILTER (WHERE r.quest7)::int,
-           count(*) FILTER (WHERE r.computerin_by IS NOT NULL AND NOT r.quest5)::int, count(*) FILTER (WHERE r.quest6)::int,
+           count(*) FILTER (WHERE r.computerin_by IS NOT NULL AND r.quest7 IS NOT TRUE)::int, count(*) FILTER (WHERE r.quest6)::int,
            count(r.whatsapp_by)::int, count(*) FILTER (WHERE r.quest5)::int, coalesce(sum(r.later), 0), r.pid
     FROM req r
     WHERE r.docdate BETWEEN datefrom AND dateto

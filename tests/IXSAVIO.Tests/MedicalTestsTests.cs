@@ -117,6 +117,8 @@ public class MedicalTestsTests(ApiFixture api)
             Assert.False(db.Tests.Any(x => x.TestCode == memberId));
             Assert.False(db.PricesDetails.Any(x => x.TestId == memberId));
         }
+        // The delete is logged with the test as it was before.
+        Assert.True(ApiFixture.Eventually(() => { using var db = api.Db(); return db.OperationLogs.Any(l => l.ObjectDetails.Contains($"\"TestCode\":{memberId},")); }, found => found));
         Assert.Equal(1, Post<JsonElement>("/MedicalTests/GetAllTests", Search(name)).GetProperty("totalCount").GetInt32());
     }
 

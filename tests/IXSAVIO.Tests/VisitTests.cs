@@ -26,8 +26,8 @@ public class VisitTests(ApiFixture api)
         db.Tests.AddRange(a, b);
         db.PriceLists.Add(list);
         db.SaveChanges();
-        db.PricesDetails.AddRange(new PricesDetails { docid = list.docid, TestId = a.TestCode, testprice = 40 },
-            new PricesDetails { docid = list.docid, TestId = b.TestCode, testprice = 60 });
+        db.PricesDetails.AddRange(new PricesDetails { docid = list.docid, TestId = a.TestCode, netvalue = 40 },
+            new PricesDetails { docid = list.docid, TestId = b.TestCode, netvalue = 60 });
         db.SaveChanges();
         return new Seed(customer.CUSTCODE, customer.CUSTNAME, list.docid, a.TestCode, b.TestCode, a.TestCap, b.TestCap);
     }
@@ -310,17 +310,6 @@ public class VisitTests(ApiFixture api)
         Assert.Equal(["YouCantNot"], Post<List<Res>>("/Visit/MarkComputerIn", Marks(new[] { visitId }, new { ComputerInCheck = false })).Single().Messages);
         using (var db = api.Db())
             Assert.Equal(api.UserId + 1000, db.REQs.Single(r => r.DOCID == visitId).computerin_by);
-    }
-
-    [Fact]
-    public void ATestIsDeliveredOnlyOnceReviewed()
-    {
-        var seed = SeedCustomerAndTests();
-        var visitId = CreateVisit(seed);
-        var deliver = Post<Res>("/Visit/DeliverOneTest", new { VisitId = visitId, TestCode = seed.TestB, Check = true, CurrentUserId = api.UserId });
-        Assert.Equal((1, "Not Reviewed"), (deliver.Result, deliver.Messages.Single()));
-        using var db = api.Db();
-        Assert.False(db.PatientResults.Single(p => p.DOCID == visitId && p.TestCode == seed.TestB).Delivered);
     }
 
     [Fact]

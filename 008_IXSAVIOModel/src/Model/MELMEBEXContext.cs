@@ -46,7 +46,9 @@ namespace IXSAVIO.Model.Model
             });
             // Lazy-loading proxies are turned on here, so navigation properties on mapped entities
             // must be virtual, or model building fails when the context is first used.
-            return SqlServerDbContextOptionsExtensions.UseSqlServer(ProxiesExtensions.UseLazyLoadingProxies(new DbContextOptionsBuilder(), true), connectionString, null).Options;
+            // An entity read from a context that is already disposed (and then serialized, e.g. into a log) reads its
+            // lazy navigations as null instead of throwing.
+            return SqlServerDbContextOptionsExtensions.UseSqlServer(ProxiesExtensions.UseLazyLoadingProxies(new DbContextOptionsBuilder().ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.CoreEventId.LazyLoadOnDisposedContextWarning)), true), connectionString, null).Options;
         }
 
         public virtual DbSet<EmployeeKPIDetail> EmployeeKPIDetails { get; set; }

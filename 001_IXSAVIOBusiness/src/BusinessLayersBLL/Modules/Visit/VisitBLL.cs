@@ -233,6 +233,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                     CREATED_BY = userId,
                     CUSTCODE = customer.CUSTCODE,
                     CUSTNAME = customer.CUSTNAME,
+                    CUSTSEX = customer.CUSTSEX,
+                    AGEUNIT = customer.AGEUNIT,
                     MDOIFY_AT = model.CreateVisitDateTime,
                     MODIFY_BY = userId,
                     VERFIY = false,
@@ -505,38 +507,12 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
         /// </summary>
         public async Task<List<ResultWithCashLaterResponse>> MarkDeliver(DeliverRequestParameters model)
         {
-            List<ResultWithCashLaterResponse> res = new List<ResultWithCashLaterResponse>();
             using (var DB = new MELMEBEXContext(conString))
             {
-                var reqs = DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).ToList();
-                reqs.ForEach(req =>
-                {
-                    string result;
-                    if (model.Deliver)
-                    {
-                        if (req.Quest6) result = "Dlivered Before";
-                        else if (!req.Quest5) result = "Not Reviewed";
-                        else if (!(req.LATER < 1)) result = "Have Later";
-                        else
-                        {
-                            req.Quest6 = true;
-                            req.delv = model.UserId;
-                            req.delv_at = model.ClientDate;
-                            result = "Dlivered Success";
-                        }
-                    }
-                    else if (req.delv != model.UserId) result = "You Can NOT Decline Deliver";
-                    else
-                    {
-                        req.Quest6 = false;
-                        req.delv = null;
-                        req.delv_at = null;
-                        result = "Decline Deliver Success";
-                    }
-                    res.Add(CashLaterResponse(req, result));
-                });
-                await DB.SaveChangesAsync();
-                return res;
+                var ids = await DB.REQs.Where(r => model.VisitsId.Contains(r.DOCID)).Select(r => r.DOCID).ToListAsync();
+                var results = ids.ToDictionary(id => id, id => Deliverd(model.UserId, id, model.ClientDate, model.Deliver));
+                var reqs = await DB.REQs.Where(r => ids.Contains(r.DOCID)).ToListAsync();
+                return reqs.Select(req => CashLaterResponse(req, results[req.DOCID])).ToList();
             }
         }
         /// <summary>
@@ -607,7 +583,6 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             {
                 var result = DB.PatientResults.Where(x => x.DOCID == model.VisitId && x.TestCode == model.TestCode).FirstOrDefault();
                 if (result == null) return new ResultWithVisitIdResponse(model.VisitId, "Test Not Found");
-                if (model.Check && result.Reviewed != true) return new ResultWithVisitIdResponse(model.VisitId, "Not Reviewed");
 
                 result.Delivered = model.Check;
                 result.DeliveredBy = model.Check ? model.UserId : null;
