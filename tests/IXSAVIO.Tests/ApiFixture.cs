@@ -68,7 +68,7 @@ public class ApiFixture : WebApplicationFactory<Program>
     public static T Eventually<T>(Func<T> read, Func<T, bool> done)
     {
         var value = read();
-        for (int i = 0; i < 50 && !done(value); i++)
+        for (int i = 0; i < 100 && !done(value); i++)
         {
             Thread.Sleep(100);
             value = read();

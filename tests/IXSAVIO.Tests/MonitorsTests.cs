@@ -123,12 +123,13 @@ public class MonitorsTests(ApiFixture api)
         var listed = await List<AK_Review_Result>("/Review/GetAllReview", model);
         Assert.Equal([(toReview, branch), (inOther, other)], listed.Select(v => (v.VisitId, v.BranchId)));
 
-        var review = new ReviewParameter { VisitId = toReview, UserId = api.UserId, ClientDate = Day.AddHours(5) };
-        Assert.Equal("Review Success", (await new ReviewBLL(ApiFixture.LabId).Review(review)).Result);
+        var review = new ReviewParameter { VisitsId = [toReview], Review = true, UserId = api.UserId, ClientDate = Day.AddHours(5) };
+        Assert.Equal("Review Success", (await Post("/Visit/MarkReview", review))[0].GetProperty("messages")[0].GetString());
         Assert.Equal([inOther], (await List<AK_Review_Result>("/Review/GetAllReview", model)).Select(v => v.VisitId));
         Assert.Equal((true, api.UserId), (Req(toReview).Quest5, Req(toReview).tzrf));
 
-        Assert.Equal("Reviewed Canceled", (await new ReviewBLL(ApiFixture.LabId).CancelReview(review)).Result);
+        review.Review = false;
+        Assert.Equal("Reviewed Canceled", (await Post("/Visit/MarkReview", review))[0].GetProperty("messages")[0].GetString());
         Assert.Equal(2, (await List<AK_Review_Result>("/Review/GetAllReview", model)).Count);
     }
 
@@ -174,8 +175,8 @@ public class MonitorsTests(ApiFixture api)
         Assert.Equal([plain, deal, later], listed.Select(v => v.VisitId));
         Assert.Equal(("سارة", "0599000111", "F-17", true), (listed[0].CustomerName, listed[0].Mobile, listed[0].FileCode, listed[0].Printed));
 
-        var marked = new WhatsappBLL(ApiFixture.LabId).WhatsApp(new MarkWhatsAppParameters { VisitsId = [plain], WhatsappCheck = true, WhatsAppBy = api.UserId, ClientDateTime = Day });
-        Assert.Equal("WhatsappSuccess", Assert.Single(marked).Result);
+        var marked = await Post("/Visit/MarkWhatsApp", new MarkWhatsAppParameters { VisitsId = [plain], WhatsappCheck = true, WhatsAppBy = api.UserId, ClientDateTime = Day });
+        Assert.Equal("WhatsappSuccess", Assert.Single(marked.EnumerateArray()).GetProperty("messages")[0].GetString());
         Assert.Equal([deal, later], (await List<AK_Whatsapp_result>("/Whatsapp/GetAllWhatsappNeededVisits", model)).Select(v => v.VisitId));
         Assert.Equal(api.UserId, Req(plain).WhatsApp_by);
     }

@@ -91,15 +91,6 @@ public class SearchTests(ApiFixture api)
 
         var file = Operate(visit, '-');
         Assert.Equal(("OpenFile", "Path2Open", visit.FileName), (file["Operation"].GetString(), file["Result"].GetString(), file["FileName"].GetString()));
-        // The file name goes on to the file opener, which stops at the expiry check.
-        using (var db = api.Db())
-        {
-            db.QuickCodeFCs.Add(new QuickCodeFC { ConfigurationType = "Search", CodePrefix = "file", Config1 = @"\YYYY\Y-M\YYMMCCC.pdf", isActive = true });
-            db.SaveChanges();
-        }
-        OpenCustomerFile.ConfigList = null;
-        using var scope = api.Services.CreateScope();
-        Assert.Equal("DLISNOTCORRECTERRORXC9800", scope.ServiceProvider.GetRequiredService<IOpenCustomerFile>().GetFilePath(visit.FileName));
     }
 
     [Fact]

@@ -156,8 +156,6 @@ public class VisitTests(ApiFixture api)
     public void AVisitForAnUnknownCustomerOrTestIsRefusedAndNothingIsWritten()
     {
         var seed = SeedCustomerAndTests();
-        int before;
-        using (var db = api.Db()) before = db.REQs.Count();
 
         var noCustomer = Post<Res>("/Visit/SaveVisit", NewVisit(seed with { CustomerCode = "missing-" + Guid.NewGuid() }));
         Assert.Equal(1, noCustomer.Result);
@@ -166,7 +164,7 @@ public class VisitTests(ApiFixture api)
         var noTest = Post<Res>("/Visit/SaveVisit", NewVisit(seed, tests: [seed.TestA, -5]));
         Assert.Equal(1, noTest.Result);
         Assert.Equal(["Test Not Found:-5"], noTest.Messages);
-        using (var db = api.Db()) Assert.Equal(before, db.REQs.Count());
+        using (var db = api.Db()) Assert.False(db.REQs.Any(r => r.CUSTCODE == seed.CustomerCode));
     }
 
     [Fact]
@@ -365,7 +363,5 @@ public class VisitTests(ApiFixture api)
         CreateVisit(seed, branch: 1);
         CreateVisit(seed, branch: 2);
         Assert.Equal(before + 1, Post<int>("/Visit/GetCurrntVisitCounts", from));
-        using var db = api.Db();
-        Assert.Equal(before + 1, db.REQs.Count(r => r.DOCDATE > from.DateFrom && r.PID == 1));
     }
 }

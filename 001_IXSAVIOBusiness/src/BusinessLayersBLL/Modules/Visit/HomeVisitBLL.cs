@@ -68,6 +68,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                 CustomerCode = request.CustomerCode,
                 VisitComment = model.VisitComment,
                 DeelId = model.VisitDeelId,
+                PriceListId = DB.Deels.Where(d => d.docid == model.VisitDeelId).Select(d => d.PriceID).FirstOrDefault(),
                 Total = model.Total,
                 AfterDealDiscount = model.AfterDealDiscount,
                 NeedToPaied = model.NeedToPaied,
