@@ -561,31 +561,24 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             }
             return res;
         }
-        public async Task<ResultWithVisitIdResponse> ReviewOneTest(OneTestRequest model)
+        public Task<ResultWithVisitIdResponse> ReviewOneTest(OneTestRequest model) => UpdateOneTest(model, result =>
+        {
+            result.Reviewed = model.Check;
+            result.ReviewedBy = model.Check ? model.UserId : null;
+        });
+        public Task<ResultWithVisitIdResponse> DeliverOneTest(OneTestRequest model) => UpdateOneTest(model, result =>
+        {
+            result.Delivered = model.Check;
+            result.DeliveredBy = model.Check ? model.UserId : null;
+        });
+        private async Task<ResultWithVisitIdResponse> UpdateOneTest(OneTestRequest model, Action<PatientResult> change)
         {
             using (var DB = new MELMEBEXContext(conString))
             {
                 var result = DB.PatientResults.Where(x => x.DOCID == model.VisitId && x.TestCode == model.TestCode).FirstOrDefault();
                 if (result == null) return new ResultWithVisitIdResponse(model.VisitId, "Test Not Found");
 
-                result.Reviewed = model.Check;
-                result.ReviewedBy = model.Check ? model.UserId : null;
-                await DB.SaveChangesAsync();
-                return new ResultWithVisitIdResponse(model.VisitId, "success");
-            }
-        }
-        /// <summary>
-        /// Delivering one test needs the test reviewed, as delivering a visit needs the visit reviewed.
-        /// </summary>
-        public async Task<ResultWithVisitIdResponse> DeliverOneTest(OneTestRequest model)
-        {
-            using (var DB = new MELMEBEXContext(conString))
-            {
-                var result = DB.PatientResults.Where(x => x.DOCID == model.VisitId && x.TestCode == model.TestCode).FirstOrDefault();
-                if (result == null) return new ResultWithVisitIdResponse(model.VisitId, "Test Not Found");
-
-                result.Delivered = model.Check;
-                result.DeliveredBy = model.Check ? model.UserId : null;
+                change(result);
                 await DB.SaveChangesAsync();
                 return new ResultWithVisitIdResponse(model.VisitId, "success");
             }
