@@ -202,5 +202,12 @@ public class HubsTests(ApiFixture api)
         var drawer = (await Tell(chatId, "الدرج السابع", 1)).Single().GetProperty("text").GetString();
         Assert.Contains("اجمالي حساب الدرج 250", drawer);
         Assert.Contains(" تحصيل دين  ", drawer);
+        var branches = (await Tell(chatId, "الفروع", 1)).Single().GetProperty("reply_markup").GetProperty("keyboard")[0];
+        Assert.Contains("فرع طلعت حرب", branches.EnumerateArray().Select(b => b.GetProperty("text").GetString()));
+        Assert.Contains("250", (await Tell(chatId, "فرع طلعت حرب", 1)).Single().GetProperty("text").GetString());
+        var days = (await Tell(chatId, "اوقات اخري", 1)).Single().GetProperty("reply_markup").GetProperty("keyboard")[0]
+            .EnumerateArray().Select(b => b.GetProperty("text").GetString()).ToList();
+        Assert.Equal(8, days.Count);
+        Assert.Equal("Date " + DateTime.Today.ToString("dd-MM-yyyy"), days.Last());
     }
 }
