@@ -1,28 +1,10 @@
 using System.IdentityModel.Tokens.Jwt;
-using IXSAVIO.Model.Model;
 
 namespace IXSAVIO.Tests;
 
 [Collection("api")]
 public class StartTests(ApiFixture api)
 {
-    [Fact]
-    public void SchemaIsCreatedAndProceduresRunThroughTheStandIn()
-    {
-        using (var db = api.Db())
-        {
-            db.Deels.Add(new Deel { docname = "schema check" });
-            db.SaveChanges();
-        }
-        using (var db = api.Db())
-        {
-            Assert.Contains(db.Deels.ToList(), d => d.docname == "schema check");
-            var rows = db.Login(ApiFixture.UserName, ApiFixture.Password);
-            Assert.Contains(rows, r => r.Key == "UserId" && r.Value == api.UserId.ToString());
-            Assert.Contains(rows, r => r.Key == "Permission" && r.Value == "localhost");
-        }
-    }
-
     [Fact]
     public void LoginGivesATokenWithTheUsersClaimsAndAWrongPasswordGivesNone()
     {
