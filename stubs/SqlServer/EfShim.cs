@@ -59,16 +59,7 @@ namespace SqlServerStandIn
             "execute", "deallocate", "discard", "checkpoint", "copy", "reindex", "cluster", "refresh", "load",
         };
 
-        static readonly bool Trace = Environment.GetEnvironmentVariable("SQLSTANDIN_TRACE") == "1";
-
         public static string Rewrite(string sql)
-        {
-            var result = RewriteCore(sql);
-            if (Trace) Console.WriteLine($"[standin] \"{sql?.Replace("\n", "\\n")}\"  ==>  \"{result?.Replace("\n", "\\n")}\"");
-            return result;
-        }
-
-        static string RewriteCore(string sql)
         {
             if (string.IsNullOrEmpty(sql)) return sql;
             var m = Call.Match(sql);

@@ -8,6 +8,8 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace IXSAVIO.Model.Migrations
 {
+    [DbContext(typeof(MELMEBEXContext))]
+    [Migration("20230307081903_init")]
     public partial class init : Migration
     {
         protected override void Down(MigrationBuilder migrationBuilder)

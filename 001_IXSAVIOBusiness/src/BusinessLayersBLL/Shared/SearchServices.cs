@@ -2,6 +2,7 @@ using AutoMapper;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors;
+using IXSAVIO.Business.BusinessLayersBLL.Modules.Search;
 using IXSAVIO.Business.BusinessLayersBLL.Modules.Visit;
 using IXSAVIO.Model.Model;
 using System;
