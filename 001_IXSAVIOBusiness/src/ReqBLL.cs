@@ -209,7 +209,7 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
                 var req = DB.REQs.Where(r => r.DOCID == docid).FirstOrDefault();
-                if (req.Quest6 != true)
+                if (req.Quest6 != true || !ToDeliver)
                 {
                     if(req.Quest5 == true)
                     {

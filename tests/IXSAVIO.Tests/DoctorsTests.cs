@@ -84,6 +84,20 @@ public class DoctorsTests(ApiFixture api)
     }
 
     [Fact]
+    public void ADoctorPastTheFirstHundredRowsIsFound()
+    {
+        using (var db = api.Db())
+        {
+            db.Doctors.AddRange(Enumerable.Range(0, 100).Select(_ => new Doctor { DoctorName = Unique("Filler "), created_at = Day }));
+            db.SaveChanges();
+        }
+        var name = Unique("Late ");
+        var id = AddDoctor(name);
+
+        Assert.Equal(id, Assert.Single(Post<List<DoctorNameIDResponse>>("/Doctors/GetDoctorByName", new DoctorNameRequest { DoctorName = name })).DoctorID);
+    }
+
+    [Fact]
     public void FoundDoctorsAreExportedAsAWorkbook()
     {
         var prefix = Unique("Excel ");

@@ -81,7 +81,8 @@ public class MonitorsTests(ApiFixture api)
         Assert.Empty(await List<AK_SamplingData_Result>("/Sampling/LoadAllSampling", range));
         Assert.Equal((1, api.UserId), (Req(twice).PULLSECOND, Req(twice).pullsecond_by));
 
-        Assert.Equal("success", (await Sampling(once, 11, api.UserId)).GetProperty("result").GetString());
+        var undone = await Sampling(once, 11, api.UserId);
+        Assert.Equal(("success", 11, 1), (undone.GetProperty("result").GetString(), undone.GetProperty("samplingType").GetInt32(), undone.GetProperty("visitCount").GetInt32()));
         Assert.Equal([once], (await List<AK_SamplingData_Result>("/Sampling/LoadAllSampling", range)).Select(v => v.VisitId));
         Assert.Null(Req(once).pull);
         var logs = ApiFixture.Eventually(() => { using var db = api.Db(); return db.OperationLogs.Where(l => l.ObjectDetails.Contains(once)).ToList(); }, l => l.Count == 2);

@@ -3,9 +3,9 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using IXSAVIO.Model.Model;
-using IXSAVIO.Model.SignalRModel;
-using IXSAVIO.Model.ViewModel.SignalRModel;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace IXSAVIO.Tests;
@@ -156,24 +156,23 @@ public class UsersTests(ApiFixture api)
     }
 
     [Fact]
-    public void ChatListMarksOnlineUsers()
+    public async Task ChatListMarksOnlineTheUsersWithAnOpenHubConnection()
     {
         var online = NewUser("متصل");
         var offline = NewUser("غير متصل");
-        var client = new ClientUser { UserId = online.userid.ToString() };
-        lock (SignalRContext.clientUserss)
-            SignalRContext.clientUserss.Add(client);
-        try
+        var token = ClientOf(online).DefaultRequestHeaders.Authorization.Parameter;
+        var hub = new HubConnectionBuilder().WithUrl(api.Server.BaseAddress + "hubs/auth?access_token=" + token, o =>
         {
-            var users = Get("/ChatUsers/GetAllChatUsers").EnumerateArray().ToList();
-            Assert.True(users.Single(u => u.GetProperty("userid").GetInt32() == online.userid).GetProperty("isOnline").GetBoolean());
-            Assert.False(users.Single(u => u.GetProperty("userid").GetInt32() == offline.userid).GetProperty("isOnline").GetBoolean());
-            Assert.Equal("غير متصل", users.Single(u => u.GetProperty("userid").GetInt32() == offline.userid).GetProperty("userfname").GetString());
-        }
-        finally
-        {
-            lock (SignalRContext.clientUserss)
-                SignalRContext.clientUserss.Remove(client);
-        }
+            o.HttpMessageHandlerFactory = _ => api.Server.CreateHandler();
+            o.Transports = HttpTransportType.LongPolling;
+        }).Build();
+        await hub.StartAsync();
+        JsonElement Listed(user user) => Get("/ChatUsers/GetAllChatUsers").EnumerateArray().Single(u => u.GetProperty("userid").GetInt32() == user.userid);
+
+        Assert.True(ApiFixture.Eventually(() => Listed(online).GetProperty("isOnline").GetBoolean(), o => o));
+        Assert.False(Listed(offline).GetProperty("isOnline").GetBoolean());
+        Assert.Equal("غير متصل", Listed(offline).GetProperty("userfname").GetString());
+        await hub.DisposeAsync();
+        Assert.False(ApiFixture.Eventually(() => Listed(online).GetProperty("isOnline").GetBoolean(), o => !o));
     }
 }

@@ -297,6 +297,35 @@ public class VisitTests(ApiFixture api)
     }
 
     [Fact]
+    public void TheUserWhoDeliveredAVisitTakesItBackAnotherUserIsRefused()
+    {
+        var visitId = CreateVisit(SeedCustomerAndTests());
+        string[] one = [visitId];
+        Post<List<Res>>("/Visit/MarkPrint", Marks(one, new { PrintCheck = true }));
+        Post<List<Res>>("/Visit/MarkReview", Marks(one, new { Review = true }));
+        Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = true }));
+        Quest6(visitId, true);
+
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = false })).Single().Result);
+        Quest6(visitId, false);
+        Assert.Equal(0, Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = true })).Single().Result);
+        using (var db = api.Db())
+        {
+            db.REQs.Single(r => r.DOCID == visitId).delv = api.UserId + 1000;
+            db.SaveChanges();
+        }
+        var refused = Post<List<Res>>("/Visit/MarkDeliverd", Marks(one, new { Deliver = false })).Single();
+        Assert.Equal((1, "You Can NOT Decline Deliver"), (refused.Result, refused.Messages.Single()));
+        Quest6(visitId, true);
+    }
+
+    void Quest6(string visitId, bool delivered)
+    {
+        using var db = api.Db();
+        Assert.Equal(delivered, db.REQs.Single(r => r.DOCID == visitId).Quest6);
+    }
+
+    [Fact]
     public void OnlyTheUserWhoMarkedAVisitComputerInMayUnmarkIt()
     {
         var visitId = CreateVisit(SeedCustomerAndTests());

@@ -94,6 +94,7 @@ namespace IXSAVIO.App.SignalR.Hubs
             SignalRContext.clientUserss.Where(x => x.ConnectionsIds.Any(c => c.ConnectionID == Context.ConnectionId)).ToList().ForEach(client =>
             {
                 client?.ConnectionsIds.Remove(client.ConnectionsIds.Find(x => x.ConnectionID == Context.ConnectionId));
+                if (client.ConnectionsIds.Count == 0) SignalRContext.clientUserss.Remove(client);
             });
             return base.OnDisconnectedAsync(exception);
         }

@@ -38,8 +38,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
         public async Task<List<DoctorNameIDResponse>> GetDoctorByName(string DoctorName)
         {
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
-            // At most 100 doctors are read from the table before the name filter is applied.
-            return await DB.Doctors.Take(100).Where(x => x.DoctorName.Contains(DoctorName) || x.DoctorName.StartsWith(DoctorName))
+            return await DB.Doctors.Where(x => x.DoctorName.Contains(DoctorName) || x.DoctorName.StartsWith(DoctorName)).Take(100)
                 .Select(x => new DoctorNameIDResponse
                 {
                     DoctorName = x.DoctorName,

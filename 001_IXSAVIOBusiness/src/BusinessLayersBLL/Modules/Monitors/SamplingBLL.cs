@@ -74,7 +74,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     r.pullunder_AT = null;
                 }
 
-                return (DB.SaveChanges() > 0) ? new SamplingOperationResponse("success", model.Type) : new SamplingOperationResponse("faild");
+                return (DB.SaveChanges() > 0) ? new SamplingOperationResponse("success", model.Type, 1) : new SamplingOperationResponse("faild");
             }
         }
 
