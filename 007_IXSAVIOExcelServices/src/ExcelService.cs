@@ -264,7 +264,7 @@ namespace IXSAVIO.Excel.Services
                             instance.SheetName = sheetName;
                             // Hidden rows are skipped without a record or errors unless
                             // readHiddenRows is set.
-                            if (!currentRow.Hidden.Value || readHiddenRows)
+                            if (!currentRow.ZeroHeight || readHiddenRows)
                             {
                                 foreach (ExcelColumn templateColumn in requiredColumns)
                                 {
@@ -477,11 +477,12 @@ namespace IXSAVIO.Excel.Services
 
                                             case ExcelColumnTypes.Bool:
                                                 // Yes and no values are compared after ToUpper only
-                                                // for the Latin words; the Arabic words and the
-                                                // digit forms must match exactly.
+                                                // for the Latin words (YES/NO and the TRUE/FALSE of
+                                                // a boolean cell); the Arabic words and the digit
+                                                // forms must match exactly.
                                                 if (!string.IsNullOrEmpty(cellValue))
                                                 {
-                                                    if (cellValue.ToUpper() == "YES" || cellValue == "نعم" || cellValue == "1" || cellValue == "۱")
+                                                    if (cellValue.ToUpper() == "YES" || cellValue.ToUpper() == "TRUE" || cellValue == "نعم" || cellValue == "1" || cellValue == "۱")
                                                     {
                                                         propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, true);
                                                         break;
@@ -489,7 +490,7 @@ namespace IXSAVIO.Excel.Services
                                                 }
                                                 if (!string.IsNullOrEmpty(cellValue))
                                                 {
-                                                    if (cellValue.ToUpper() == "NO" || cellValue == "لا" || cellValue == "0" || cellValue == "۰")
+                                                    if (cellValue.ToUpper() == "NO" || cellValue.ToUpper() == "FALSE" || cellValue == "لا" || cellValue == "0" || cellValue == "۰")
                                                     {
                                                         propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, false);
                                                         break;
@@ -575,6 +576,8 @@ namespace IXSAVIO.Excel.Services
 
                 Dictionary<string, PropertyInfo> dicTypeProperties = new();
                 ICellStyle cellStyle = workbook.CreateCellStyle();
+                ICellStyle dateStyle = workbook.CreateCellStyle();
+                dateStyle.DataFormat = workbook.CreateDataFormat().GetFormat("dd/mm/yyyy");
                 if (!info.DefaultStyle)
                 {
                     cellStyle.FillForegroundColor = IndexedColors.DarkTeal.Index;
@@ -659,18 +662,15 @@ namespace IXSAVIO.Excel.Services
                                 case ExcelColumnTypes.Date:
                                     cell.SetCellType(CellType.String);
                                     // The value is parsed from its ToString text in the current
-                                    // culture and stored as a date number. No date format is
-                                    // applied to the cell.
+                                    // culture and stored as a date number, shown day/month/year as
+                                    // the import's Date case reads it.
                                     cell.SetCellValue(DateTime.Parse(obj.ToString()));
+                                    cell.CellStyle = dateStyle;
                                     break;
                                 case ExcelColumnTypes.Bool:
                                     cell.SetCellType(CellType.Boolean);
                                     cell.SetCellValue(bool.Parse(obj.ToString()));
                                     break;
-                                // Bool cells are written as real booleans; on import the Bool
-                                // column accepts only YES/NO, نعم/لا and 1/0 in Latin or
-                                // Arabic-Indic digits, so "True" and "False" text read back from
-                                // these cells is reported as an invalid value.
                                 default:
                                     cell.SetCellType(CellType.String);
                                     cell.SetCellValue(obj.ToString());
@@ -680,6 +680,7 @@ namespace IXSAVIO.Excel.Services
                             {
                                 var style1 = workbook.CreateCellStyle();
                                 style1.WrapText = true;
+                                style1.DataFormat = cell.CellStyle.DataFormat;
                                 style1.Alignment = HorizontalAlignment.Center;
                                 cell.CellStyle = style1;
                             }

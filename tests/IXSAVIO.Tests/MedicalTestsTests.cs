@@ -188,6 +188,8 @@ public class MedicalTestsTests(ApiFixture api)
         public string TestName { get; set; }
         public string TestShortcutName { get; set; }
         public double PriceInMainPriceList { get; set; }
+        public DateTime Added { get; set; }
+        public bool isActive { get; set; }
     }
 
     static List<ExcelColumn> Columns() => new()
@@ -239,6 +241,29 @@ public class MedicalTestsTests(ApiFixture api)
         excel.ImportFile(new MemoryStream(bytes), import, out List<TestRow> read);
         Assert.True(excel.HasErrors);
         Assert.NotNull(excel.GetErrors());
+    }
+
+    [Fact]
+    public void ADateAndABoolExportedAsXlsxOrXlsReadBack()
+    {
+        foreach (var version in new[] { ExcelVersions.xlsx, ExcelVersions.xls })
+        {
+            var columns = new List<ExcelColumn>
+            {
+                new() { ObjectPropertyName = "Added", ColumnTitle = "Added", ColumnIndex = 0, ColumnType = ExcelColumnTypes.Date },
+                new() { ObjectPropertyName = "isActive", ColumnTitle = "isActive", ColumnIndex = 1, ColumnType = ExcelColumnTypes.Bool },
+            };
+            var day = new DateTime(2024, 3, 14);
+            var bytes = new ExcelService().ExportFile(new List<ExportInfo<TestRow>>
+            {
+                new() { ExcelVersion = version, SheetName = "tests", HeaderRowIndex = 0, Columns = columns, DataList = new() { new() { Added = day, isActive = true }, new() { Added = day } } }
+            });
+
+            var excel = new ExcelService();
+            excel.ImportFile(new MemoryStream(bytes), new ImportInfo { ExcelVersion = version, HeaderRowIndex = 0, FirstRowIndex = 1, Sheets = new() { [0] = "tests" }, Structures = new() { ["tests"] = columns } }, out List<TestRow> read);
+            Assert.False(excel.HasErrors, excel.GetErrors()?.ToString());
+            Assert.Equal(new[] { (day, true), (day, false) }, read.Select(r => (r.Added, r.isActive)));
+        }
     }
 
     [Fact]
