@@ -3,6 +3,7 @@ using IXSAVIO.Model.Model;
 using IXSAVIO.Notifications.Telegram;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -133,9 +134,14 @@ namespace IXSAVIO.Notifications.Telegram
                         break;
                     }
 
-                    if (text == AllToday)
+                    // Days back of the day whose figures are asked: today, the three day names, or a date
+                    // chosen in the other-days menu; -1 for any other text.
+                    int day = new List<string> { AllToday, Yesterday, YesterdayOfYesterday, YesterdayOfYesterdayOfYesterday }.IndexOf(text);
+                    if (DateTime.TryParseExact(text, "'Date 'dd-MM-yyyy", null, DateTimeStyles.None, out DateTime date))
+                        day = (DateTime.Today - date).Days;
+                    if (day >= 0)
                     {
-                        var AllData = new DBAccess(_LabId).GetAllStatistics(0);
+                        var AllData = new DBAccess(_LabId).GetAllStatistics(day);
                         var allreadytimeData = AllData.data.Where(x => x.PID == 1).ToList();
                         string strMessage = "";
                         // Branch ids 1 to 5 match the cases in GetBranchName; a sixth branch needs
@@ -289,28 +295,14 @@ namespace IXSAVIO.Notifications.Telegram
                         currency.Add("Cange Date3", Back);
                         for (int i = 0; i < lstDates.Count; i++)
                         {
-                            // The key mixes in the current millisecond so the seven date keys
-                            // differ from "Cange Date3"; if i plus the millisecond equals 3, or
-                            // the clock value makes two keys collide, Add throws and the outer
-                            // catch returns the error text.
-                            currency.Add("Cange Date" + (i + DateTime.Now.Millisecond), ("Date " + lstDates[i].ToString("dd-MM-yyyy")));
+                            // The seven date keys run from "Cange Date4" to "Cange Date10", after
+                            // the back button's "Cange Date3".
+                            currency.Add("Cange Date" + (i + 4), ("Date " + lstDates[i].ToString("dd-MM-yyyy")));
                         }
                         lstdic.Add(currency);
                         ReturnedList.Add(new KeyValuePair<string, object>("LButtons", lstdic));
                         ReturnedList.Add(new KeyValuePair<string, object>("LButtonsT", "قم بإختيار التاريخ"));
 
-                        return ReturnedList;
-                    }
-                    else if (text == Yesterday)
-                    {
-                        return ReturnedList;
-                    }
-                    else if (text == YesterdayOfYesterday)
-                    {
-                        return ReturnedList;
-                    }
-                    else if (text == YesterdayOfYesterdayOfYesterday)
-                    {
                         return ReturnedList;
                     }
 

@@ -176,6 +176,8 @@ public class HubsTests(ApiFixture api)
         {
             db.CASHERS.Add(new CASHER { DOCID = "TG" + chatId, CYEAR = DateTime.Now.Year, PID = 5, DOCDATE = DateTime.Now, DOCSERIAL = 1, BOXID = 1, CREATED_AT = DateTime.Now,
                 CREATED_BY = api.UserId, DOCTYPE = 2, DrawerID = 7, ORIGINAL_DATE = DateTime.Now, THEVALUE = 250 });
+            db.CASHERS.Add(new CASHER { DOCID = "TGE" + chatId, CYEAR = DateTime.Now.Year, PID = 5, DOCDATE = DateTime.Today.AddDays(-3).AddHours(12), DOCSERIAL = 2, BOXID = 1,
+                CREATED_AT = DateTime.Now, CREATED_BY = api.UserId, DOCTYPE = 2, DrawerID = 7, ORIGINAL_DATE = DateTime.Now, THEVALUE = 175 });
             db.SaveChanges();
         }
 
@@ -209,5 +211,8 @@ public class HubsTests(ApiFixture api)
             .EnumerateArray().Select(b => b.GetProperty("text").GetString()).ToList();
         Assert.Equal(8, days.Count);
         Assert.Equal("Date " + DateTime.Today.ToString("dd-MM-yyyy"), days.Last());
+        var earlier = (await Tell(chatId, days[4], 1)).Single().GetProperty("text").GetString();
+        Assert.Contains(" ---- فرع طلعت حرب ---- " + Environment.NewLine + Environment.NewLine + "تحصيل ديون 175", earlier);
+        Assert.DoesNotContain("250", earlier);
     }
 }
