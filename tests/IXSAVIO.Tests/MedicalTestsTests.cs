@@ -66,7 +66,7 @@ public class MedicalTestsTests(ApiFixture api)
 
     static DataTableFilitration Search(string value) => new()
     {
-        PageNumber = 1, Rows = 10, Filters = new List<FilterMetadata> { new() { Value = value } }
+        PageNumber = 1, Rows = 10, Filters = new List<FilterMetadata> { new() { Field = "TestName", Value = value, MatchMode = "startsWith" } }
     };
 
     [Fact]
@@ -93,6 +93,10 @@ public class MedicalTestsTests(ApiFixture api)
         Assert.Equal(25m, listed.GetProperty("priceInMainPriceList").GetDecimal());
         Assert.Equal(("Chemistry", "Serum", "Red top"), (listed.GetProperty("testDepartmentName").GetString(),
             listed.GetProperty("testSampleTypeName").GetString(), listed.GetProperty("testVacutainerName").GetString()));
+        var sorted = Search(name);
+        sorted.Filters.Add(new() { Field = "TestDepartmentName", Value = "Chem", MatchMode = "startsWith" });
+        (sorted.SortField, sorted.SortOrder) = ("TestName", -1);
+        Assert.Equal(new[] { memberId, id }, Post<JsonElement>("/MedicalTests/GetAllTests", sorted).GetProperty("items").EnumerateArray().Select(x => x.GetProperty("id").GetInt32()));
 
         var group = Get<List<GroupWithTests>>("/MedicalTests/GetAllGroupsWithTests").Single(x => x.GroupId == id);
         Assert.Equal(name, group.GroupName);

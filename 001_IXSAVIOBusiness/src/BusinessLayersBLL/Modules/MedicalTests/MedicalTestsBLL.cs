@@ -9,6 +9,8 @@ using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Dynamic.Core;
+using System.Reflection;
 using System.Threading.Tasks;
 
 namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
@@ -108,8 +110,17 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
             return await DB.SaveChangesAsync();
         }
 
+        private static readonly Dictionary<string, string> MatchModes = new()
+        {
+            ["startsWith"] = "{0}.StartsWith(@0)", ["contains"] = "{0}.Contains(@0)", ["notContains"] = "!{0}.Contains(@0)",
+            ["endsWith"] = "{0}.EndsWith(@0)", ["equals"] = "{0} == @0", ["notEquals"] = "{0} != @0"
+        };
+
+        private static bool IsColumn(string field) => typeof(GetAllMedicalTestsResponse).GetProperty(field ?? "", BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) != null;
+
         /// <summary>
-        /// Each filter value narrows the tests to those whose name or shortcut name contains it.
+        /// Each filter with a value narrows the tests on its column (compared as text) by its match mode; filters on
+        /// other columns are skipped. The sort column comes first, then the code.
         /// </summary>
         private static IQueryable<GetAllMedicalTestsResponse> GetTests(MELMEBEXContext DB, DataTableFilitration request)
         {
@@ -128,11 +139,11 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.MedicalTests
                 PriceInMainPriceList = DB.PricesDetails.Where(p => p.docid == mainPriceListId && p.TestId == x.TestCode).Select(p => p.netvalue).FirstOrDefault() ?? 0,
                 isActive = x.isActive
             });
-            foreach (var filter in request.Filters?.Where(f => !string.IsNullOrEmpty(f.Value)) ?? [])
+            foreach (var filter in request.Filters?.Where(f => !string.IsNullOrEmpty(f.Value) && IsColumn(f.Field)) ?? [])
             {
-                query = query.Where(x => x.TestName.Contains(filter.Value) || x.TestShortcutName.Contains(filter.Value));
+                query = query.Where(string.Format(MatchModes[filter.MatchMode], $"Convert.ToString({filter.Field})"), filter.Value);
             }
-            return query;
+            return request.SortOrder != null && IsColumn(request.SortField) ? query.OrderBy($"{request.SortField} {(request.SortOrder < 0 ? "desc" : "asc")}, Id") : query;
         }
 
         public async Task<PaginatedList<GetAllMedicalTestsResponse>> GetAllTests(DataTableFilitration request)
