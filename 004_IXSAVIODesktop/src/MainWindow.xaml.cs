@@ -138,9 +138,8 @@ namespace IXSAVIO.Desktop
             string json = JsonConvert.SerializeObject(login);
             var data = new StringContent(json, Encoding.UTF8, "application/json");
             HttpResponseMessage response = await client.PostAsync("/Secuirty/Authenticate", data);
-            // The body is read as JSON before the status is checked, so a non-JSON error body
-            // throws here.
-            LoginResponse result = await response.Content.ReadFromJsonAsync<LoginResponse>();
+            // The body is read as JSON only on a success status, so an error status returns null whatever its body.
+            LoginResponse result = response.IsSuccessStatusCode ? await response.Content.ReadFromJsonAsync<LoginResponse>() : null;
             if (response.IsSuccessStatusCode)
             {
                 IXSAVIOLogger.LogError($" Login Response  : {result}");
@@ -195,7 +194,9 @@ namespace IXSAVIO.Desktop
             };
 
             var token = await auth(model);
-            // Runs whatever auth returned.
+            // Only a token starts the hub connections: a refused login (" -- ") or an error status (null) stops here.
+            if (token == null || token == " -- ")
+                return;
             startSignalRConnection(token, labid);
         }
         #endregion

@@ -86,12 +86,24 @@ namespace IXSAVIO.Desktop.WPF_Forms
         /// Held in a static field, so the timer stays referenced while polling.
         /// </summary>
         static System.Threading.Timer _timer = null;
+        static readonly object _printLock = new object();
         private static void TimerCallback(Object o)
         {
-            getData();
+            // A tick that comes while the last run still prints is skipped, so no card is fetched twice.
+            if (!Monitor.TryEnter(_printLock))
+                return;
+            try
+            {
+                getData();
+            }
+            finally
+            {
+                Monitor.Exit(_printLock);
+            }
         }
         public static void PrintMessage(string message)
         {
+            IXSAVIOLogger.LogError(message);
         }
         /// <summary>
         /// Runs on a thread-pool thread from the timer. Cards are handled one at a time, and an
@@ -109,9 +121,8 @@ namespace IXSAVIO.Desktop.WPF_Forms
                     foreach (var card in CardQueues)
                     {
                         Printcard(card.ID, card.cardCode, card.cardName, card.cardMembership);
-                        // The script is not awaited and every card uses the same file. The pause
-                        // gives each script time to read the file before the next card overwrites
-                        // it.
+                        // Printcard waits for the script, so the next card overwrites the shared file
+                        // only after it was read; the pause stays between cards.
                         Thread.Sleep(1200);
                     }
                 }
@@ -151,8 +162,9 @@ namespace IXSAVIO.Desktop.WPF_Forms
             Process process = new Process();
             process.StartInfo = processInfo;
             process.Start();
+            process.WaitForExit();
             CardQueueBLL cardQueueBLL = new CardQueueBLL(labid);
-            // The card is marked printed right after the script starts, whatever the script's
+            // The card is marked printed once the script has ended, whatever the script's
             // outcome.
             cardQueueBLL.UpdatePrintAsPrinted(id);
 
@@ -164,8 +176,8 @@ namespace IXSAVIO.Desktop.WPF_Forms
 
         private void LoadCardPrintProceess(object sender, RoutedEventArgs e)
         {
-            // The first tick is immediate, then one every 60000 ms. Ticks can overlap if one run
-            // takes longer, for example 50 cards at 1.2 s each.
+            // The first tick is immediate, then one every 60000 ms. A tick during a longer run, for
+            // example 50 cards at 1.2 s each, is skipped by TimerCallback.
             _timer = new System.Threading.Timer(TimerCallback, null, 0,
              Convert.ToInt32(1) * 60 * 1000);
             // Disabled so a second click cannot start a second timer.
