@@ -333,9 +333,12 @@ namespace IXSAVIO.Notifications.Telegram
 
                 string strMessage1 = GetCountNumberForDrawer(AllData) + Environment.NewLine;
                 // DrawTable must run before MyTableString is read, since it clears and refills the
-                // buffer.
-                DrawTable(AllData);
-                strMessage1 = strMessage1 + MyTableString;
+                // buffer; the lock keeps another drawer request from doing so in between.
+                lock (TableLock)
+                {
+                    DrawTable(AllData);
+                    strMessage1 = strMessage1 + MyTableString;
+                }
                 ReturnedList.Add(new KeyValuePair<string, object>("Text", strMessage1));
                 return ReturnedList;
 
@@ -351,9 +354,10 @@ namespace IXSAVIO.Notifications.Telegram
         static int tableWidth = 80; 
         /// <summary>
         /// Shared static buffer: DrawTable resets and fills it and GetAllDataForDrawer reads it
-        /// right after, so two drawer requests running at once can mix or clear each other's table.
+        /// right after, both under TableLock, so two drawer requests running at once take turns.
         /// </summary>
         static string MyTableString = "";
+        static readonly object TableLock = new object();
 
         public static void PrintLine()
         {
