@@ -449,6 +449,7 @@ namespace IXSAVIO.Business
                         req.Quest3 = model.Quest3;
 
                         req.A2 = model.A2;
+                        retDOCID = req.DOCID;
                     }
 
                     if (!isnew)
@@ -564,7 +565,7 @@ namespace IXSAVIO.Business
                     if (lastCasher != null)
                     {
                         casherDocSerial = (int)DB.CASHERS.Where(x => x.CYEAR == req.CYEAR && x.PID == req.PID)
-                        .OrderByDescending(x => x.DOCDATE).Select(x => x.DOCSERIAL).FirstOrDefault() + 1;
+                        .OrderByDescending(x => x.DOCSERIAL).Select(x => x.DOCSERIAL).FirstOrDefault() + 1;
                     }
                     else
                     {

@@ -37,7 +37,6 @@ public class DesktopTests(ApiFixture api)
                 db.QuickCodeFCs.Add(new QuickCodeFC { ConfigurationType = "Default", Config1 = "YYYY", isActive = true });
             db.SaveChanges();
         }
-        OpenCode.ConfigList = null;
         var openCode = new OpenCode(ApiFixture.LabId);
 
         Assert.Equal("FileConfigNullERORRXC800", openCode.GetFilePath("zz2024-1-15"));

@@ -16,7 +16,7 @@ namespace IXSAVIO.Business.Helper
         private string codemonth;
         private string codeserial;
 
-        public static List<QuickCodeFC> ConfigList { get; set; }
+        public List<QuickCodeFC> ConfigList { get; set; }
         string _LabID = "";
         public OpenCode(string LabID) : base(LabID)
         {
@@ -151,7 +151,7 @@ namespace IXSAVIO.Business.Helper
 
             return newfilePath;
         }
-        private static bool IsUnderBase(string basepath, string filePath)
+        internal static bool IsUnderBase(string basepath, string filePath)
         {
             string root = Path.GetFullPath(basepath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string full = Path.GetFullPath(filePath);
@@ -163,7 +163,7 @@ namespace IXSAVIO.Business.Helper
             string firstChar = filename.Substring(0, CharCount(filename));
             QuickCodeFC FileConfig = ConfigList.Where((itm) => itm.CodePrefix == firstChar.ToLower()).FirstOrDefault();
 
-            return FileConfig.ConfigurationType;
+            return FileConfig?.ConfigurationType;
 
         }
         public int CharCount(string filename)

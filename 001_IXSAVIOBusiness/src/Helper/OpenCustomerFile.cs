@@ -152,6 +152,8 @@ namespace IXSAVIO.Business.Helper
 
             var path2 = fileConfig.Config1.Replace("YYYY", YY).Replace("Y-M", YM).Replace("YYMMCCC", fileNameWithoutPrifex);
             var fullFilePath = network + path2;
+            if (!OpenCode.IsUnderBase(network, fullFilePath))
+                return "FILNOTEXSISTERRORXC0801";
             return fullFilePath;
         }
 

@@ -33,7 +33,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
 
             lock (lockObj)
             {
-                if (instance == null)
+                if (instance == null || instance._LabID != labid)
                 {
                     instance = new SearchServices(labid, mapper);
                 }
@@ -112,7 +112,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                                 result.Add("Result", DeliverResult);
                                 if (DeliverResult == "Have Later")
                                 {
-                                    REQ req = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                                    REQ req = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                                     result.Add("Object", req);
                                 }
 
@@ -130,7 +130,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                                 result.Add("Operation", "PrintResult");
                                 result.Add("Result", PrintResult);
                                 result.Add("Name", res.custname);
-                                REQ prind_req = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                                REQ prind_req = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                                 result.Add("Object", prind_req);
                                 return result;
 
@@ -149,7 +149,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                                 result.Add("Result", whatsappResult);
                                 if (whatsappResult.StartsWith("HaveLater"))
                                 {
-                                   REQ req = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                                   REQ req = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                                     result.Add("Object", req.LATER);
                                 }
                                 return result;
@@ -190,7 +190,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                     if(len == 2)
                     {
                         QCD.DaySerial = Convert.ToInt32(QuickCodeString.Split(ch)[0]);
-                        QCD.Day = Convert.ToInt32((string.IsNullOrEmpty(QuickCodeString.Split(ch)[1]) ? (object)DateTime.Now.Day : QuickCodeString.Split(ch)[1]));
+                        QCD.Day = Convert.ToInt32((string.IsNullOrEmpty(QuickCodeString.Split(ch)[1]) ? (object)clientDate.Day : QuickCodeString.Split(ch)[1]));
 
                     }
                     else
@@ -212,7 +212,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                 var m = clientDate.Month;
                 var y = clientDate.Year;
 
-                if (QCD.Day > DateTime.Now.Day)
+                if (QCD.Day > clientDate.Day)
                 {
                     m = clientDate.Month - 1;
                     if (m == 0)

@@ -88,7 +88,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Search
                             result.Add("Result", delResult);
                             if (delResult == "Have Later")
                             {
-                                var req1 = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                                var req1 = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                                 result.Add("Object", req1);
                             }
                             return result;
@@ -97,7 +97,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Search
                             result.Add("Operation", "PrintResult");
                             result.Add("Result", prnResult);
                             result.Add("Name", res.custname);
-                            var req = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                            var req = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                             result.Add("Object", req);
                             return result;
                         case QuickCodeOperation.OpenFile:
@@ -114,7 +114,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Search
                             result.Add("Result", whatsappResult);
                             if(whatsappResult.StartsWith("HaveLater"))
                             {
-                                var req2 = DB.REQs.FirstOrDefault(x => x.DOCDATE < QCD.DateTo && x.DOCDATE > QCD.DateFrom && x.DaySerial == QCD.DaySerial);
+                                var req2 = DB.REQs.FirstOrDefault(x => x.DOCDATE <= QCD.DateTo && x.DOCDATE >= QCD.DateFrom && x.DaySerial == QCD.DaySerial);
                                 result.Add("Object", req2.LATER);
                             }
                             return result;
@@ -145,7 +145,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Search
                     if (length == 2)
                     {
                         QCD.DaySerial = Convert.ToInt32(QuickCodeString.Split(ch)[0]);
-                        QCD.Day = Convert.ToInt32(string.IsNullOrEmpty(QuickCodeString.Split(ch)[1]) ? (object)DateTime.Now.Day : QuickCodeString.Split(ch)[1]);
+                        QCD.Day = Convert.ToInt32(string.IsNullOrEmpty(QuickCodeString.Split(ch)[1]) ? (object)clientDate.Day : QuickCodeString.Split(ch)[1]);
                     }
                     else
                     {
@@ -163,7 +163,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Search
             {
                 var m = clientDate.Month;
                 var y = clientDate.Year;
-                if (QCD.Day > DateTime.Now.Day)
+                if (QCD.Day > clientDate.Day)
                 {
                     m = clientDate.Month - 1;
                     if (m == 0)

@@ -74,9 +74,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                     commend.Parameters.AddWithValue("@CustomerLastName", (object)model.CustomerLastName ?? DBNull.Value);
                     commend.Parameters.AddWithValue("@CustomerName", (object)model.CustomerName ?? DBNull.Value);
                     commend.Parameters.AddWithValue("@CustomerCode", (object)model.CustomerCode ?? DBNull.Value);
-                    SqlDataReader reader = await commend.ExecuteReaderAsync();
+                    int rows = await commend.ExecuteNonQueryAsync();
                     conn.Close();
-                    return 1;
+                    return rows > 0 ? 1 : 0;
                 }
                 catch (Exception)
                 {
@@ -115,9 +115,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                     using SqlCommand commend = new SqlCommand(SQLSTR, conn);
                     commend.Parameters.AddWithValue("@Value", (object)Value ?? DBNull.Value);
                     commend.Parameters.AddWithValue("@CustomerCode", (object)CustomerCode ?? DBNull.Value);
-                    SqlDataReader reader = await commend.ExecuteReaderAsync();
+                    int rows = await commend.ExecuteNonQueryAsync();
                     conn.Close();
-                    return 1;
+                    return rows > 0 ? 1 : 0;
                 }
                 catch (Exception)
                 {

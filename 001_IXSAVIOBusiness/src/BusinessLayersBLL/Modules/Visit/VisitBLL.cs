@@ -76,6 +76,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             using (var DB = new MELMEBEXContext(conString))
             {
                 var req = DB.REQs.Where(r => r.DOCID == model.VisitId).FirstOrDefault();
+                if (req == null) return new UpdateVisitDoctorResponse("faild");
                 req.DOCTORID = model.NewDoctorId;
                 return (await DB.SaveChangesAsync()) == 1 ? new UpdateVisitDoctorResponse("success") : new UpdateVisitDoctorResponse("faild");
             }
@@ -85,6 +86,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             using (var DB = new MELMEBEXContext(conString))
             {
                 var req = DB.REQs.Where(r => r.DOCID == model.VisitId).FirstOrDefault();
+                if (req == null) return new UpdateVisitTreatmentResponse("faild");
                 switch (model.TreatmentType)
                 {
                     case TreatmentType.Acutecot:
