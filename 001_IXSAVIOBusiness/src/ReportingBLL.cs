@@ -59,16 +59,15 @@ namespace IXSAVIO.Business
         }
         
         /// <summary>
-        /// Brings a sample back into the ASF report by deleting its exclusion row. If several rows
-        /// exist for Reqdetid only the first is removed; if none exists, Remove receives null.
+        /// Brings a sample back into the ASF report by deleting its exclusion rows, all of them if
+        /// it was excluded several times; a sample never excluded is left as it is.
         /// </summary>
         public object AddIteminASF(int Reqdetid)
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                // FirstOrDefault returns null when the sample was never excluded.
-                SamplesExcludedFromASFReport Tobedeleted = context.SamplesExcludedFromASFReports.Where(x => x.REQDETID == Reqdetid).FirstOrDefault();
-                context.SamplesExcludedFromASFReports.Remove(Tobedeleted);
+                List<SamplesExcludedFromASFReport> Tobedeleted = context.SamplesExcludedFromASFReports.Where(x => x.REQDETID == Reqdetid).ToList();
+                context.SamplesExcludedFromASFReports.RemoveRange(Tobedeleted);
                 context.SaveChanges();
                 return 1;
             }

@@ -183,6 +183,22 @@ public class MonitorsTests(ApiFixture api)
     }
 
     [Fact]
+    public async Task AVisitWithNoPrintedFlagIsAnsweredNotPrintedAndTheOthersAreStillMarked()
+    {
+        var branch = NewBranch();
+        var printed = Visit(branch, Day, r => r.Quest7 = true);
+        var unflagged = Visit(branch, Day, r => r.DaySerial = branch);
+
+        var marked = await Post("/Visit/MarkWhatsApp", new MarkWhatsAppParameters { VisitsId = [printed, unflagged], WhatsappCheck = true, WhatsAppBy = api.UserId, ClientDateTime = Day });
+        var answers = marked.EnumerateArray().ToDictionary(v => v.GetProperty("visitId").GetString(), v => v.GetProperty("messages")[0].GetString());
+        Assert.Equal(("WhatsappSuccess", "Not Print"), (answers[printed], answers[unflagged]));
+        Assert.Equal((api.UserId, (int?)null), (Req(printed).WhatsApp_by, Req(unflagged).WhatsApp_by));
+
+        var quickCode = await Post("/Search/QuickCode", new { QuicCodeString = $"{branch}w{Day.Day}w{Day.Month}w{Day.Year}", ClientDate = Day });
+        Assert.Equal(("WhatsappDeliver", "Not Print"), (quickCode.GetProperty("Operation").GetString(), quickCode.GetProperty("Result").GetString()));
+    }
+
+    [Fact]
     public async Task WhatsappFiltersLeftNullApplyNoConditionAndFalseLeavesOutDealsAndLater()
     {
         var branch = NewBranch();

@@ -121,7 +121,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
 
         /// <summary>
         /// Builds one label per distinct TextLabel and one dataset per distinct TypeCode across all
-        /// labels, with no duplicate type numbers.
+        /// labels, with no duplicate type numbers, plus the income dataset (107) when no row has it.
         /// </summary>
         private CompareStatisticsChartsResponse HandleChartResponse(List<AK_CompareStatisticsCharts_Result> CompareDashboardResult)
         {
@@ -152,14 +152,15 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
                     ChartDataSet ds = new ChartDataSet();
                     ds.DocTypeName = GetTypeName(107);
                     ds.DocTypeNumber = 107;
+                    temp.DataSets.Add(ds);
                 }
             }
 
             foreach (ChartDataSet ds in temp.DataSets)
             {
-                // Total holds one value per source row of that type, in row order, so its
-                // positions match Labels only when every label has a row for that type.
-                ds.Total = CompareDashboardResult.Where(x => x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).ToList();
+                // Total holds one value per label, in Labels order; a label with no row of that
+                // type gets null.
+                ds.Total = temp.Labels.Select(l => CompareDashboardResult.Where(x => x.TextLabel == l && x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).FirstOrDefault()).ToList();
             }
             return temp;
         }

@@ -3,6 +3,7 @@ using IXSAVIO.Model.ViewModel.Requests;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -30,6 +31,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
 
             PAYMENT payment = await DB.PAYMENTS.FindAsync(model.PaymentId);
+            if (payment == null) return 0;
             DB.PAYMENTS.Remove(payment);
             return await DB.SaveChangesAsync();
         }
@@ -56,6 +58,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
         {
             #region SERIAL #
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
+            // The serial is read and the payment added in one serializable transaction, so two
+            // payments added at once cannot take the same serial.
+            using var transaction = await DB.Database.BeginTransactionAsync(IsolationLevel.Serializable);
             PAYMENT paymeny = new PAYMENT()
             {
                 DOCID = null,
@@ -111,7 +116,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
             paymeny.DOCID = paymeny.cyear + paymeny.PID.ToString("00") + paymeny.SERIAL.ToString();
             #endregion SERIAL
             DB.PAYMENTS.Add(paymeny);
-            return await DB.SaveChangesAsync();
+            int saved = await DB.SaveChangesAsync();
+            await transaction.CommitAsync();
+            return saved;
         }
     }
 }

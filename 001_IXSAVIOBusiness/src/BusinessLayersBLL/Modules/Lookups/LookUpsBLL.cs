@@ -39,11 +39,12 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
 
         /// <summary>
         /// Loads the tracked row by Id, copies the model's fields onto it and saves it as modified;
-        /// returns the count of rows saved.
+        /// returns the count of rows saved, 0 when no row has that Id.
         /// </summary>
         public async Task<int> Update(IdNameDropDown model)
         {
             var Main = await DB.Set<T>().FindAsync(model.Id);
+            if (Main == null) return 0;
 
             var UpdatedItem = _mapper.Map<IdNameDropDown, T>(model ,Main);
             DB.Set<T>().Attach(UpdatedItem);

@@ -29,6 +29,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             {
                 var Req = DB.REQs.FirstOrDefault(x => x.DOCID == model.VisitId);
                 Req.a44 = model.Reason;
+                // Written even when unchanged, so the same reason again is saved as success.
+                DB.Entry(Req).Property(x => x.a44).IsModified = true;
                 return (await DB.SaveChangesAsync()) == 1 ? new UpdateReasonResponse("success") : new UpdateReasonResponse("failed");
             }
         }

@@ -53,12 +53,11 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 
             }
 
-            // Each dataset's totals follow the result order, not the label order, and a label
-            // where the type is absent adds no entry; totals line up with Labels only when every
-            // label has every type in the same order.
+            // Each dataset's totals follow the Labels order, one per label; a label where the type
+            // is absent gets null.
             foreach (var ds in response.DataSets)
             {
-                ds.Total = CompareDashboardResult.Where(x => x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).ToList();
+                ds.Total = response.Labels.Select(l => CompareDashboardResult.Where(x => x.TextLabel == l && x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).FirstOrDefault()).ToList();
             }
             return response;
         }
@@ -266,9 +265,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 
         /// <summary>
         /// Builds one entry per branch from the dashboard rows, then adds count cards, expense
-        /// cards and a computed net card. Branches come from the rows in data only; any branch seen
-        /// first in datanumbers or payments makes the later FirstOrDefault return null and the
-        /// access throws.
+        /// cards and a computed net card. A branch seen first in datanumbers or payments gets its
+        /// entry there.
         /// </summary>
         private List<DashboardNumbers> GetDashboardNumbers(List<KO_Dashboard_Number_Statistics_Result> datanumbers, List<KO_Dashboard_Result> data, List<KO_Dashboard_Payemnts_Result> payments)
         {
@@ -306,11 +304,17 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
 
 
             });
+            // The entry of a branch, added with its name and order when no data row made one.
+            DashboardNumbers BranchEntry(int? pid)
+            {
+                var entry = paramenters.FirstOrDefault(x => x.BranchId == pid);
+                if (entry == null) paramenters.Add(entry = new DashboardNumbers { BranchId = pid, BranchName = branches.FirstOrDefault(b => b.PID == pid)?.PNAME, Order = GetBranchOrder(pid) });
+                return entry;
+            }
             datanumbers.ToList().ForEach(dn =>
             {
-                // Requires a matching branch entry from the data rows; otherwise FirstOrDefault
-                // yields null and reading Details throws.
-                var branch = paramenters.Where(x => x.BranchId == dn.pid).FirstOrDefault().Details;
+                // A branch with no data rows gets its entry here.
+                var branch = BranchEntry(dn.pid).Details;
 
                 if (dn.Count > 0) branch.Add(new DashboardNumbersDetails
                 {
@@ -380,9 +384,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             });
             payments.ForEach(p =>
             {
-                // Same precondition as the counts loop: a payment for a branch absent from data
-                // throws here.
-                var branch = paramenters.Where(x => x.BranchId == p.PID).FirstOrDefault().Details;
+                // As in the counts loop, a branch absent from data gets its entry here.
+                var branch = BranchEntry(p.PID).Details;
                 // Adds another type 8 card on top of any type 8 row that came from data, so both
                 // are subtracted in the net below.
                 if (p.Total > 0) branch.Add(new DashboardNumbersDetails

@@ -41,7 +41,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             reqList.ForEach(req =>
             {
                 // Quest7 acts as the printed flag; only printed visits can be marked or unmarked.
-                if (req.Quest7.Value)
+                if (req.Quest7 == true)
                 {
                     // Unmarking is allowed only for the user who marked the visit; it clears both
                     // the user and the time.
@@ -98,7 +98,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             using MELMEBEXContext con = new MELMEBEXContext(conString);
             REQ req = con.REQs.Where(r => r.DOCID == VisitId).FirstOrDefault();
             // A missing visit also gets "Not Print".
-            if (req != null && req.Quest7.Value)
+            if (req != null && req.Quest7 == true)
             {
                 if (!evenifLaterCash)
                     if (req.LATER>0.0)
