@@ -69,8 +69,10 @@ public class HubsTests(ApiFixture api)
     {
         // The fixture's user is user 1, one of the admins that sendLogMessage notifies.
         string me = api.UserId.ToString(), other = AddUser().ToString();
-        var web = await Connect("auth", api.Login(ApiFixture.UserName, ApiFixture.Password, false).Token);
         var desktop = await Connect("auth", api.Login(ApiFixture.UserName, ApiFixture.Password, true).Token, header: true);
+        // A desktop alone: notifyapp finds no web app to tell.
+        await desktop.Hub.InvokeAsync("notifyapp", "print", desktop.Hub.ConnectionId, "p1", "p2");
+        var web = await Connect("auth", api.Login(ApiFixture.UserName, ApiFixture.Password, false).Token);
         var otherWeb = await Connect("auth", Token(int.Parse(other), false));
         WaitFor(() => SignalRContext.clientUserss.ToList().Where(c => c.UserId == me || c.UserId == other).Sum(c => c.ConnectionsIds.Count) == 3);
 
@@ -91,7 +93,10 @@ public class HubsTests(ApiFixture api)
         await otherWeb.Hub.InvokeAsync("sendLogMessage", note);
         var logDate = new DateTime(2001, 2, 3, 4, 5, 6);
         await otherWeb.Hub.InvokeAsync("logRouting", new LogParameters { CurrentUserId = int.Parse(other), ClientDateTime = logDate, PageId = PageEnum.Dashboard });
+        // Another user's logout leaves my sessions; my own logs them out.
         await otherWeb.Hub.InvokeAsync("logout", me);
+        Assert.Contains(SignalRContext.clientUserss.ToList(), c => c.UserId == me);
+        await web.Hub.InvokeAsync("logout", me);
 
         string[] all = ["reciveChangeLogNewNumber", "reciveUpdateAllDailyVisitsCount", "reciveFollowUpResultForVisit"];
         var forWeb = new[] { "reciveMessage", "noDesktopAppConnected", "recivefromconsole" }.Concat(all).Concat(["reciveNotification", "logout"]).ToList();

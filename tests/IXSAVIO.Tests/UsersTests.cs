@@ -132,18 +132,21 @@ public class UsersTests(ApiFixture api)
         Assert.False(string.IsNullOrEmpty(last[0].GetProperty("time").GetString()));
 
         var image = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+        // The query names another user: the image is still the caller's own.
         var userId = "test" + Guid.NewGuid().ToString("N")[..8];
         var folder = Path.Combine(api.Services.GetRequiredService<IWebHostEnvironment>().WebRootPath, "Upload/UserImage", ApiFixture.LabId.ToLower());
-        var file = Path.Combine(folder, "User_" + userId + ".png");
+        var file = Path.Combine(folder, "User_" + user.userid + ".png");
         try
         {
             var written = await client.PostAsJsonAsync($"/Profile/UpdateProfileImage?secretLabId={ApiFixture.LabId}&userId={userId}", Convert.ToBase64String(image));
             Assert.Equal("1", await written.Content.ReadAsStringAsync());
             Assert.Equal(image, File.ReadAllBytes(file));
+            Assert.False(File.Exists(Path.Combine(folder, "User_" + userId + ".png")));
         }
         finally
         {
             File.Delete(file);
+            File.Delete(Path.Combine(folder, "User_" + userId + ".png"));
         }
     }
 

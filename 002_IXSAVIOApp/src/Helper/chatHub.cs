@@ -11,19 +11,19 @@ namespace IXSAVIO.App.Helper
             await Clients.All.SendAsync("ReceiveMessage", user, message);
         }
 
-        public void Send(string name, string message)
+        public async Task Send(string name, string message)
         {
-            Clients.All.SendAsync("addNewMessageToPage", name, message);
+            await Clients.All.SendAsync("addNewMessageToPage", name, message);
         }
 
-        public void AddingLog(string labelColor, DateTime date, string message, int actionType, string docid, string custcode, int userid, string testcode, string fulldrsc, string objectDetails, string labid)
+        public async Task AddingLog(string labelColor, DateTime date, string message, int actionType, string docid, string custcode, int userid, string testcode, string fulldrsc, string objectDetails, string labid)
         {
-            Clients.All.SendAsync("addNewLogToMainLog", labelColor, date.ToString("HH:mm:ss"), message, actionType);
+            await Clients.All.SendAsync("addNewLogToMainLog", labelColor, date.ToString("HH:mm:ss"), message, actionType);
         }
 
-        public void OpenFileWindowsWithPC(string PcName, int userid, string QuickCode, string labid)
+        public async Task OpenFileWindowsWithPC(string PcName, int userid, string QuickCode, string labid)
         {
-            Clients.All.SendAsync("OpenFileWithPC", PcName, userid, QuickCode, labid);
+            await Clients.All.SendAsync("OpenFileWithPC", PcName, userid, QuickCode, labid);
         }
     }
 }

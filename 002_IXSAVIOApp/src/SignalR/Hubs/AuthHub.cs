@@ -40,33 +40,36 @@ namespace IXSAVIO.App.SignalR.Hubs
 
             string ConnectionId = Context.ConnectionId;
             ClientUser clientUser = new ClientUser();
-            if (SignalRContext.clientUserss.Any(c => c.UserId == userid))
+            lock (SignalRContext.clientUserss)
             {
-                ConnectionDetails exitingconnection = null;
-                var client = SignalRContext.clientUserss.Where(c => c.UserId == userid).LastOrDefault();
-                if (isDesktop)
+                if (SignalRContext.clientUserss.Any(c => c.UserId == userid))
                 {
-                    exitingconnection = client.ConnectionsIds.Where(x => x.connectionDeviceType == ConnectionDeviceType.Desktop)?.FirstOrDefault();
-                }
-                else
-                {
-                    exitingconnection = client.ConnectionsIds.Where(x => x.connectionDeviceType == ConnectionDeviceType.WebApp)?.FirstOrDefault();
-                }
-                if (exitingconnection != null)
-                {
-                    exitingconnection.ConnectionID = ConnectionId;
-                }
-                else
-                {
-                    client.ConnectionsIds.Add(new ConnectionDetails(ConnectionId, (isDesktop ? ConnectionDeviceType.Desktop : ConnectionDeviceType.WebApp)));
+                    ConnectionDetails exitingconnection = null;
+                    var client = SignalRContext.clientUserss.Where(c => c.UserId == userid).LastOrDefault();
+                    if (isDesktop)
+                    {
+                        exitingconnection = client.ConnectionsIds.Where(x => x.connectionDeviceType == ConnectionDeviceType.Desktop)?.FirstOrDefault();
+                    }
+                    else
+                    {
+                        exitingconnection = client.ConnectionsIds.Where(x => x.connectionDeviceType == ConnectionDeviceType.WebApp)?.FirstOrDefault();
+                    }
+                    if (exitingconnection != null)
+                    {
+                        exitingconnection.ConnectionID = ConnectionId;
+                    }
+                    else
+                    {
+                        client.ConnectionsIds.Add(new ConnectionDetails(ConnectionId, (isDesktop ? ConnectionDeviceType.Desktop : ConnectionDeviceType.WebApp)));
 
+                    }
                 }
-            }
-            else
-            {
-                clientUser.UserId = userid;
-                clientUser.ConnectionsIds.Add(new ConnectionDetails(ConnectionId, (isDesktop ? ConnectionDeviceType.Desktop : ConnectionDeviceType.WebApp)));
-                SignalRContext.clientUserss.Add(clientUser);
+                else
+                {
+                    clientUser.UserId = userid;
+                    clientUser.ConnectionsIds.Add(new ConnectionDetails(ConnectionId, (isDesktop ? ConnectionDeviceType.Desktop : ConnectionDeviceType.WebApp)));
+                    SignalRContext.clientUserss.Add(clientUser);
+                }
             }
 
             return base.OnConnectedAsync();
@@ -77,13 +80,16 @@ namespace IXSAVIO.App.SignalR.Hubs
             {
                 var client = SignalRContext.clientUserss.Where(x => x.ConnectionsIds.Any(c => c.ConnectionID.Contains(connectionId))).FirstOrDefault();
                 var conn = client.ConnectionsIds.Where(x => x.connectionDeviceType == ConnectionDeviceType.WebApp).FirstOrDefault();
-                await Clients.Client(conn.ConnectionID).SendAsync("recivefromconsole", type, param1, param2);
+                if (conn != null)
+                    await Clients.Client(conn.ConnectionID).SendAsync("recivefromconsole", type, param1, param2);
             }
 
         }
         public async Task logout(string userid)
         {
-            List<ConnectionDetails> userIdConnections = SignalRContext.clientUserss.Where(x => x.UserId == userid).FirstOrDefault().ConnectionsIds;
+            // Only the caller's own sessions are logged out.
+            if (userid != Context.User?.FindFirst("UserId")?.Value) return;
+            List<ConnectionDetails> userIdConnections = SignalRContext.clientUserss.Where(x => x.UserId == userid).FirstOrDefault()?.ConnectionsIds ?? new List<ConnectionDetails>();
             List<string> connections = userIdConnections.Select(x => x.ConnectionID).ToList();
             await Clients.Clients(connections).SendAsync("logout");
             SignalRContext.ClearByUserID(userid);
@@ -91,11 +97,14 @@ namespace IXSAVIO.App.SignalR.Hubs
         }
         public override Task OnDisconnectedAsync(Exception? exception)
         {
-            SignalRContext.clientUserss.Where(x => x.ConnectionsIds.Any(c => c.ConnectionID == Context.ConnectionId)).ToList().ForEach(client =>
+            lock (SignalRContext.clientUserss)
             {
-                client?.ConnectionsIds.Remove(client.ConnectionsIds.Find(x => x.ConnectionID == Context.ConnectionId));
-                if (client.ConnectionsIds.Count == 0) SignalRContext.clientUserss.Remove(client);
-            });
+                SignalRContext.clientUserss.Where(x => x.ConnectionsIds.Any(c => c.ConnectionID == Context.ConnectionId)).ToList().ForEach(client =>
+                {
+                    client?.ConnectionsIds.Remove(client.ConnectionsIds.Find(x => x.ConnectionID == Context.ConnectionId));
+                    if (client.ConnectionsIds.Count == 0) SignalRContext.clientUserss.Remove(client);
+                });
+            }
             return base.OnDisconnectedAsync(exception);
         }
         public async Task SendMessage(string message, string toUserId, string fromUserId, string fromUserName)

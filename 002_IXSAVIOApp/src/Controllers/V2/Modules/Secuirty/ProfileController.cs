@@ -48,7 +48,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Secuirty
 						IFormFile IFileFrom = new FormFile(_stream, 0, bytes.Length, "xx", "ccc");
 
 
-						var res = UploadedImage(IFileFrom, userId, secretLabId.ToLower());
+						var res = UploadedImage(IFileFrom, GetUserID().ToString(), secretLabId.ToLower());
 						if (res == null)
 						{
 								return BadRequest();

@@ -121,7 +121,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Shared
                 <td class=""normalrange""class=""normalrange"">( More  than    1.0 )</td>
             </tr>
             <tr class=""row9"" id=""row9"">
-                <td class=""name"">S.G.P.T ( AST )</td>
+                <td class=""name"">S.G.P.T ( ALT )</td>
                 <td><span>0</span></td>
                 <td class=""unit"">u /l</td>
                 <td class=""normalrange""class=""normalrange"">( Up to  45      U/I )</td>
