@@ -1,4 +1,5 @@
 using System.Net;
+using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using IXSAVIO.Model.Model;
@@ -151,5 +152,11 @@ public class LookupsTests(ApiFixture api)
         var body = JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
         Assert.Equal("/Titles/DeleteTitle", body.GetProperty("Path").GetString());
         Assert.Contains("entity", body.GetProperty("Message").GetString());
+        Assert.False(body.TryGetProperty("exceptionStackTrace", out _));
+        // The same answer when the Authorization header is no token.
+        var basic = new HttpRequestMessage(HttpMethod.Post, "/Titles/DeleteTitle?id=-1") { Headers = { Authorization = new AuthenticationHeaderValue("Basic", "dXNlcjpwdw==") } };
+        var answered = await api.Client.SendAsync(basic);
+        Assert.Equal(HttpStatusCode.InternalServerError, answered.StatusCode);
+        Assert.Contains("entity", JsonDocument.Parse(await answered.Content.ReadAsStringAsync()).RootElement.GetProperty("Message").GetString());
     }
 }

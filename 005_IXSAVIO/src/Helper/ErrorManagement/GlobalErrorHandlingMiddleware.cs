@@ -78,8 +78,7 @@ public class GlobalErrorHandlingMiddleware
         var result = JsonSerializer.Serialize(new
         {
             Message = message,
-            Path = context.Request.Path.Value,
-            exceptionStackTrace = innerExceptionMessage
+            Path = context.Request.Path.Value
         });
 
         context.Response.ContentType = "application/json";
@@ -88,11 +87,11 @@ public class GlobalErrorHandlingMiddleware
         var authHeader = context.Request.Headers["Authorization"];
         if (!string.IsNullOrEmpty(authHeader))
         {
-            var userId = JwtTokenGenerator.GetUserId(authHeader.FirstOrDefault()?.Split(" ").Last());
-            var userName = JwtTokenGenerator.GetUsername(authHeader.FirstOrDefault()?.Split(" ").Last());
-            var labId = JwtTokenGenerator.GetSectetLabId(authHeader.FirstOrDefault()?.Split(" ").Last());
+            var userId = context.User.FindFirst("UserId")?.Value;
+            var userName = context.User.FindFirst("UserName")?.Value;
+            var labId = context.User.FindFirst("SecretLabId")?.Value;
             var url = context.Request.Path.Value;
-            string fullLogMessage = $"{labId}_{userId}_{userName}_{url}" + ".." + result;
+            string fullLogMessage = $"{labId}_{userId}_{userName}_{url}" + ".." + result + innerExceptionMessage;
             System.Threading.Tasks.Task.Run(() =>
 
             {

@@ -8,7 +8,7 @@ public static class Extensions
     }
     public static string DateToString(this DateTime? dateTime)
     {
-        return dateTime.Value.ToString("yyyy-MM-dd HH:mm:ss");
+        return dateTime?.ToString("yyyy-MM-dd HH:mm:ss");
     }
     
 }
