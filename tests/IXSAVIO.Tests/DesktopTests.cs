@@ -1,6 +1,9 @@
 using IXSAVIO.Business;
 using IXSAVIO.Business.Helper;
 using IXSAVIO.Model.Model;
+using IXSAVIO.Util;
+using Microsoft.EntityFrameworkCore;
+using Npgsql;
 
 namespace IXSAVIO.Tests;
 
@@ -26,6 +29,36 @@ public class DesktopTests(ApiFixture api)
         Assert.DoesNotContain(queue.GetAllCardQueues(), c => c.ID == id);
         using (var db = api.Db())
             Assert.True(db.CardQueues.Single(c => c.ID == id).IsPrinted);
+    }
+
+    [Fact]
+    public void CardQueueOfAnotherLabIsReadFromThatLabsDatabase()
+    {
+        var other = new NpgsqlConnectionStringBuilder(api.ConnectionString);
+        var database = other.Database + "_lab2";
+        void Execute(string sql)
+        {
+            using var connection = new NpgsqlConnection(api.ConnectionString);
+            connection.Open();
+            new NpgsqlCommand(sql, connection).ExecuteNonQuery();
+        }
+        Execute($"CREATE DATABASE {database}");
+        other.Database = database;
+        try
+        {
+            using (var db = new MELMEBEXContext(new DbContextOptionsBuilder<MELMEBEXContext>().UseSqlServer(other.ConnectionString).Options))
+            {
+                db.Database.EnsureCreated();
+                db.CardQueues.Add(new CardQueue { cardCode = "C-2", cardName = "المعمل الثاني", cardMembership = "Gold" });
+                db.SaveChanges();
+            }
+            IXSAVIOHelperUtilities.Configuration["Labs:LAB-TWO:SystemConectionString"] = other.ConnectionString;
+            Assert.Equal(["المعمل الثاني"], new CardQueueBLL("LAB-TWO").GetAllCardQueues().Select(c => c.cardName));
+        }
+        finally
+        {
+            Execute($"DROP DATABASE IF EXISTS {database} WITH (FORCE)");
+        }
     }
 
     [Fact]

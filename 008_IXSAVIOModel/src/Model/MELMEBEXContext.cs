@@ -28,7 +28,7 @@ namespace IXSAVIO.Model.Model
         public MELMEBEXContext()
         : base(GetOptions(ConnectionString)) { }
         public MELMEBEXContext(string conString)
-       : base(GetOptions(ConnectionString))
+       : base(GetOptions(conString))
         { }
         /// <summary>
         /// Takes options exactly as supplied and skips GetOptions. Lazy-loading proxies are
@@ -40,10 +40,6 @@ namespace IXSAVIO.Model.Model
         }
         private static DbContextOptions GetOptions(string connectionString)
         {
-            LoggerFactory.Create(builder =>
-            {
-                builder.AddConsole().AddFilter(level => level >= LogLevel.Information);
-            });
             // Lazy-loading proxies are turned on here, so navigation properties on mapped entities
             // must be virtual, or model building fails when the context is first used.
             // An entity read from a context that is already disposed (and then serialized, e.g. into a log) reads its
@@ -1068,7 +1064,7 @@ namespace IXSAVIO.Model.Model
 
         public List<KO_GetMostItemsOperatedDetails_Result> KO_GetMostItemsOperatedDetails(int ItemID, DateTime DateFrom, DateTime dateTo)
         {
-            return this.KO_GetMostItemsOperatedDetails_Result.FromSqlInterpolated($"KO_GetMostItemsOperatedDetails {ItemID} , {dateTo} ").ToList();
+            return this.KO_GetMostItemsOperatedDetails_Result.FromSqlInterpolated($"KO_GetMostItemsOperatedDetails {ItemID} , {DateFrom} , {dateTo} ").ToList();
         }
 
         public List<KO_UserLoginWithPermission_Result> KO_UserLoginWithPermission(string username, string password)

@@ -118,11 +118,11 @@ namespace IXSAVIO.Model.ViewModel.Requests
             this.DaySerial = daySerial;
         }
         /// <summary>
-        /// These declarations share their names with the inherited VisitId and DaySerial. Code that
-        /// holds the object as the base type reads the base members instead.
+        /// These declarations share their names with the inherited VisitId and DaySerial and hold
+        /// their values, so code that holds the object as the base type reads the same.
         /// </summary>
-        public string VisitId { get; set; }
-        public int? DaySerial { get; set; }
+        public new string VisitId { get => base.VisitId; set => base.VisitId = value; }
+        public new int? DaySerial { get => base.DaySerial; set => base.DaySerial = value; }
     }
     /// <summary>
     /// Result for a visit that leaves an amount to be paid later, along with the customer name and
