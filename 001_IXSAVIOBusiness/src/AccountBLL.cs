@@ -9,6 +9,7 @@ using IXSAVIO.Model.ViewModel;
 using System.Runtime.CompilerServices;
 using IXSAVIO.Util;
 using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
 
 namespace IXSAVIO.Business
 {
@@ -137,7 +138,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
-                var u = DB.Roles.Find(model.RoleId);
+                var u = DB.Roles.AsNoTracking().FirstOrDefault(r => r.RoleId == model.RoleId);
                 if (u != null)
                 {
                     DB.Roles.Update(model);

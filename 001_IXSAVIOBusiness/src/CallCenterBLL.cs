@@ -52,6 +52,8 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
                 var detail = DB.CallCenterDetails.FirstOrDefault(m => m.CallCenterDetailID == model.CallCenterDetailID);
+                if (detail == null)
+                    return false;
                 detail.QuestionAnswer = model.QuestionAnswer;
                 detail.QuestionSatisfactionLevel = model.QuestionSatisfactionLevel;
 
@@ -126,6 +128,8 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
                 var callCenterModel = DB.CallCenterQuestions.FirstOrDefault(x => x.CallCenterQuestionID == model.CallCenterQuestionID);
+                if (callCenterModel == null)
+                    return false;
 
                 callCenterModel.CallCenterCallLevelID = model.CallCenterCallLevelID;
                 callCenterModel.QuestionBody = model.QuestionBody;

@@ -21,8 +21,11 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))            {
 
-                 // An unknown ID passes null to Remove.
-                 context.CardQueues.Remove(context.CardQueues.Where(x=> x.ID == CardQueueID).FirstOrDefault());
+                 // An unknown ID removes nothing.
+                 var data = context.CardQueues.Where(x=> x.ID == CardQueueID).FirstOrDefault();
+                 if (data == null)
+                     return 0;
+                 context.CardQueues.Remove(data);
 
                 return context.SaveChanges();
 
@@ -34,8 +37,10 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
 
-                // An unknown ID leaves data null, so setting IsPrinted throws.
+                // An unknown ID leaves data null: nothing is saved.
                 var data = context.CardQueues.Where(x => x.ID == CardQueueID).FirstOrDefault();
+                if (data == null)
+                    return 0;
                 data.IsPrinted = true;
                 // The row is tracked from the query, so no explicit Update is needed; returns the
                 // affected row count.

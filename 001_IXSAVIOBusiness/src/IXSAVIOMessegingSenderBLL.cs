@@ -73,6 +73,8 @@ namespace IXSAVIO.Business
             {
 
                 var Messages = DB.MessageQueues.FirstOrDefault(x => x.id == MessageId);
+                if (Messages == null)
+                    return false;
 
                 Messages.IsSended=true;
 

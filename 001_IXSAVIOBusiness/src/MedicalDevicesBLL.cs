@@ -100,8 +100,10 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                // Null when the pair is not linked, which then goes to Remove.
+                // Null when the pair is not linked: nothing is removed.
                 var res= context.MedicalDevicesTests.Where(x => x.MedicalDevicesID == DeviceId && x.TestCode == TestCode ).FirstOrDefault();
+                if (res == null)
+                    return 0;
                 context.MedicalDevicesTests.Remove(res);
                 return context.SaveChanges();
             }
@@ -114,7 +116,9 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
                 var result = context.MedicalDevices.Find(deviceID);
-                // Find returns null for an unknown ID, so this throws outside the try.
+                // Find returns null for an unknown ID: nothing is deleted.
+                if (result == null)
+                    return 0;
                 result.Active = false;
 
                 try

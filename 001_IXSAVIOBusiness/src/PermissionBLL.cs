@@ -147,7 +147,7 @@ namespace IXSAVIO.Business
                 }
 
                 var user = con.users.FirstOrDefault(x => x.username == username && x.userpass == password);
-                if (user == null || user.userpass.Length != password.Length)
+                if (user == null || user.userpass != password)
                 {
                     rslt.Add("Error_Password", 0);
                     return rslt;
@@ -284,7 +284,7 @@ namespace IXSAVIO.Business
                 }
                 catch (Microsoft.EntityFrameworkCore.DbUpdateException ex)
                 {
-                    var sqlError = ex.InnerException?.InnerException as System.Data.SqlClient.SqlException;
+                    var sqlError = ex.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlError != null && (sqlError.Number == 2627 || sqlError.Number == 2601))
                         return 0;
                     else
@@ -314,7 +314,7 @@ namespace IXSAVIO.Business
                 }
                catch (Microsoft.EntityFrameworkCore.DbUpdateException ex)
                 {
-                    var sqlError = ex.InnerException?.InnerException as System.Data.SqlClient.SqlException;
+                    var sqlError = ex.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlError != null && (sqlError.Number == 2627 || sqlError.Number == 2601))
                         return 0;
                     else
@@ -373,22 +373,15 @@ namespace IXSAVIO.Business
                 if (model.userid == 0)
                 {
                     //Identity column
-                    if (con.users.Count() == 0)
-                    {
-                        useridentity = 1;
-                    }
-                    else
-                    {
-                        useridentity = con.users.Max(x => x.userid) + 1;
-                    }
-
                     con.users.Add(user);
 
                 }
                 else
                 {
                     useridentity = model.userid;
-                    con.users.Update(user);
+                    var stored = con.users.Find(useridentity);
+                    con.Entry(stored).CurrentValues.SetValues(new { user.created_by, user.created_at, user.modify_by, user.modify_at, user.rec, user.PART, user.userfname, user.username, user.userpass });
+                    user = stored;
                 }
 
                 user.userid = useridentity;
@@ -400,7 +393,7 @@ namespace IXSAVIO.Business
                 }
                 catch (Microsoft.EntityFrameworkCore.DbUpdateException ex)
                 {
-                    var sqlError = ex.InnerException?.InnerException as System.Data.SqlClient.SqlException;
+                    var sqlError = ex.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlError != null && (sqlError.Number == 2627 || sqlError.Number == 2601))
                         return 0;
                     else
@@ -434,7 +427,7 @@ namespace IXSAVIO.Business
                 }
                 catch (Microsoft.EntityFrameworkCore.DbUpdateException ex)
                 {
-                    var sqlError = ex.InnerException?.InnerException as System.Data.SqlClient.SqlException;
+                    var sqlError = ex.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlError != null && (sqlError.Number == 2627 || sqlError.Number == 2601))
                         return 0;
                     else

@@ -32,7 +32,7 @@ namespace IXSAVIO.Business
                 }
                 catch (Microsoft.EntityFrameworkCore.DbUpdateException ex)
                 {
-                    var sqlError = ex.InnerException?.InnerException as System.Data.SqlClient.SqlException;
+                    var sqlError = ex.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlError != null && (sqlError.Number == 2627 || sqlError.Number == 2601))
                         return 0;
                     else

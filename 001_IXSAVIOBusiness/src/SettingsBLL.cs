@@ -462,10 +462,9 @@ namespace IXSAVIO.Business
                 {
                     IXSAVIOLogger.LogError("Error While Save Test With Exeption is :  " + e.ToString());
                     // Error 2627 and 2601 are SQL Server's unique-constraint and unique-index
-                    // violations, mapped to 0; every other database failure maps to -1. The double
-                    // InnerException assumes the EF wrapper nesting and throws if either level is
-                    // null.
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    // violations, mapped to 0; every other database failure maps to -1. EF Core puts
+                    // the SqlException directly inside the DbUpdateException.
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         // On a duplicate the method returns 0 instead of the model, so callers
@@ -496,7 +495,7 @@ namespace IXSAVIO.Business
                 {
                     // Same mapping as SaveTest: 0 for a duplicate key, -1 for any other update
                     // error, 1 for success.
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -568,7 +567,7 @@ namespace IXSAVIO.Business
                     }
                     catch (DbUpdateException e)
                     {
-                        SqlException sqlException = e.InnerException.InnerException as SqlException;
+                        var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                         if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                         {
                             return 0;
@@ -706,10 +705,9 @@ namespace IXSAVIO.Business
             {
                 if (model.vacID == 0)
                 {
-                    // The next free id is already max + 1 here, and the following line adds one
-                    // more, so new ids skip a number; an empty table yields 2.
+                    // The next free id is max + 1; an empty table yields 1.
                     int maxVac = db.vacutianers.Select(x => (int?)x.vacID).Max().GetValueOrDefault() + 1;
-                    model.vacID = maxVac + 1;
+                    model.vacID = maxVac;
                 }
                 db.vacutianers.Add(model);
 
@@ -873,7 +871,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -906,7 +904,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -1043,13 +1041,7 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
 
-                // The new membership id is derived from the branch table's highest PID, not from
-                // memberships.
-                int maxORD = (db.Pranches.Count() > 0 ? db.Pranches.Max(c => c.PID) : 0);
-
-
-                model.Mebid = maxORD + 1;
-
+                // Mebid is an identity column: the database gives the new membership's id.
                 db.memberships.Add(model);
                 if (db.SaveChanges() == 1)
                 {
@@ -1143,7 +1135,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -1179,7 +1171,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -1210,7 +1202,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;
@@ -1241,7 +1233,7 @@ namespace IXSAVIO.Business
                 }
                 catch (DbUpdateException e)
                 {
-                    SqlException sqlException = e.InnerException.InnerException as SqlException;
+                    var sqlException = e.InnerException as Microsoft.Data.SqlClient.SqlException;
                     if (sqlException != null && (sqlException.Number == 2627 || sqlException.Number == 2601))
                     {
                         return 0;

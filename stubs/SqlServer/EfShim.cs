@@ -1,5 +1,6 @@
 // Stand-in for Microsoft.EntityFrameworkCore.SqlServer: UseSqlServer -> UseNpgsql + lower-case names
-// + an interceptor that turns bare T-SQL procedure calls into PostgreSQL function calls.
+// + an interceptor that turns bare T-SQL procedure calls into PostgreSQL function calls, and one that puts
+// Microsoft.Data.SqlClient.SqlException inside a failed save's DbUpdateException, as SQL Server's provider does.
 using System.Data.Common;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
@@ -17,7 +18,7 @@ namespace Microsoft.EntityFrameworkCore
             b.UseNpgsql(connectionString, o => o.ExecutionStrategy(d => new SqlServerStandIn.BufferingStrategy(d)));
             b.UseLowerCaseNamingConvention();
             ((Infrastructure.IDbContextOptionsBuilderInfrastructure)b).AddOrUpdateExtension(new SqlServerStandIn.ModelFixupsExtension());
-            return b.AddInterceptors(SqlServerStandIn.ProcCallInterceptor.Instance);
+            return b.AddInterceptors(SqlServerStandIn.ProcCallInterceptor.Instance, SqlServerStandIn.SaveFailureInterceptor.Instance);
         }
 
         public static DbContextOptionsBuilder<TContext> UseSqlServer<TContext>(this DbContextOptionsBuilder<TContext> b,
@@ -115,5 +116,31 @@ namespace SqlServerStandIn
         { Fix(c); return r; }
         public override ValueTask<InterceptionResult<object>> ScalarExecutingAsync(DbCommand c, CommandEventData e, InterceptionResult<object> r, CancellationToken t = default)
         { Fix(c); return new(r); }
+    }
+
+    /// <summary>SQL Server's provider fails a save with a DbUpdateException that holds its client's SqlException
+    /// directly: give that in place of PostgreSQL's exception.</summary>
+    public sealed class SaveFailureInterceptor : SaveChangesInterceptor
+    {
+        public static readonly SaveFailureInterceptor Instance = new();
+
+        static void Fail(DbContextErrorEventData e)
+        {
+            if (e.Exception is DbUpdateException { InnerException: Npgsql.PostgresException p } u)
+                throw new DbUpdateException(u.Message, new Microsoft.Data.SqlClient.SqlException(p.Message, p), u.Entries);
+        }
+        public override void SaveChangesFailed(DbContextErrorEventData e) => Fail(e);
+        public override Task SaveChangesFailedAsync(DbContextErrorEventData e, CancellationToken t = default)
+        { Fail(e); return Task.CompletedTask; }
+    }
+}
+
+namespace Microsoft.Data.SqlClient
+{
+    // The SQL Server client that Microsoft.EntityFrameworkCore.SqlServer brings; Number as in SqlClientShim.cs.
+    public class SqlException : DbException
+    {
+        public SqlException(string message, Exception inner) : base(message, inner) { }
+        public int Number => (InnerException as Npgsql.PostgresException)?.SqlState == Npgsql.PostgresErrorCodes.UniqueViolation ? 2627 : 0;
     }
 }

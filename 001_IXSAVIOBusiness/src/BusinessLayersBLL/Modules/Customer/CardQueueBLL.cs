@@ -27,6 +27,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         public int DeleteCardQueue(int CardQueueID)
         {
             var delete = DB.CardQueues.FirstOrDefault(x => x.ID == CardQueueID);
+            if (delete == null)
+                return 0;
             DB.CardQueues.Remove(delete);
             return DB.SaveChanges(); ;
         }
@@ -37,6 +39,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         public int UpdatePrintAsPrinted(int CardQueueID)
         {
             var print = DB.CardQueues.FirstOrDefault(x => x.ID == CardQueueID);
+            if (print == null)
+                return 0;
             print.IsPrinted = true;
             return DB.SaveChanges();
         }
