@@ -56,9 +56,10 @@ namespace IXSAVIO.Excel.Services
         }
         public void ImportFile<T>(Stream attachment, ImportInfo importInfo, out List<T> dataList, bool readHiddenRows = false) where T : IExcelTemplate, new()
         {
+            // Errors is null when nothing was recorded. Each import starts with an empty error
+            // list, so errors from earlier imports on the same instance are not included.
+            _errorList.Clear();
             ReadExcel(importInfo, attachment, readHiddenRows, out dataList);
-            // Errors is null when nothing was recorded. The error list is never cleared, so errors
-            // from earlier imports on the same instance are included.
             Errors = GetErrors();
         }
         public byte[] ExportFile<T>(List<ExportInfo<T>> ExportInfo) where T : class, new()
@@ -102,13 +103,17 @@ namespace IXSAVIO.Excel.Services
                             var _result_date_string_format = cell.CellStyle.GetDataFormatString();
                             if (_result_date_string_format.Contains('y'))
                             {
-                                _result_date_string_format = _result_date_string_format.Replace('m', 'M');
+                                // A full date is given day/month/year, as the import's Date case reads
+                                // it, whatever order its format shows; a format with hours adds the
+                                // 24-hour time.
+                                _result_date_string_format = _result_date_string_format.Contains('d') ? (_result_date_string_format.Contains('h') ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy") : _result_date_string_format.Replace('m', 'M');
                             }
                             else if (_result_date_string_format.Contains('h'))
                             {
-                                _result_date_string_format = _result_date_string_format.Replace('h', 'H');
+                                // The 24-hour time needs no AM/PM marker.
+                                _result_date_string_format = _result_date_string_format.Replace('h', 'H').Replace("AM/PM", string.Empty);
                             }
-                            return dd.ToString(_result_date_string_format);
+                            return dd.ToString(_result_date_string_format, CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -178,6 +183,8 @@ namespace IXSAVIO.Excel.Services
                     // GetProperty returns null for a name T lacks. The failure only surfaces when
                     // SetValue is called, and it is then wrapped by the catch below.
                     requiredColumns.ForEach(c => propertiesType.Add(c.ObjectPropertyName, typeof(T).GetProperty(c.ObjectPropertyName)));
+                    // Each column is found afresh by its title in this file's header row.
+                    requiredColumns.ForEach(c => c.ColumnIndex = null);
 
                     if (sheetIndex >= workbook.NumberOfSheets)
                     {
@@ -221,10 +228,9 @@ namespace IXSAVIO.Excel.Services
                             if (template.ContinueValidating) continue;
                             return ExcelImportStatus.DuplicateColumns;
                         }
-                        // Setting ColumnIndex changes the shared template's ExcelColumn objects.
-                        // Columns found during one call keep their index in later calls that use
-                        // the same template, so the missing-column check below can pass even when
-                        // the columns are gone.
+                        // Setting ColumnIndex changes the shared template's ExcelColumn objects;
+                        // the indexes are cleared above at the start of each sheet, so a column
+                        // missing from this file stays null for the check below.
                         requiredColumns.SingleOrDefault(c => c.ColumnTitle == item.StringCellValue).ColumnIndex = item.ColumnIndex;
                     }
                     // If any template column was not found, that sheet's rows are not read at all.
@@ -376,7 +382,9 @@ namespace IXSAVIO.Excel.Services
 
                                             case ExcelColumnTypes.Percentage:
                                                 // A trailing or leading "%" is stripped before
-                                                // parsing, so "45%" and "45" both give 45. The value
+                                                // parsing, so "45%" and "45" both give 45, as does a
+                                                // number cell formatted as a percent, which holds
+                                                // the fraction 0.45. The value
                                                 // must fall between 0 and 100 inclusive before the
                                                 // column's own MinValue or MaxValue are checked.
                                                 if (!double.TryParse(cellValue?.Replace("%", string.Empty), out double percentageResult))
@@ -386,6 +394,8 @@ namespace IXSAVIO.Excel.Services
                                                 }
                                                 else
                                                 {
+                                                    if ((cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType) == CellType.Numeric && cell.CellStyle.GetDataFormatString().Contains('%'))
+                                                        percentageResult = (double)((decimal)percentageResult * 100);
                                                     if (!(percentageResult <= 100 && percentageResult >= 0))
                                                     {
                                                         AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة يجب الا تقل عن 0 ولا تزيد عن 100.", rowNumber + 1); break;
@@ -419,16 +429,17 @@ namespace IXSAVIO.Excel.Services
                                             case ExcelColumnTypes.Date:
                                                 // Dates are matched only as day/month/year in the
                                                 // invariant culture, with "/" or "-" separators and
-                                                // two- or four-digit years. A date cell that reaches
-                                                // here formatted another way, such as a year-first
-                                                // format, fails parsing and is reported as an
-                                                // invalid date.
+                                                // two- or four-digit years; a date cell arrives as
+                                                // dd/MM/yyyy, with HH:mm:ss when its format shows the
+                                                // time. Text in another form, such as year-first, fails
+                                                // parsing and is reported as an invalid date.
                                                 if (DateTime.TryParseExact(cellValue, "d/M/yy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateResult) ||
                                                     DateTime.TryParseExact(cellValue, "d/M/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult) ||
                                                     DateTime.TryParseExact(cellValue, "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult) ||
                                                     DateTime.TryParseExact(cellValue, "d-M-yy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult) ||
                                                     DateTime.TryParseExact(cellValue, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult) ||
-                                                    DateTime.TryParseExact(cellValue, "dd-MM-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult))
+                                                    DateTime.TryParseExact(cellValue, "dd-MM-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult) ||
+                                                    DateTime.TryParseExact(cellValue, "dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out dateResult))
                                                     propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, dateResult);
                                                 else
                                                 {
@@ -456,22 +467,16 @@ namespace IXSAVIO.Excel.Services
                                                 break;
 
                                             case ExcelColumnTypes.Time:
-                                                // The OR clause makes any value whose parse leaves
-                                                // timeResult at zero pass as midnight, and a failed
-                                                // TryParseExact always leaves it at zero, so
-                                                // unparseable text such as "abc" is stored as
-                                                // 00:00:00 and the error branch below is never
-                                                // reached. The format "h\:m" accepts "9:5" and
-                                                // "09:05" and rejects seconds, so "09:05:00" lands
-                                                // here too.
-                                                if (TimeSpan.TryParseExact(cellValue, @"h\:m", CultureInfo.InvariantCulture, TimeSpanStyles.None, out TimeSpan timeResult) || timeResult.ToString() == "00:00:00")
+                                                // The formats accept "9:5", "09:05" and "09:05:30";
+                                                // other text such as "abc" is reported below.
+                                                if (TimeSpan.TryParseExact(cellValue, new[] { @"h\:m", @"h\:m\:s" }, CultureInfo.InvariantCulture, TimeSpanStyles.None, out TimeSpan timeResult))
                                                 {
                                                     propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, timeResult);
                                                 }
                                                 else
                                                 {
                                                     if (!string.IsNullOrEmpty(cellValue))
-                                                        AddNewError(sheetIndex, templateColumn.ColumnTitle + $" خطأ في التحقق: الوقت غير صحيح {timeResult}.", rowNumber + 1);
+                                                        AddNewError(sheetIndex, templateColumn.ColumnTitle + $" خطأ في التحقق: الوقت غير صحيح {cellValue}.", rowNumber + 1);
                                                 }
                                                 break;
 
@@ -576,6 +581,8 @@ namespace IXSAVIO.Excel.Services
 
                 Dictionary<string, PropertyInfo> dicTypeProperties = new();
                 ICellStyle cellStyle = workbook.CreateCellStyle();
+                // One wrap style per data format, shared by the cells of WrapText columns.
+                Dictionary<short, ICellStyle> wrapStyles = new();
                 ICellStyle dateStyle = workbook.CreateCellStyle();
                 dateStyle.DataFormat = workbook.CreateDataFormat().GetFormat("dd/mm/yyyy");
                 if (!info.DefaultStyle)
@@ -626,7 +633,7 @@ namespace IXSAVIO.Excel.Services
                         dicTypeProperties.Add(key: c.ObjectPropertyName, value: property);
                     }
 
-                    if (c.IsRequired)
+                    if (c.IsRequired && string.IsNullOrEmpty(c.Notes))
                     {
                         headerCell.CellComment = CreateCellComment(info.ExcelVersion, sheet, "هذا الحقل إجباري");
                     }
@@ -678,10 +685,14 @@ namespace IXSAVIO.Excel.Services
                             }
                             if (column.WrapText)
                             {
-                                var style1 = workbook.CreateCellStyle();
-                                style1.WrapText = true;
-                                style1.DataFormat = cell.CellStyle.DataFormat;
-                                style1.Alignment = HorizontalAlignment.Center;
+                                if (!wrapStyles.TryGetValue(cell.CellStyle.DataFormat, out var style1))
+                                {
+                                    style1 = workbook.CreateCellStyle();
+                                    style1.WrapText = true;
+                                    style1.DataFormat = cell.CellStyle.DataFormat;
+                                    style1.Alignment = HorizontalAlignment.Center;
+                                    wrapStyles.Add(style1.DataFormat, style1);
+                                }
                                 cell.CellStyle = style1;
                             }
                         }

@@ -194,6 +194,7 @@ public class MedicalTestsTests(ApiFixture api)
         public double PriceInMainPriceList { get; set; }
         public DateTime Added { get; set; }
         public bool isActive { get; set; }
+        public TimeSpan At { get; set; }
     }
 
     static List<ExcelColumn> Columns() => new()
@@ -268,6 +269,83 @@ public class MedicalTestsTests(ApiFixture api)
             Assert.False(excel.HasErrors, excel.GetErrors()?.ToString());
             Assert.Equal(new[] { (day, true), (day, false) }, read.Select(r => (r.Added, r.isActive)));
         }
+    }
+
+    /// <summary>An xlsx sheet "tests" with the given header row, then one row per fill.</summary>
+    static MemoryStream Book(string[] titles, params Action<NPOI.SS.UserModel.IRow>[] rows)
+    {
+        var workbook = new NPOI.XSSF.UserModel.XSSFWorkbook();
+        var sheet = workbook.CreateSheet("tests");
+        var header = sheet.CreateRow(0);
+        for (var i = 0; i < titles.Length; i++) header.CreateCell(i).SetCellValue(titles[i]);
+        for (var i = 0; i < rows.Length; i++) rows[i](sheet.CreateRow(i + 1));
+        var stream = new MemoryStream();
+        workbook.Write(stream, true);
+        stream.Position = 0;
+        return stream;
+    }
+
+    static NPOI.SS.UserModel.ICell Cell(NPOI.SS.UserModel.IRow row, int column, double value, string format)
+    {
+        var cell = row.CreateCell(column);
+        cell.SetCellValue(value);
+        cell.CellStyle = row.Sheet.Workbook.CreateCellStyle();
+        cell.CellStyle.DataFormat = row.Sheet.Workbook.CreateDataFormat().GetFormat(format);
+        return cell;
+    }
+
+    [Fact]
+    public void ASecondImportOnTheSameServiceAndColumnsReadsOnlyItsOwnFile()
+    {
+        var columns = Columns().Take(2).ToList();
+        var import = new ImportInfo { ExcelVersion = ExcelVersions.xlsx, HeaderRowIndex = 0, FirstRowIndex = 1, Sheets = new() { [0] = "tests" }, Structures = new() { ["tests"] = columns } };
+        var excel = new ExcelService();
+        excel.ImportFile(Book(new[] { "Id", "TestName" }, r => { r.CreateCell(0).SetCellValue("x"); r.CreateCell(1).SetCellValue("a"); }), import, out List<TestRow> first);
+        Assert.True(excel.HasErrors);
+
+        excel.ImportFile(Book(new[] { "TestName", "Id" }, r => { r.CreateCell(0).SetCellValue("b"); r.CreateCell(1).SetCellValue(3); }), import, out List<TestRow> second);
+        Assert.False(excel.HasErrors, excel.GetErrors()?.ToString());
+        Assert.Equal((3, "b"), (second.Single().Id, second.Single().TestName));
+
+        excel.ImportFile(Book(new[] { "TestName", "Other" }, r => { r.CreateCell(0).SetCellValue("c"); r.CreateCell(1).SetCellValue(4); }), import, out List<TestRow> third);
+        Assert.True(excel.HasErrors);
+        Assert.Empty(third);
+    }
+
+    [Fact]
+    public void DateTimeAndPercentCellsAreReadAsTheyShow()
+    {
+        var columns = new List<ExcelColumn>
+        {
+            new() { ObjectPropertyName = "Added", ColumnTitle = "Added", ColumnType = ExcelColumnTypes.Date },
+            new() { ObjectPropertyName = "At", ColumnTitle = "At", ColumnType = ExcelColumnTypes.Time },
+            new() { ObjectPropertyName = "PriceInMainPriceList", ColumnTitle = "Discount", ColumnType = ExcelColumnTypes.Percentage },
+        };
+        var file = Book(new[] { "Added", "At", "Discount" },
+            r => { Cell(r, 0, new DateTime(2024, 3, 4).ToOADate(), "m/d/yy"); r.CreateCell(1).SetCellValue("abc"); Cell(r, 2, 0.45, "0%"); },
+            r => { Cell(r, 0, new DateTime(2024, 3, 4, 21, 7, 0).ToOADate(), "m/d/yy h:mm"); Cell(r, 1, new TimeSpan(21, 7, 20).TotalDays, "h:mm:ss AM/PM"); });
+
+        var excel = new ExcelService();
+        excel.ImportFile(file, new ImportInfo { ExcelVersion = ExcelVersions.xlsx, HeaderRowIndex = 0, FirstRowIndex = 1, Sheets = new() { [0] = "tests" }, Structures = new() { ["tests"] = columns } }, out List<TestRow> read);
+        Assert.Equal(new[] { (new DateTime(2024, 3, 4), TimeSpan.Zero, 45.0), (new DateTime(2024, 3, 4, 21, 7, 0), new TimeSpan(21, 7, 20), 0.0) }, read.Select(r => (r.Added, r.At, r.PriceInMainPriceList)));
+        Assert.Contains("abc", excel.GetErrors()?.ToString());
+        Assert.DoesNotContain("سطر رقم 3", excel.GetErrors().ToString());
+    }
+
+    [Fact]
+    public void ManyRowsOfAWrapTextColumnAndARequiredColumnWithNotesExportToXls()
+    {
+        var columns = new List<ExcelColumn>
+        {
+            new() { ObjectPropertyName = "TestName", ColumnTitle = "TestName", ColumnIndex = 0, ColumnType = ExcelColumnTypes.String, WrapText = true },
+            new() { ObjectPropertyName = "Id", ColumnTitle = "Id", ColumnIndex = 1, ColumnType = ExcelColumnTypes.Int, IsRequired = true, Notes = "the test's code" },
+        };
+        var rows = Enumerable.Range(1, 4001).Select(i => new TestRow { Id = i, TestName = "test " + i }).ToList();
+        var bytes = new ExcelService().ExportFile(new List<ExportInfo<TestRow>> { new() { ExcelVersion = ExcelVersions.xls, SheetName = "tests", HeaderRowIndex = 0, Columns = columns, DataList = rows } });
+
+        var sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(new MemoryStream(bytes)).GetSheetAt(0);
+        Assert.Equal("the test's code", sheet.GetRow(0).GetCell(1).CellComment.String.String);
+        Assert.Equal(("test 4001", true), (sheet.GetRow(4001).GetCell(0).StringCellValue, sheet.GetRow(4001).GetCell(0).CellStyle.WrapText));
     }
 
     [Fact]
