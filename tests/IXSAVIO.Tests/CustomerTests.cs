@@ -118,9 +118,9 @@ public class CustomerTests(ApiFixture api)
     {
         var customer = await NewCustomer(Unique("Nour"));
         Assert.Equal(0, await Post<int>("UpdateCustomerTitle", new UpdateCustomerTitleParameters { CustomerCode = customer.CUSTCODE, TitleId = "not a number" }));
-        // The given SQL counts no rows: an unknown code is still a success.
+        // An unknown code changes no row: 0.
         var unknown = Unique("NO-");
-        Assert.Equal(1, await Post<int>("UpdateCustomerAddress", new UpdateCustomerAddressParameters { CustomerCode = unknown, CustomerAddress = "Giza" }));
+        Assert.Equal(0, await Post<int>("UpdateCustomerAddress", new UpdateCustomerAddressParameters { CustomerCode = unknown, CustomerAddress = "Giza" }));
         using var db = api.Db();
         Assert.Equal(2, db.CUSTOMERS.Single(c => c.CUSTCODE == customer.CUSTCODE).TITLEID);
         Assert.False(db.CUSTOMERS.Any(c => c.CUSTCODE == unknown));

@@ -92,6 +92,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
 
                     if (conn.State != ConnectionState.Open)
                         conn.Open();
+                    int rows;
                     using (SqlCommand commend = new SqlCommand(SQLSTR, conn))
                     {
                         commend.Parameters.AddWithValue("@CustomerFirstName", (object)model.CustomerFirstName ?? DBNull.Value);
@@ -99,12 +100,12 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
                         commend.Parameters.AddWithValue("@CustomerLastName", (object)model.CustomerLastName ?? DBNull.Value);
                         commend.Parameters.AddWithValue("@CustomerName", (object)model.CustomerName ?? DBNull.Value);
                         commend.Parameters.AddWithValue("@CustomerCode", (object)model.CustomerCode ?? DBNull.Value);
-                        var reader = await commend.ExecuteReaderAsync();
+                        rows = await commend.ExecuteNonQueryAsync();
 
                     }
                     conn.Close();
-                    // Returns 1 whenever no exception occurs, even when no row has the given code.
-                    return 1;
+                    // Returns 0 when no row has the given code.
+                    return rows > 0 ? 1 : 0;
                 }
                 catch (Exception)
                 {
@@ -141,8 +142,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         /// <summary>
         /// Single-column update helper. The column name is placed into the SQL text directly, while
         /// the value and the code go in as parameters, so key must be one of the column names these
-        /// callers pass in. It returns 1 unless an exception is thrown and 0 otherwise, whatever
-        /// number of rows changed.
+        /// callers pass in. It returns 1 when a row changed and 0 when none did or an exception is
+        /// thrown.
         /// </summary>
         private async Task<int> UpdateCustomer(string CustomerCode, string key,string Value)
         {
@@ -154,15 +155,16 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
 
                     if (conn.State != ConnectionState.Open)
                         conn.Open();
+                    int rows;
                     using (SqlCommand commend = new SqlCommand(SQLSTR, conn))
                     {
                         commend.Parameters.AddWithValue("@Value", (object)Value ?? DBNull.Value);
                         commend.Parameters.AddWithValue("@CustomerCode", (object)CustomerCode ?? DBNull.Value);
-                        var reader = await commend.ExecuteReaderAsync();
+                        rows = await commend.ExecuteNonQueryAsync();
 
                     }
                     conn.Close();
-                    return 1;
+                    return rows > 0 ? 1 : 0;
                 }
                 catch (Exception)
                 {
