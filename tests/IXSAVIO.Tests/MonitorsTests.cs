@@ -10,7 +10,7 @@ using IXSAVIO.Model.ViewModel.Requests;
 
 namespace IXSAVIO.Tests;
 
-/// <summary>Sampling, review, revision and WhatsApp monitors, the WhatsApp outbox and the operation events.</summary>
+/// <summary>Sampling, review, revision and WhatsApp monitors, the WhatsApp outbox, the operation events and the dashboard statistics.</summary>
 [Collection("api")]
 public class MonitorsTests(ApiFixture api)
 {
@@ -282,5 +282,23 @@ public class MonitorsTests(ApiFixture api)
         var most = await client.GetFromJsonAsync<List<KHA_LoadMost5PageVisit>>("/OperationEvents/LoadMost5PageVisit?UserId=0");
         Assert.Equal(pages.Take(5).Select((p, i) => ((int)p, 6 - i)), most.Select(m => (m.PageId, m.VisitCount)));
         Assert.Equal(Day.AddMinutes(5), most[0].LastVisit);
+    }
+
+    [Fact]
+    public void ABranchWithExpensesButNoDashboardRowsGetsItsExpenseAndNetCards()
+    {
+        // The statistics are computed for every branch, so the day is one no other test writes to.
+        var branch = NewBranch();
+        var day = new DateTime(2044, 1, 1).AddDays(Random.Shared.Next(3650));
+        using (var db = api.Db())
+        {
+            db.Pranches.Add(new Branch { PID = branch, PNAME = "فرع المصروفات", created_at = day, modify_at = day });
+            db.PAYMENTS.Add(new PAYMENT { DOCID = "E" + Guid.NewGuid().ToString("N")[..12], PID = branch, DOCTYPE = 8, DOCDATE = day, THEVALUE = 150 });
+            db.SaveChanges();
+        }
+        using var statistics = api.Db();
+        var entry = Assert.Single(new StatisticsBLL(statistics).GetAllDataByBranch(new GetStatisticsByBranchRequest { DateFrom = day.AddHours(-1), DateTo = day.AddHours(1), Branch = (BranchEnum)branch }));
+        Assert.Equal("فرع المصروفات", entry.BranchName);
+        Assert.Equal([(8, 150), (12222206, -150)], entry.Details.Select(d => (d.Type, (int)d.Total)));
     }
 }
