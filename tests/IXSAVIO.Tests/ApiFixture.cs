@@ -33,7 +33,7 @@ public class ApiFixture : WebApplicationFactory<Program>
         Execute(builder.ConnectionString, $"CREATE DATABASE {database}");
         builder.Database = database;
         ConnectionString = builder.ConnectionString;
-        Execute(ConnectionString, File.ReadAllText(Path.Combine(root, "008_IXSAVIOModel/Database/procedures.sql")));
+        Execute(ConnectionString, File.ReadAllText(Path.Combine(root, "IXSAVIO.Model/Database/procedures.sql")));
         Environment.SetEnvironmentVariable($"Labs__{LabId}__SystemConectionString", ConnectionString);
         (telegram, TelegramUrl) = TelegramStandIn.BotApi.Start().Result;
         Environment.SetEnvironmentVariable("Telegram__BaseUrl", TelegramUrl);
