@@ -27,7 +27,7 @@ public class ApiFixture : WebApplicationFactory<Program>
     public ApiFixture()
     {
         var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
-        using var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(root, "002_IXSAVIOApp/appsettings.json")));
+        using var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(root, "IXSAVIO.App/appsettings.json")));
         var builder = new NpgsqlConnectionStringBuilder(settings.RootElement.GetProperty("Labs").GetProperty(LabId).GetProperty("SystemConectionString").GetString());
         var database = "ixsavio_test_" + Guid.NewGuid().ToString("N")[..10];
         Execute(builder.ConnectionString, $"CREATE DATABASE {database}");
