@@ -33,7 +33,7 @@ public class GlobalErrorHandlingMiddleware
     private static Task HandleExceptionAsync(HttpContext context, Exception exception)
     {
         HttpStatusCode httpStatusCode;
-        var innerExceptionMessage = string.Empty;
+        var stackTrace = string.Empty;
         string message;
         var exceptionType = exception.GetType();
 
@@ -41,37 +41,37 @@ public class GlobalErrorHandlingMiddleware
         {
             message = exception.Message;
             httpStatusCode = HttpStatusCode.BadRequest;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
         else if (exceptionType == typeof(NotFoundException))
         {
             message = exception.Message;
             httpStatusCode = HttpStatusCode.NotFound;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
         else if (exceptionType == typeof(Exceptions.NotImplementedException))
         {
             httpStatusCode = HttpStatusCode.NotImplemented;
             message = exception.Message;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
         else if (exceptionType == typeof(Exceptions.UnauthorizedAccessException))
         {
             httpStatusCode = HttpStatusCode.Unauthorized;
             message = exception.Message;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
         else if (exceptionType == typeof(Exceptions.KeyNotFoundException))
         {
             httpStatusCode = HttpStatusCode.Unauthorized;
             message = exception.Message;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
         else
         {
             httpStatusCode = HttpStatusCode.InternalServerError;
             message = exception.Message;
-            innerExceptionMessage = exception.StackTrace;
+            stackTrace = exception.StackTrace;
         }
 
 
@@ -91,7 +91,7 @@ public class GlobalErrorHandlingMiddleware
             var userName = context.User.FindFirst("UserName")?.Value;
             var labId = context.User.FindFirst("SecretLabId")?.Value;
             var url = context.Request.Path.Value;
-            string fullLogMessage = $"{labId}_{userId}_{userName}_{url}" + ".." + result + innerExceptionMessage;
+            string fullLogMessage = $"{labId}_{userId}_{userName}_{url}" + ".." + result + stackTrace;
             System.Threading.Tasks.Task.Run(() =>
 
             {
