@@ -100,7 +100,7 @@ namespace IXSAVIO.Notifications.Telegram
                             {
 
                                 List<Dictionary<string, string>> lstdic = new List<Dictionary<string, string>>();
-                                Dictionary<string, string> currency = new Dictionary<string, string>()
+                                Dictionary<string, string> buttons = new Dictionary<string, string>()
                                 {
                                      { "Cange Date0", AllToday},
                                     { "Cange Date", INDrawer},
@@ -108,7 +108,7 @@ namespace IXSAVIO.Notifications.Telegram
                                     { "Cange Date4", DesByDate}
 
                                 };
-                                lstdic.Add(currency);
+                                lstdic.Add(buttons);
                                 ReturnedList.Add(new KeyValuePair<string, object>("LButtons", lstdic));
                                 ReturnedList.Add(new KeyValuePair<string, object>("LButtonsT", "قم بإختـيار من القائمة"));
                                 return ReturnedList;
@@ -165,7 +165,7 @@ namespace IXSAVIO.Notifications.Telegram
                         {
 
                             List<Dictionary<string, string>> lstdic = new List<Dictionary<string, string>>();
-                            Dictionary<string, string> currency = new Dictionary<string, string>()
+                            Dictionary<string, string> buttons = new Dictionary<string, string>()
                             {
                                  { "Cange Date0", Back},
                                 { "Cange Date1",Drawer1},
@@ -176,7 +176,7 @@ namespace IXSAVIO.Notifications.Telegram
                                 { "Cange Date6", Drawer6},
                                 { "Cange Date7", Drawer7}
                             };
-                            lstdic.Add(currency);
+                            lstdic.Add(buttons);
                             ReturnedList.Add(new KeyValuePair<string, object>("LButtons", lstdic));
                             ReturnedList.Add(new KeyValuePair<string, object>("LButtonsT", "قم بإختـيار الدرج من القائمة"));
                             return ReturnedList;
@@ -195,7 +195,7 @@ namespace IXSAVIO.Notifications.Telegram
                         {
 
                             List<Dictionary<string, string>> lstdic = new List<Dictionary<string, string>>();
-                            Dictionary<string, string> currency = new Dictionary<string, string>()
+                            Dictionary<string, string> buttons = new Dictionary<string, string>()
                             {
                                  { "Cange Date0", Back},
                                 { "Cange Date1",Branch1 },
@@ -204,7 +204,7 @@ namespace IXSAVIO.Notifications.Telegram
                                 { "Cange Date4", Branch4 },
                                 { "Cange Date5", Branch5 }
                             };
-                            lstdic.Add(currency);
+                            lstdic.Add(buttons);
                             ReturnedList.Add(new KeyValuePair<string, object>("LButtons", lstdic));
                             ReturnedList.Add(new KeyValuePair<string, object>("LButtonsT", "قم بإختـيار  الفرع من القائمة"));
                             return ReturnedList;
@@ -290,16 +290,16 @@ namespace IXSAVIO.Notifications.Telegram
                             lstDates.Add(item);
                         }
                         lstDates = lstDates.OrderBy(x => x.Date).ToList();
-                        Dictionary<string, string> currency = new Dictionary<string, string>();
+                        Dictionary<string, string> buttons = new Dictionary<string, string>();
 
-                        currency.Add("Cange Date3", Back);
+                        buttons.Add("Cange Date3", Back);
                         for (int i = 0; i < lstDates.Count; i++)
                         {
                             // The seven date keys run from "Cange Date4" to "Cange Date10", after
                             // the back button's "Cange Date3".
-                            currency.Add("Cange Date" + (i + 4), ("Date " + lstDates[i].ToString("dd-MM-yyyy")));
+                            buttons.Add("Cange Date" + (i + 4), ("Date " + lstDates[i].ToString("dd-MM-yyyy")));
                         }
-                        lstdic.Add(currency);
+                        lstdic.Add(buttons);
                         ReturnedList.Add(new KeyValuePair<string, object>("LButtons", lstdic));
                         ReturnedList.Add(new KeyValuePair<string, object>("LButtonsT", "قم بإختيار التاريخ"));
 
@@ -439,10 +439,10 @@ namespace IXSAVIO.Notifications.Telegram
                     MyTableString = MyTableString + Environment.NewLine + " سداد كاش  ";
                 PrintLine();
                 PrintRow("م", "اسم المريض", "المدفوع");
-                foreach (var doctor in Cash)
+                foreach (var row in Cash)
                 {
                     // Cash rows show CREDIT, while every other section shows THEVALUE.
-                    PrintRow(doctor.dayserial.ToString(), doctor.custname, doctor.CREDIT.ToString());
+                    PrintRow(row.dayserial.ToString(), row.custname, row.CREDIT.ToString());
                 }
                 PrintLine();
             }
@@ -451,9 +451,9 @@ namespace IXSAVIO.Notifications.Telegram
                     MyTableString = MyTableString + Environment.NewLine+" تحصيل دين  ";
                     PrintLine();
                     PrintRow("م", "اسم المريض", "المدفوع");
-                    foreach (var doctor in Visa)
+                    foreach (var row in Visa)
                     {
-                        PrintRow(doctor.dayserial.ToString(), doctor.custname, doctor.THEVALUE.ToString());
+                        PrintRow(row.dayserial.ToString(), row.custname, row.THEVALUE.ToString());
                     }
                     PrintLine();
                 }
@@ -462,9 +462,9 @@ namespace IXSAVIO.Notifications.Telegram
                     MyTableString = MyTableString + Environment.NewLine + " استرداد مبلغ  ";
                     PrintLine();
                     PrintRow("م", "اسم المريض", "المبلغ");
-                    foreach (var doctor in drawerdets)
+                    foreach (var row in drawerdets)
                     {
-                        PrintRow(doctor.dayserial.ToString(), doctor.custname, doctor.THEVALUE.ToString());
+                        PrintRow(row.dayserial.ToString(), row.custname, row.THEVALUE.ToString());
                     }
                     PrintLine();
                 }
@@ -473,9 +473,9 @@ namespace IXSAVIO.Notifications.Telegram
                     MyTableString = MyTableString + Environment.NewLine + " مدفوعات نقدية  ";
                     PrintLine();
                     PrintRow("م", "تفاصيل", "المبلغ");
-                    foreach (var doctor in Payedexp)
+                    foreach (var row in Payedexp)
                     {
-                        PrintRow(doctor.dayserial.ToString(), doctor.custname, doctor.THEVALUE.ToString());
+                        PrintRow(row.dayserial.ToString(), row.custname, row.THEVALUE.ToString());
                     }
                     PrintLine();
                 }
@@ -484,9 +484,9 @@ namespace IXSAVIO.Notifications.Telegram
                     MyTableString = MyTableString + Environment.NewLine + " متحصلات اخري  ";
                     PrintLine();
                     PrintRow("م", "تفاصيل", "المبلغ");
-                    foreach (var doctor in other)
+                    foreach (var row in other)
                     {
-                        PrintRow(doctor.dayserial.ToString(), doctor.custname, doctor.THEVALUE.ToString());
+                        PrintRow(row.dayserial.ToString(), row.custname, row.THEVALUE.ToString());
                     }
                     PrintLine();
                 }
