@@ -7,7 +7,7 @@ using Telegram.Bot.Types.ReplyMarkups;
 namespace IXSAVIO.Notifications.Telegram
 {
     /// <summary>
-    /// The bot's host (006 came without one). It talks to the Bot API of the "Telegram" settings (Token, BaseUrl, LabId,
+    /// The bot's host. It talks to the Bot API of the "Telegram" settings (Token, BaseUrl, LabId,
     /// AdminChatId), receives the messages sent to the bot and answers each through MessageHandler.HandleMessage.
     /// A chat is known by its TelegramChatObject, the Telegram chat as JSON (the key kept in TConfig.TConfigObj).
     /// </summary>
