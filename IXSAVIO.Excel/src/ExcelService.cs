@@ -30,7 +30,7 @@ namespace IXSAVIO.Excel.Services
             // Errors are grouped by sheet and ordered by row. The first heading uses the first
             // error added rather than the lowest sheet index, so an out-of-order first entry gives
             // a heading that is later repeated.
-            int sheetIndex = int.Parse(_errorList[0].SheetIndex.ToString());
+            int sheetIndex = _errorList[0].SheetIndex;
             message.AppendLine($"خطأ في صفحة رقم {sheetIndex + 1}");
             foreach (ValidationError item in _errorList.OrderBy(s => s.SheetIndex).ThenBy(s => s.RowNumber))
             {
@@ -100,30 +100,29 @@ namespace IXSAVIO.Excel.Services
                         if (DateUtil.IsCellDateFormatted(cell))
                         {
                             DateTime dd = cell.DateCellValue.Value;
-                            var _result_date_string_format = cell.CellStyle.GetDataFormatString();
-                            if (_result_date_string_format.Contains('y'))
+                            var dateFormat = cell.CellStyle.GetDataFormatString();
+                            if (dateFormat.Contains('y'))
                             {
                                 // A full date is given day/month/year, as the import's Date case reads
                                 // it, whatever order its format shows; a format with hours adds the
                                 // 24-hour time.
-                                _result_date_string_format = _result_date_string_format.Contains('d') ? (_result_date_string_format.Contains('h') ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy") : _result_date_string_format.Replace('m', 'M');
+                                dateFormat = dateFormat.Contains('d') ? (dateFormat.Contains('h') ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy") : dateFormat.Replace('m', 'M');
                             }
-                            else if (_result_date_string_format.Contains('h'))
+                            else if (dateFormat.Contains('h'))
                             {
                                 // The 24-hour time needs no AM/PM marker.
-                                _result_date_string_format = _result_date_string_format.Replace('h', 'H').Replace("AM/PM", string.Empty);
+                                dateFormat = dateFormat.Replace('h', 'H').Replace("AM/PM", string.Empty);
                             }
-                            return dd.ToString(_result_date_string_format, CultureInfo.InvariantCulture);
+                            return dd.ToString(dateFormat, CultureInfo.InvariantCulture);
                         }
                         else
                         {
-                            var val = cell.NumericCellValue;
-                            return val.ToString();
+                            return cell.NumericCellValue.ToString();
                         }
 
                     }
                 case NPOI.SS.UserModel.CellType.String:
-                    return cell.StringCellValue.ToString();
+                    return cell.StringCellValue;
 
                 case NPOI.SS.UserModel.CellType.Formula:
                     break;
@@ -132,11 +131,9 @@ namespace IXSAVIO.Excel.Services
                     break;
 
                 case NPOI.SS.UserModel.CellType.Boolean:
-                    var boolVal = cell.BooleanCellValue;
-                    return boolVal.ToString();
+                    return cell.BooleanCellValue.ToString();
                 case NPOI.SS.UserModel.CellType.Error:
-                    var errorVal = cell.ErrorCellValue;
-                    return errorVal.ToString();
+                    return cell.ErrorCellValue.ToString();
 
                 default:
                     break;
@@ -289,7 +286,7 @@ namespace IXSAVIO.Excel.Services
                                         // Each value is trimmed text from GetCellAsString, and
                                         // every type case parses that text. For example, a numeric
                                         // cell holding 12 arrives as "12".
-                                        string cellValue = cell != null ? GetCellAsString(cell).ToString().Trim() : null;
+                                        string cellValue = cell != null ? GetCellAsString(cell).Trim() : null;
                                         if (string.IsNullOrEmpty(cellValue) && templateColumn.IsRequired)
                                         {
                                             AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: حقل مطلوب", rowNumber + 1);
@@ -322,9 +319,9 @@ namespace IXSAVIO.Excel.Services
                                                 // assigned, so a record that is out of range still
                                                 // carries the parsed value. Its error is recorded
                                                 // against the row.
-                                                if (templateColumn.MaxValue != null && int.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && int.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها {templateColumn.MaxValue}. ", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && int.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && int.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها {templateColumn.MinValue}.", rowNumber + 1); }
                                                 break;
 
@@ -335,9 +332,9 @@ namespace IXSAVIO.Excel.Services
                                                     AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: ارقام صحيحة فقط.", rowNumber + 1); break;
                                                 }
                                                 propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, longResult);
-                                                if (templateColumn.MaxValue != null && long.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && long.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها {templateColumn.MaxValue}. ", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && long.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && long.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها {templateColumn.MinValue}.", rowNumber + 1); }
                                                 break;
 
@@ -348,9 +345,9 @@ namespace IXSAVIO.Excel.Services
                                                     AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: رقم غير صحيح.", rowNumber + 1); break;
                                                 }
                                                 propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, shortResult);
-                                                if (templateColumn.MaxValue != null && short.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && short.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها.", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && short.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && short.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها.", rowNumber + 1); }
                                                 break;
 
@@ -361,9 +358,9 @@ namespace IXSAVIO.Excel.Services
                                                     AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: رقم غير صحيح.", rowNumber + 1); break;
                                                 }
                                                 propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, byteResult);
-                                                if (templateColumn.MaxValue != null && byte.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && byte.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها.", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && byte.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && byte.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها.", rowNumber + 1); }
                                                 break;
 
@@ -374,9 +371,9 @@ namespace IXSAVIO.Excel.Services
                                                     AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: رقم غير صحيح.", rowNumber + 1); break;
                                                 }
                                                 propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, doubleResult);
-                                                if (templateColumn.MaxValue != null && double.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && double.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها.", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && double.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && double.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها.", rowNumber + 1); }
                                                 break;
 
@@ -420,9 +417,9 @@ namespace IXSAVIO.Excel.Services
                                                 propertiesType[templateColumn.ObjectPropertyName].SetValue(instance, decimalResult);
                                                 // The value is stored as a decimal, but the range is
                                                 // compared through double.Parse.
-                                                if (templateColumn.MaxValue != null && double.Parse(cellValue!.ToString()) > templateColumn.MaxValue)
+                                                if (templateColumn.MaxValue != null && double.Parse(cellValue) > templateColumn.MaxValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اكبر من القيمة المسموح بها.", rowNumber + 1); break; }
-                                                if (templateColumn.MinValue != null && double.Parse(cellValue!.ToString()) < templateColumn.MinValue)
+                                                if (templateColumn.MinValue != null && double.Parse(cellValue) < templateColumn.MinValue)
                                                 { AddNewError(sheetIndex, $"{templateColumn.ColumnTitle} خطأ في التحقق: القيمة اصغر من القيمة المسموح بها.", rowNumber + 1); }
                                                 break;
 
@@ -685,15 +682,15 @@ namespace IXSAVIO.Excel.Services
                             }
                             if (column.WrapText)
                             {
-                                if (!wrapStyles.TryGetValue(cell.CellStyle.DataFormat, out var style1))
+                                if (!wrapStyles.TryGetValue(cell.CellStyle.DataFormat, out var wrapStyle))
                                 {
-                                    style1 = workbook.CreateCellStyle();
-                                    style1.WrapText = true;
-                                    style1.DataFormat = cell.CellStyle.DataFormat;
-                                    style1.Alignment = HorizontalAlignment.Center;
-                                    wrapStyles.Add(style1.DataFormat, style1);
+                                    wrapStyle = workbook.CreateCellStyle();
+                                    wrapStyle.WrapText = true;
+                                    wrapStyle.DataFormat = cell.CellStyle.DataFormat;
+                                    wrapStyle.Alignment = HorizontalAlignment.Center;
+                                    wrapStyles.Add(wrapStyle.DataFormat, wrapStyle);
                                 }
-                                cell.CellStyle = style1;
+                                cell.CellStyle = wrapStyle;
                             }
                         }
                     }
