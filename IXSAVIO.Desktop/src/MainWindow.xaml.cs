@@ -72,7 +72,7 @@ namespace IXSAVIO.Desktop
             var connection = new HubConnectionBuilder().WithUrl(uri, options =>
             {
                 // The token captured at login is supplied on every connect of this connection.
-                options.AccessTokenProvider = async () => await Task.FromResult(token.ToString());
+                options.AccessTokenProvider = async () => await Task.FromResult(token);
 
             })
               .Build();

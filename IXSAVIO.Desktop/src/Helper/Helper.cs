@@ -49,7 +49,7 @@ namespace IXSAVIO.Desktop.Helper
                 PrintMessage("Please Past The Path Of Bat File ");
             }
             _timer = new System.Threading.Timer(TimerCallback, null, 0,
-             Convert.ToInt32(1) * 60 * 1000);
+             60 * 1000);
             Console.ReadKey();
         }
 

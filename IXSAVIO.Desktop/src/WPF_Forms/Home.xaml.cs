@@ -150,9 +150,9 @@ namespace IXSAVIO.Desktop.WPF_Forms
 
 
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            Encoding utf8 = Encoding.GetEncoding("windows-1256");
+            Encoding arabicEncoding = Encoding.GetEncoding("windows-1256");
 
-            File.WriteAllText(_FilePath, unicodeString, utf8);
+            File.WriteAllText(_FilePath, unicodeString, arabicEncoding);
 
             ProcessStartInfo processInfo = new ProcessStartInfo();
             processInfo.FileName = _BatFilePath;
@@ -179,7 +179,7 @@ namespace IXSAVIO.Desktop.WPF_Forms
             // The first tick is immediate, then one every 60000 ms. A tick during a longer run, for
             // example 50 cards at 1.2 s each, is skipped by TimerCallback.
             _timer = new System.Threading.Timer(TimerCallback, null, 0,
-             Convert.ToInt32(1) * 60 * 1000);
+             60 * 1000);
             // Disabled so a second click cannot start a second timer.
             PrintProccessBtn.IsEnabled = false;
         }
