@@ -386,10 +386,10 @@ namespace IXSAVIO.Model.Model
             // FromSqlInterpolated sends each interpolated value as a separate SQL parameter rather
             // than pasting it into the text. The procedure name works without EXEC because it is
             // the first statement of the batch.
-            var List = Titles.FromSqlInterpolated($"KO_AllPatientInWithDataInCimicalScreen {dateFrom} , {dateTo} , {TestUnitType} , {BranchID}").ToList();
+            var titles = Titles.FromSqlInterpolated($"KO_AllPatientInWithDataInCimicalScreen {dateFrom} , {dateTo} , {TestUnitType} , {BranchID}").ToList();
             // The rows are concatenated with no separator, using each Title's ToString. An empty
             // result gives an empty string.
-            return string.Join("", List);
+            return string.Join("", titles);
         }
 
         public List<KO_DoctorStatistics_Result> KO_DoctorStatistics(int doctorID, int branchID, string dateFrom, string dateTo)
@@ -996,9 +996,9 @@ namespace IXSAVIO.Model.Model
             return this.KO_GetLastVisitsForDoctor_Result.FromSqlInterpolated($"KO_GetLastVisitsForDoctor {DoctorId} ").ToList();
         }
 
-        public List<KO_GetVisitTestsByDocID_Result> KO_GetVisitTestsByDocID(string custcode)
+        public List<KO_GetVisitTestsByDocID_Result> KO_GetVisitTestsByDocID(string docid)
         {
-            return this.KO_GetVisitTestsByDocID_Result.FromSqlInterpolated($"KO_GetVisitTestsByDocID {custcode} ").ToList();
+            return this.KO_GetVisitTestsByDocID_Result.FromSqlInterpolated($"KO_GetVisitTestsByDocID {docid} ").ToList();
         }
 
         public List<KO_GetLastVistsInfoForCustomer_Result> KO_GetLastVistsInfoForCustomer(string custcode)
@@ -1036,9 +1036,9 @@ namespace IXSAVIO.Model.Model
             return this.GetProcedureDetails_Result.FromSqlInterpolated($"GetProcedureDetails {ProcedureName}").ToList();
         }
 
-        public List<KO_GetAllIssueTrackerDetailsByIssueTrackerID_Result> KO_GetAllIssueTrackerDetailsByIssueTrackerID(int userid)
+        public List<KO_GetAllIssueTrackerDetailsByIssueTrackerID_Result> KO_GetAllIssueTrackerDetailsByIssueTrackerID(int issueTrackerId)
         {
-            return this.KO_GetAllIssueTrackerDetailsByIssueTrackerID_Result.FromSqlInterpolated($"KO_GetAllIssueTrackerDetailsByIssueTrackerID {userid} ").ToList();
+            return this.KO_GetAllIssueTrackerDetailsByIssueTrackerID_Result.FromSqlInterpolated($"KO_GetAllIssueTrackerDetailsByIssueTrackerID {issueTrackerId} ").ToList();
         }
 
 
@@ -1098,7 +1098,7 @@ namespace IXSAVIO.Model.Model
         /// </summary>
         public async Task<List<AK_GetTestByStartWith_Result>> AK_GetTestByStartWith(string testname, int priceListId, List<int> ExeclutedSelectedTests)
         {
-            DataTable branches = new DataTable();
+            DataTable excludedTests = new DataTable();
             // When the list is null or empty, no rows are built and @BranchIds is never added, so
             // the procedure falls back to its own default for that parameter.
             if (ExeclutedSelectedTests != null && ExeclutedSelectedTests.Count > 0)
@@ -1106,10 +1106,10 @@ namespace IXSAVIO.Model.Model
                 // Rows of a structured parameter are matched to the server table type by column
                 // position, not by name. The single column here carries the values from
                 // ExeclutedSelectedTests.
-                branches.Columns.Add($"BranchID");
+                excludedTests.Columns.Add("BranchID");
                 foreach (var item in ExeclutedSelectedTests)
                 {
-                    branches.Rows.Add(item);
+                    excludedTests.Rows.Add(item);
                 }
             }
 
@@ -1121,7 +1121,7 @@ namespace IXSAVIO.Model.Model
             };
             if (ExeclutedSelectedTests != null && ExeclutedSelectedTests.Count > 0)
             {
-                parms.Add(new SqlParameter { ParameterName = "@BranchIds", SqlDbType = SqlDbType.Structured, Value = branches });
+                parms.Add(new SqlParameter { ParameterName = "@BranchIds", SqlDbType = SqlDbType.Structured, Value = excludedTests });
             }
             return await EKOSQLConnection.ExecuteStoredProcedureByParams<AK_GetTestByStartWith_Result>(connectionstring, "AK_GetTestByStartWith", parms);
         }
@@ -1449,7 +1449,7 @@ namespace IXSAVIO.Model.Model
             {
                 table.Rows.Add(item);
             }
-            DataTable PriceTable = new DataTable
+            DataTable DealTable = new DataTable
             {
                 Columns = {
                     {"ID" }
@@ -1457,12 +1457,12 @@ namespace IXSAVIO.Model.Model
             };
             foreach (var item in DealListIds)
             {
-                PriceTable.Rows.Add(item);
+                DealTable.Rows.Add(item);
             }
 
             // Same shape as AK_GetPriceForTestsByListOfTestCode, except that the second table
             // carries deal IDs under the key "DealIds".
-            var parameters = new List<(string Key, DataTable obj)> { ("DealIds", PriceTable), ("ListOfTestCode", table) };
+            var parameters = new List<(string Key, DataTable obj)> { ("DealIds", DealTable), ("ListOfTestCode", table) };
             return await EKOSQLConnection.ExecuteStoredProcedure<DataTable, KO_GetPriceForTestsByListOfTestCode_Result>(Database.GetConnectionString(), "KO_GetPriceForTestsByListOfTestCode", parameters);
         }
 
