@@ -44,7 +44,7 @@ namespace IXSAVIO.Model.Model
             // must be virtual, or model building fails when the context is first used.
             // An entity read from a context that is already disposed (and then serialized, e.g. into a log) reads its
             // lazy navigations as null instead of throwing.
-            return SqlServerDbContextOptionsExtensions.UseSqlServer(ProxiesExtensions.UseLazyLoadingProxies(new DbContextOptionsBuilder().ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.CoreEventId.LazyLoadOnDisposedContextWarning)), true), connectionString, null).Options;
+            return new DbContextOptionsBuilder().ConfigureWarnings(w => w.Ignore(Microsoft.EntityFrameworkCore.Diagnostics.CoreEventId.LazyLoadOnDisposedContextWarning)).UseLazyLoadingProxies().UseSqlServer(connectionString).Options;
         }
 
         public virtual DbSet<EmployeeKPIDetail> EmployeeKPIDetails { get; set; }
