@@ -3,7 +3,7 @@
 SET check_function_bodies = off;
 SET client_min_messages = warning;
 
--- ===== Start the web API (#3) =====
+-- ===== Login =====
 
 -- KA_Login @UserName, @Password: the user's fields as (Key, Value) rows, then one ('Permission', code) row per
 -- permission granted; no row for a wrong user name or password or an inactive user.
@@ -23,11 +23,7 @@ LANGUAGE sql STABLE AS $$
     WHERE u.username = ka_login.username AND u.userpass = ka_login.password AND u.active
 $$;
 
--- ===== Lookups (#4) =====
-
-
-
--- ===== Customers (#5) =====
+-- ===== Customers =====
 
 -- KO_GetCustomerTop20ByName @CustName, @isAdvancedSearch, @ByPhone: up to 20 customers as one display string each
 -- (code - name - mobile). By phone: a mobile, WhatsApp or telephone number starting with the text; advanced: every word
@@ -96,7 +92,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 
--- ===== Visits (#6) =====
+-- ===== Visits =====
 
 -- KO_GetDocSerialByYear @BranchID: the branch's next visit serial in the current year.
 DROP FUNCTION IF EXISTS ko_getdocserialbyyear(integer);
@@ -273,7 +269,7 @@ $$;
 
 
 
--- ===== Medical tests and price lists (#7) =====
+-- ===== Medical tests and price lists =====
 
 -- The main price list is the first one made (lowest docid); prices are prices_det.netvalue per (list, test).
 
@@ -371,7 +367,7 @@ LANGUAGE sql AS $$
 $$;
 
 
--- ===== Monitors, WhatsApp and operation events (#8) =====
+-- ===== Monitors, WhatsApp and operation events =====
 
 -- The tests of a visit as one text (test caps in entry order); the monitors show it.
 DROP FUNCTION IF EXISTS ak_visittests(text);
@@ -493,7 +489,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 
--- ===== Doctors and reports (#9) =====
+-- ===== Doctors and reports =====
 
 -- KO_GetDoctorStartWith @DoctorName, @SearchMode: the doctors whose name starts with the text (search mode 1: has it
 -- anywhere), with their number of visits and their rank (Range) by that number among the doctors found.
@@ -572,7 +568,7 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 
--- ===== Users, permissions, profile and chat users (#10) =====
+-- ===== Users, permissions, profile and chat users =====
 
 -- AK_GetAllPermissionsAndUserGranted @userID, @CurrentUserId: every active permission, with whether the user holds it.
 DROP FUNCTION IF EXISTS ak_getallpermissionsandusergranted(integer, integer);
@@ -623,7 +619,7 @@ $$;
 
 
 
--- ===== Search (#11) =====
+-- ===== Search =====
 
 -- KO_GetRequestData @dateFrom, @dateTo, @Dayserial: the visit of that day serial registered in the range (a quick code
 -- names a visit by its day serial and day): its code, customer name and customer code.
@@ -669,7 +665,7 @@ $$;
 
 
 
--- ===== Home visits (#12) =====
+-- ===== Home visits =====
 
 -- KO_GetAllHomeVisitRequest: the waiting home visit requests (not yet converted into a visit), soonest agreed date
 -- first, with their customer, doctor, deel and creating user; Tests holds the test names, TestIDS the stored codes.
@@ -699,7 +695,7 @@ LANGUAGE sql STABLE AS $$
     ORDER BY h.visitagreeddate, h.customerhomevistrequestid
 $$;
 
--- ===== Hubs and Telegram (#13) =====
+-- ===== Hubs and Telegram =====
 
 -- KO_Dashboard @DateFrom, @DateTo: the drawer movements (CASHERS) of the range summed per branch and type
 -- (1 cash of new visits, 2 debts collected, 3 refunds).
@@ -777,9 +773,3 @@ LANGUAGE sql STABLE AS $$
            sum(d.thevalue) FILTER (WHERE d.mytype = 5)
     FROM ko_getdrawer(ko_getcashers.branchid, datefrom, dateto) d
 $$;
-
-
-
--- ===== Desktop (#14) =====
-
-
