@@ -140,12 +140,12 @@ namespace IXSAVIO.App.SignalR.Hubs
         public async Task sendLogMessage(string model)
         {
 
-            foreach (var connectId in SignalRContext.clientUserss?.Where(x => new string[] { "0", "74", "1" }.Contains(x?.UserId)).ToList() ?? new List<ClientUser>())
+            foreach (var clientUser in SignalRContext.clientUserss?.Where(x => new string[] { "0", "74", "1" }.Contains(x?.UserId)).ToList() ?? new List<ClientUser>())
             {
-                ConnectionDetails? ConectionIDs = connectId.ConnectionsIds?.FirstOrDefault(x => x.connectionDeviceType == ConnectionDeviceType.WebApp);
-                if (ConectionIDs != null)
+                ConnectionDetails? webAppConnection = clientUser.ConnectionsIds?.FirstOrDefault(x => x.connectionDeviceType == ConnectionDeviceType.WebApp);
+                if (webAppConnection != null)
                 {
-                    await Clients.Client(ConectionIDs.ConnectionID).SendAsync("reciveNotification", model);
+                    await Clients.Client(webAppConnection.ConnectionID).SendAsync("reciveNotification", model);
                 }
             }
 
@@ -172,99 +172,99 @@ namespace IXSAVIO.App.SignalR.Hubs
 
         public async Task printBarcode(string visitId, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("printbc", visitId);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("printbc", visitId);
 
             }
         }
         public async Task printBarcodeByData(List<KO_GetVisitBarcodes> data, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("printbcByData", data);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("printbcByData", data);
 
             }
         }
         public async Task printReceipt(string visitId, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("printReceipt", visitId);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("printReceipt", visitId);
 
             }
         }
 
         public async Task createCustomerFile(string customerCode, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("createandopen", customerCode);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("createandopen", customerCode);
             }
         }
 
         public async Task openfile(string message, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("openfile", message);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("openfile", message);
             }
         }
         public async Task opencollectionfiles(OpenCollectionFiles model, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("opencollectionfiles", model);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("opencollectionfiles", model);
             }
         }
 
         public async Task openfiles(List<string> fileCodes, string userID)
         {
-            ConnectionDetails? ConectionIDs = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
+            ConnectionDetails? desktopConnection = SignalRContext.clientUserss.Find(x => x?.UserId == userID)?.ConnectionsIds.Find(x => x.connectionDeviceType == ConnectionDeviceType.Desktop);
 
-            if (ConectionIDs == null)
+            if (desktopConnection == null)
             {
                 await Clients.Caller.SendAsync("noDesktopAppConnected", "Please login from Desktop first");
             }
             else
             {
-                await Clients.Client(ConectionIDs.ConnectionID).SendAsync("openfiles", fileCodes);
+                await Clients.Client(desktopConnection.ConnectionID).SendAsync("openfiles", fileCodes);
             }
         }
     }
