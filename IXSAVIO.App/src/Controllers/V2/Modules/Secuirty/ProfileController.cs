@@ -43,12 +43,12 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Secuirty
 
 						var bytes = Convert.FromBase64String(file);
 
-						var _stream = new MemoryStream(bytes);
+						var stream = new MemoryStream(bytes);
 
-						IFormFile IFileFrom = new FormFile(_stream, 0, bytes.Length, "xx", "ccc");
+						IFormFile formFile = new FormFile(stream, 0, bytes.Length, "xx", "ccc");
 
 
-						var res = UploadedImage(IFileFrom, GetUserID().ToString(), secretLabId.ToLower());
+						var res = UploadedImage(formFile, GetUserID().ToString(), secretLabId.ToLower());
 						if (res == null)
 						{
 								return BadRequest();
