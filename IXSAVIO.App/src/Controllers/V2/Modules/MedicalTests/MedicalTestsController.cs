@@ -50,14 +50,13 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         public async Task<List<KO_GetPriceForTestsByListOfTestCode_Result>> GetPriceForTestsByListOfTestCodeByDeelIds(GetPriceForTestsByListOfTestCodeDealIdsRequest model)
         {
             var result = await service.GetPriceForTestsByListOfTestCodeByDeelIds(model);
-            var data = result;
             // The log write is fired and not awaited, so the response does not wait for it and a
             // failure while saving the log never reaches the caller.
             Task.Run(() =>
             {
                 // The log records the service result under the key "data" plus the request model
                 // and the user id taken while the request is still active.
-                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.GetPriceForTestsByListOfTestCodeByDeelIds, new { data }), DateTime.Now, model);
+                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.GetPriceForTestsByListOfTestCodeByDeelIds, new { data = result }), DateTime.Now, model);
             });
             return result;
         }
@@ -68,10 +67,9 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
             // The log is started only after the service call completes, so a call that throws
             // leaves no log entry.
             var result = await service.CreateTest(request);
-            var data = result;
             Task.Run(() =>
             {
-                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.CreateTest, new { data }), DateTime.Now, request);
+                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.CreateTest, new { data = result }), DateTime.Now, request);
             });
             return result;
         }
@@ -80,10 +78,9 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         public async Task<int> UpdateTest(CreateOrUpdateTestRequest request)
         {
             var result = await service.UpdateTest(request);
-            var data = result;
             Task.Run(() =>
             {
-                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.UpdateTest, new { data }), DateTime.Now, request);
+                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.UpdateTest, new { data = result }), DateTime.Now, request);
             });
             return result;
         }
@@ -114,11 +111,10 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
             if (test != null)
             {
                 var result = await service.DeleteTest(id);
-                var data = result;
                 Task.Run(() =>
                 {
                     // Here the loaded test, not the id, is passed as the logged request payload.
-                    return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.DeleteTest, new { data }), DateTime.Now, test);
+                    return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.DeleteTest, new { data = result }), DateTime.Now, test);
                 });
                 return result;
             }
@@ -132,10 +128,9 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
             // The exported file itself is placed in the log payload as "data", so log size grows
             // with the export size.
             var result = await service.ExportTests(model);
-            var data = result;
             Task.Run(() =>
             {
-                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.Export, new { data }), DateTime.Now, model);
+                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.Export, new { data = result }), DateTime.Now, model);
             });
             return result;
         }
@@ -146,10 +141,9 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
             // Saving a test configuration is logged with the boolean outcome, including when it is
             // false.
             var result = await service.SaveTestConfigTask(model);
-            var data = result;
             Task.Run(() =>
             {
-                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.SaveTestConfigTask, new { data }), DateTime.Now, model);
+                return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.MedicalTests, LogDataTypeEnum.SaveTestConfigTask, new { data = result }), DateTime.Now, model);
             });
             return result;
         }

@@ -43,8 +43,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         public async Task<bool> UpdatePriceList(UpdatePriceListRequest model)
         {
             // The current user id is passed to the service as well as to the log.
-            var data = await service.UpdatePriceList(model, GetUserID());
-            var result = data;
+            var result = await service.UpdatePriceList(model, GetUserID());
             Task.Run(() =>
             {
                 return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.PriceList, LogDataTypeEnum.UpdatePriceList, new { result }), DateTime.Now, model);
@@ -55,8 +54,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         [HttpPost]
         public async Task<bool> DeletePriceList(int priceListId)
         {
-            var data = await service.DeletePriceList(priceListId);
-            var result = data;
+            var result = await service.DeletePriceList(priceListId);
             // The log is written whatever the delete returns, with only the id as the request
             // payload.
             Task.Run(() =>
@@ -69,8 +67,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         [HttpPost]
         public async Task<bool> CreatePriceList(CreatePriceListRequest model)
         {
-            var data = await service.CreatePriceList(model, GetUserID());
-            var result = data;
+            var result = await service.CreatePriceList(model, GetUserID());
             Task.Run(() =>
             {
                 return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.PriceList, LogDataTypeEnum.CreatePriceList, new { result }), DateTime.Now, model);
@@ -85,8 +82,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         [HttpGet]
         public async Task<List<KO_UpdatePriceListPrecentageFromMainPriceID_Result>> UpdatePriceListPrecentageFromMainPriceID(int SelectedPriceList, int Precentage) 
         {
-           var data = await service.UpdatePriceListPrecentageFromMainPriceID(SelectedPriceList,Precentage);
-            var result = data;
+           var result = await service.UpdatePriceListPrecentageFromMainPriceID(SelectedPriceList,Precentage);
             Task.Run(() =>
             {
                 // Both query values are logged under their parameter names, in the casing they are
@@ -103,8 +99,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.MedicalTests
         [HttpGet]
         public async Task<List<KO_UpdatePriceListByMainPriceList_Result>> UpdatePriceListByMainPriceList(int selectedPriceList)
         {
-            var data = await service.UpdatePriceListByMainPriceList(selectedPriceList);
-            var result = data; 
+            var result = await service.UpdatePriceListByMainPriceList(selectedPriceList);
             Task.Run(() =>
             {
                 return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.PriceList, LogDataTypeEnum.UpdatePriceListByMainPriceList, new { result }), DateTime.Now, new { selectedPriceList});

@@ -46,8 +46,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Visit
         [HttpPost]
         public async Task<IdNameDropDown> Create([FromBody] IdNameDropDown model)
         {
-            var data = await service.Create(model);
-            var result = data;
+            var result = await service.Create(model);
             // The log is not awaited, so a request can return before its log entry is saved, or
             // even if saving fails.
             Task.Run(() =>
@@ -63,8 +62,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Visit
         [HttpPut]
         public async Task<int> Update([FromBody] IdNameDropDown model)
         {
-            var data = await service.Update(model);
-            var result = data;
+            var result = await service.Update(model);
             Task.Run(() =>
             {
                 return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.Membership, LogDataTypeEnum.UpdateMemberShip, new { result }), DateTime.Now, model);
@@ -79,8 +77,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Visit
         public async Task<int> Delete([FromQuery] int id)
         {
 
-            var data = await service.Delete(id);
-            var result = data;
+            var result = await service.Delete(id);
             Task.Run(() =>
             {
                 // The id is wrapped in an anonymous object so the log shows it under the name
@@ -95,8 +92,7 @@ namespace IXSAVIO.App.Controllers.V2.Modules.Visit
         {
             // The logged payload is the whole reorder model, and the result is the service's
             // integer return.
-            var data = await service.ReOrder(model);
-            var result = data;
+            var result = await service.ReOrder(model);
             Task.Run(() =>
             {
                 return logService.SaveOperationLog(GetUserID(), LogHandler.LogHandlerFunc(PageEnum.Membership, LogDataTypeEnum.OrderingMemberShip, new { result }), DateTime.Now, model);
