@@ -138,9 +138,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Shared
                             case QuickCodeOperation.OpenFile:
                                 result.Add("Operation", "OpenFile");
                                 result.Add("Result", "Path2Open");
-                                var custcode = DB.CUSTOMERS.FirstOrDefault(c => c.CUSTCODE == res.custcode).ename;
+                                var fileCode = DB.CUSTOMERS.FirstOrDefault(c => c.CUSTCODE == res.custcode).ename;
                                 result.Add("Name", res.custname);
-                                result.Add("FileName", custcode);
+                                result.Add("FileName", fileCode);
                                 return result;
                             case QuickCodeOperation.Whatsapp:
                                 result.Add("Operation", "WhatsappDeliver");

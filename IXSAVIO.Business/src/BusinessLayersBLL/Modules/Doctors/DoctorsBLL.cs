@@ -126,10 +126,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
         private CompareStatisticsChartsResponse HandleChartResponse(List<AK_CompareStatisticsCharts_Result> CompareDashboardResult)
         {
             var GroupedByTextLabel = CompareDashboardResult.GroupBy(x => x.TextLabel);
-            CompareStatisticsChartsResponse temp = new CompareStatisticsChartsResponse();
+            CompareStatisticsChartsResponse response = new CompareStatisticsChartsResponse();
             foreach (var group in GroupedByTextLabel)
             {
-                temp.Labels.Add(group.Key);
+                response.Labels.Add(group.Key);
                 var GroupByEachCode = group.GroupBy(c => c.TypeCode);
                 foreach (var typeGroup in GroupByEachCode)
                 {
@@ -139,30 +139,30 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
                     ds.DocTypeName = GetTypeName(typeGroup.Key);
                     ds.DocTypeNumber = typeGroup.Key;
 
-                    if (!temp.DataSets.Any(x => x.DocTypeNumber == ds.DocTypeNumber))
+                    if (!response.DataSets.Any(x => x.DocTypeNumber == ds.DocTypeNumber))
                     {
-                        temp.DataSets.Add(ds);
+                        response.DataSets.Add(ds);
                     }
 
 
                 }
 
-                if (!temp.DataSets.Any(x => x.DocTypeNumber == 107))
+                if (!response.DataSets.Any(x => x.DocTypeNumber == 107))
                 {
                     ChartDataSet ds = new ChartDataSet();
                     ds.DocTypeName = GetTypeName(107);
                     ds.DocTypeNumber = 107;
-                    temp.DataSets.Add(ds);
+                    response.DataSets.Add(ds);
                 }
             }
 
-            foreach (ChartDataSet ds in temp.DataSets)
+            foreach (ChartDataSet ds in response.DataSets)
             {
                 // Total holds one value per label, in Labels order; a label with no row of that
                 // type gets null.
-                ds.Total = temp.Labels.Select(l => CompareDashboardResult.Where(x => x.TextLabel == l && x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).FirstOrDefault()).ToList();
+                ds.Total = response.Labels.Select(l => CompareDashboardResult.Where(x => x.TextLabel == l && x.TypeCode == ds.DocTypeNumber).Select(x => x.Total).FirstOrDefault()).ToList();
             }
-            return temp;
+            return response;
         }
 
         /// <summary>

@@ -90,11 +90,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             List<KO_Dashboard_Number_Statistics_Result> datanumbers = DB.KO_Dashboard_Number_Statistics(model.DateFrom, model.DateTo).ToList();
             List<KO_Dashboard_Result> data = DB.KO_Dashboard(model.DateFrom, model.DateTo).ToList();
 
-            var d = GetDashboardNumbers(datanumbers, data, payments);
+            var allBranches = GetDashboardNumbers(datanumbers, data, payments);
             // Figures are computed for every branch and then filtered, so the precondition on
             // branches in GetDashboardNumbers applies to all of them.
-            var f = d.Where(x => x.BranchId == (int)model.Branch).ToList();
-            return f;
+            return allBranches.Where(x => x.BranchId == (int)model.Branch).ToList();
         }
         /// <summary>
         /// Display names for dashboard type codes; unknown codes give an empty name.
@@ -297,8 +296,8 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                 // that branch, keeping one entry per branch.
                 if (paramenters != null && paramenters.Any(ch => ch.BranchId == res.BranchId))
                 {
-                    var test = paramenters.FirstOrDefault(dd => dd.BranchId == res.BranchId);
-                    test.Details?.AddRange(res.Details);
+                    var existing = paramenters.FirstOrDefault(dd => dd.BranchId == res.BranchId);
+                    existing.Details?.AddRange(res.Details);
                 }
                 else paramenters.Add(res);
 
@@ -314,9 +313,9 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             datanumbers.ToList().ForEach(dn =>
             {
                 // A branch with no data rows gets its entry here.
-                var branch = BranchEntry(dn.pid).Details;
+                var details = BranchEntry(dn.pid).Details;
 
-                if (dn.Count > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.Count > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد الزيارات",
                     Total = dn.Count,
@@ -325,7 +324,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     BackgroundClass = "dark",
                     Icon = "bi bi-bricks"
                 });
-                if (dn.whatsapp > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.whatsapp > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد واتساب",
                     Total = dn.whatsapp,
@@ -334,7 +333,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     BackgroundClass = "dark",
                     Icon = "fab fa-lg fa-whatsapp"
                 });
-                if (dn.Deliverd > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.Deliverd > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد النتائج المتسلمة",
                     Total = dn.Deliverd,
@@ -345,7 +344,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                 });
                 // Laters is cast before the check, so a value between 0 and 1 truncates to 0 and
                 // is skipped; any fraction is dropped from the card.
-                if ((int)dn.Laters > 0) branch.Add(new DashboardNumbersDetails
+                if ((int)dn.Laters > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "إجمالي المتبقي",
                     Total = (int)dn.Laters,
@@ -354,7 +353,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     BackgroundClass = "dark",
                     Icon = "bi bi-cash-stack"
                 });
-                if (dn.Reviewed > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.Reviewed > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد تمت مراجعتها",
                     Total = dn.Reviewed,
@@ -363,7 +362,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     BackgroundClass = "dark",
                     Icon = "bi bi-journal-text"
                 });
-                if (dn.Revision > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.Revision > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد النتائج في المراجعة",
                     Total = dn.Revision,
@@ -372,7 +371,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     BackgroundClass = "dark",
                     Icon = "bi bi-bootstrap-reboot"
                 });
-                if (dn.Printed > 0) branch.Add(new DashboardNumbersDetails
+                if (dn.Printed > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "عدد النتائج المطبوعة",
                     Total = dn.Printed,
@@ -385,10 +384,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             payments.ForEach(p =>
             {
                 // As in the counts loop, a branch absent from data gets its entry here.
-                var branch = BranchEntry(p.PID).Details;
+                var details = BranchEntry(p.PID).Details;
                 // Adds another type 8 card on top of any type 8 row that came from data, so both
                 // are subtracted in the net below.
-                if (p.Total > 0) branch.Add(new DashboardNumbersDetails
+                if (p.Total > 0) details.Add(new DashboardNumbersDetails
                 {
                     Text = "إجمالي المصروفات",
                     Total = (int)p.Total,

@@ -205,17 +205,17 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 
                 var pureage = (DateTime.Now - customer.CUSTBIRTH).Days;
                 var age365 = pureage % 365;
-                var x = DB.KO_GetDocSerialByYear(model.RegisterFromBranchId).FirstOrDefault().num;
-                var y = DB.KO_GetDaySerialByPidAndDay(model.RegisterFromBranchId, model.CreateVisitDateTime.ToString("yyyy-MM-dd")).FirstOrDefault().num;
+                var docSerial = DB.KO_GetDocSerialByYear(model.RegisterFromBranchId).FirstOrDefault().num;
+                var daySerial = DB.KO_GetDaySerialByPidAndDay(model.RegisterFromBranchId, model.CreateVisitDateTime.ToString("yyyy-MM-dd")).FirstOrDefault().num;
                 REQ req = new REQ
                 {
                     CYEAR = DateTime.Now.Year,
                     PID = model.RegisterFromBranchId,
-                    DOCSERIAL = x,
-                    DOCID = model.CreateVisitDateTime.ToString("yy") + model.RegisterFromBranchId.ToString("00") + x.ToString("00000"),
+                    DOCSERIAL = docSerial,
+                    DOCID = model.CreateVisitDateTime.ToString("yy") + model.RegisterFromBranchId.ToString("00") + docSerial.ToString("00000"),
                     TID = "0",
-                    SampleNo = long.Parse("1" + x.ToString()),
-                    DaySerial = ReqBLL.CalcDaySerial(model.RegisterFromBranchId, y),
+                    SampleNo = long.Parse("1" + docSerial.ToString()),
+                    DaySerial = ReqBLL.CalcDaySerial(model.RegisterFromBranchId, daySerial),
                     DOCDATE = model.CreateVisitDateTime,
                     DOCTIME = model.CreateVisitDateTime.ToString("HH:mm"),
                     DELVDATE = model.CreateVisitDateTime,
