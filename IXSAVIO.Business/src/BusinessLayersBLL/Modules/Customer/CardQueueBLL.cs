@@ -30,7 +30,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
             if (delete == null)
                 return 0;
             DB.CardQueues.Remove(delete);
-            return DB.SaveChanges(); ;
+            return DB.SaveChanges();
         }
         /// <summary>
         /// Marks one entry printed so it drops out of GetAllCardQueues; returns the count of rows

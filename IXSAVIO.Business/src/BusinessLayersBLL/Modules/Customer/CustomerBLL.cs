@@ -182,10 +182,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Customer
         /// </summary>
         public CalculateCustomerAgeByAgeAndTypeResponse CalculateBirthDate(CalculateCustomerAgeByAgeAndTypeRequest model)
         {
-            var date = DB.KO_CalculateAgeFromAgeAndType(model.Age, model.Type);
+            var rows = DB.KO_CalculateAgeFromAgeAndType(model.Age, model.Type);
             return  new CalculateCustomerAgeByAgeAndTypeResponse()
             {
-                BirthDate = Convert.ToDateTime(date.FirstOrDefault().Date)
+                BirthDate = rows.FirstOrDefault().Date
             };
         }
 

@@ -114,8 +114,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Doctors
         public async Task<CompareStatisticsChartsResponse> GetDoctorStatistics(DateRangeWithDoctor model)
         {
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
-            List<AK_CompareStatisticsCharts_Result> data = new List<AK_CompareStatisticsCharts_Result>();
-            data = await Task.Run(() => DB.AK_GetDoctorStatistics(model.doctorId, model.DateFrom, model.DateTo));
+            List<AK_CompareStatisticsCharts_Result> data = await Task.Run(() => DB.AK_GetDoctorStatistics(model.doctorId, model.DateFrom, model.DateTo));
             return HandleChartResponse(data);
         }
 

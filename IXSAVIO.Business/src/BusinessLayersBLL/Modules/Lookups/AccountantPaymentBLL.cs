@@ -41,12 +41,12 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Lookups
             using MELMEBEXContext DB = new MELMEBEXContext(conString);
 
             // FirstAsync throws when no payment has this DOCID.
-            PAYMENT pp = await DB.PAYMENTS.Where(p => p.DOCID == model.PaymentId).FirstAsync();
-            pp.COMMENT = model.PaymentComment;
-            pp.THEVALUE = model.Value;
-            pp.MODIFY_AT = model.ClientDateTime;
-            pp.MODIFY_BY = userid;
-            pp.PaymentCategoryID = model.PaymentCategoryID;
+            PAYMENT payment = await DB.PAYMENTS.Where(p => p.DOCID == model.PaymentId).FirstAsync();
+            payment.COMMENT = model.PaymentComment;
+            payment.THEVALUE = model.Value;
+            payment.MODIFY_AT = model.ClientDateTime;
+            payment.MODIFY_BY = userid;
+            payment.PaymentCategoryID = model.PaymentCategoryID;
             return await DB.SaveChangesAsync();
         }
 

@@ -23,8 +23,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
             {
                 var testsForReq = DB.REQDETs.Where(x => x.DOCID == docid).Select(x => x.TESTCODE).ToList();
                 var AllSecondTestsCodes = DB.PullSecondTests.Select(x => x.Testcode).ToList();
-                var Check = testsForReq.Any(x => AllSecondTestsCodes.Any(y => y == x));
-                return Check;
+                return testsForReq.Any(x => AllSecondTestsCodes.Any(y => y == x));
             }
         }
         public SamplingOperationResponse Operations(SamplingOperationParameters model)

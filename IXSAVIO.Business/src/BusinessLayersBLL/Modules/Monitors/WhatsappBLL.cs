@@ -84,7 +84,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                 }
             });
             // Saves every change made in the loop at once.
-            int results = con.SaveChanges();
+            con.SaveChanges();
 
             return res;
         }
@@ -113,7 +113,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                         req.WhatsApp_by = null;
                         req.WhatsApp_At = null;
                         // Saves only when a change happened; rejected requests touch nothing.
-                        int results = con.SaveChanges();
+                        con.SaveChanges();
                         response = "UnWhatsappSuccess";
                     }
                     else
@@ -125,7 +125,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Monitors
                     {
                         req.WhatsApp_by = WhatsAppBy;
                         req.WhatsApp_At = ClientDateTime;
-                        int results = con.SaveChanges(); response = "WhatsappSuccess";
+                        con.SaveChanges(); response = "WhatsappSuccess";
                     }
                     else
                         response = "YouAreNotUserThatCreateTheAction";

@@ -136,7 +136,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 
             return new CalculateCustomerAgeByAgeAndTypeResponse()
             {
-                BirthDate = Convert.ToDateTime(DB.KO_CalculateAgeFromAgeAndType(model.Age, model.Type).FirstOrDefault().Date)
+                BirthDate = DB.KO_CalculateAgeFromAgeAndType(model.Age, model.Type).FirstOrDefault().Date
             };
         }
 

@@ -20,12 +20,10 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 
         public Dictionary<string, object> LoginWithPermission(LoginRequest model, string domain)
         {
-            var result = new Dictionary<string, object>();
-            result = Login(model.username, model.password);
+            var result = Login(model.username, model.password);
             if (result.Count > 0)
             {
-                object value = null;
-                if (result.TryGetValue(domain, out value))
+                if (result.TryGetValue(domain, out _))
                 {
                     result.Add("IsDesktop", model.IsDesktop);
                     return result;

@@ -138,7 +138,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
 
                     }
                 });
-                var dbResult = await DB.SaveChangesAsync();
+                await DB.SaveChangesAsync();
                 return res;
             }
         }
@@ -177,7 +177,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
                         }
                     }
                 });
-                var dbResult = await DB.SaveChangesAsync();
+                await DB.SaveChangesAsync();
                 return res;
             }
         }
@@ -318,7 +318,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             req.ProthComment = model.ProthComment;
         }
         /// <summary>
-        /// A visit's tests, their result rows, its discount lines and its payment row (as the old ReqBLL.SaveReq wrote
+        /// A visit's tests, their result rows, its discount lines and its payment row (as ReqBLL.SaveReq writes
         /// them); answers "success" or which test code is unknown.
         /// </summary>
         private string AddVisitTests(MELMEBEXContext DB, REQ req, CreateVisitParameters model, int userId)
@@ -504,7 +504,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             }
         }
         /// <summary>
-        /// The old ReqBLL.Deliverd over many visits: delivering needs a reviewed visit, not delivered before and with
+        /// ReqBLL.Deliverd over many visits: delivering needs a reviewed visit, not delivered before and with
         /// nothing left to pay; only the user who delivered may take it back.
         /// </summary>
         public async Task<List<ResultWithCashLaterResponse>> MarkDeliver(DeliverRequestParameters model)
@@ -518,7 +518,7 @@ namespace IXSAVIO.Business.BusinessLayersBLL.Modules.Visit
             }
         }
         /// <summary>
-        /// One visit delivered by its code (the quick code's '/'): the old ReqBLL.Deliverd.
+        /// One visit delivered by its code (the quick code's '/'): ReqBLL.Deliverd.
         /// </summary>
         public string Deliverd(int userid, string docid, DateTime clientDate, bool doLater = true)
         {
