@@ -72,11 +72,11 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
 
-                var Messages = DB.MessageQueues.FirstOrDefault(x => x.id == MessageId);
-                if (Messages == null)
+                var message = DB.MessageQueues.FirstOrDefault(x => x.id == MessageId);
+                if (message == null)
                     return false;
 
-                Messages.IsSended=true;
+                message.IsSended=true;
 
                 return DB.SaveChanges() > 0;
             }

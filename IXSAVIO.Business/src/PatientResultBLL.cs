@@ -38,11 +38,11 @@ namespace IXSAVIO.Business
         {
             using (var ent = new MELMEBEXContext(this.conString))
             {
-                var x = ent.PatientResults.Where(x => x.DOCID == docid && x.TestCode == TestCode).FirstOrDefault();
-                x.R2 = titre;
-                x.ModifiedBy = UserId;
+                var patientResult = ent.PatientResults.Where(x => x.DOCID == docid && x.TestCode == TestCode).FirstOrDefault();
+                patientResult.R2 = titre;
+                patientResult.ModifiedBy = UserId;
                 ent.SaveChanges();
-                return x;
+                return patientResult;
             }
         }
 
@@ -54,11 +54,11 @@ namespace IXSAVIO.Business
         {
             using (var ent = new MELMEBEXContext(this.conString))
             {
-                var x = ent.PatientResults.Where(x => x.DOCID == docid && x.TestCode == TestCode).FirstOrDefault();
-                x.R1 = result;
-                x.ModifiedBy = UserId;
+                var patientResult = ent.PatientResults.Where(x => x.DOCID == docid && x.TestCode == TestCode).FirstOrDefault();
+                patientResult.R1 = result;
+                patientResult.ModifiedBy = UserId;
                 ent.SaveChanges();
-                return x;
+                return patientResult;
             }
         }
 

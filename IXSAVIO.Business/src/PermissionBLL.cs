@@ -84,8 +84,7 @@ namespace IXSAVIO.Business
         {
 
            
-            Dictionary<string, object> rslt = new Dictionary<string, object>();
-            rslt = LoginWithPermission(model.username , model.password);
+            Dictionary<string, object> rslt = LoginWithPermission(model.username , model.password);
             if (rslt.Count > 0)
             {
                 if (rslt.TryGetValue(domain, out var value))
@@ -237,8 +236,8 @@ namespace IXSAVIO.Business
         {
             using (var con = new MELMEBEXContext(conString))
             {
-                var permission1 = con.A_UserPermissions.Where(h=> h.UserID == userid ).Select(g => g.PermissionID).ToList();
-                var permissiontoinsert = permissionids.Except(permission1).ToList();
+                var userPermissionIds = con.A_UserPermissions.Where(h=> h.UserID == userid ).Select(g => g.PermissionID).ToList();
+                var permissiontoinsert = permissionids.Except(userPermissionIds).ToList();
 
                 if (permissiontoinsert.Count > 0)
                 {
@@ -292,7 +291,6 @@ namespace IXSAVIO.Business
                 }
                 catch (Exception ex)
                 {
-                    string errormessage = ex.ToString();
                     return -1;
                 }
             }
@@ -322,7 +320,6 @@ namespace IXSAVIO.Business
                 }
                 catch (Exception ex)
                 {
-                    string errormessage = ex.ToString();
                     return -1;
                 }
             }
@@ -401,7 +398,6 @@ namespace IXSAVIO.Business
                 }
                 catch (Exception ex)
                 {
-                    string errormessage = ex.ToString();
                     return -1;
                 }
             }
@@ -435,7 +431,6 @@ namespace IXSAVIO.Business
                 }
                 catch (Exception ex)
                 {
-                    string errormessage = ex.ToString();
                     return -1;
                 }
             }

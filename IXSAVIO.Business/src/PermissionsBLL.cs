@@ -44,7 +44,7 @@ namespace IXSAVIO.Business
                     PermissionID = PermissionObj.PermissionID,
                     UserID = 0,
                 });
-                return await DB.SaveChangesAsync() > 0 ? new AddPermissionsResponse("success") : new AddPermissionsResponse("faild"); ;
+                return await DB.SaveChangesAsync() > 0 ? new AddPermissionsResponse("success") : new AddPermissionsResponse("faild");
             }
         }
 
@@ -52,7 +52,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
-                var data = new bool?( await DB.A_Permissions.AnyAsync(x => x.PermissionCode == model.PermissionCode));
+                var data = await DB.A_Permissions.AnyAsync(x => x.PermissionCode == model.PermissionCode);
                  
                 return new CheckPermissionCodeExistResponse(data);
             }

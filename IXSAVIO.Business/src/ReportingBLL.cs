@@ -11,19 +11,19 @@ namespace IXSAVIO.Business
     {
         public ReportingBLL(string LabID) : base(LabID) { }
         
-        public List<KO_GetASFReportDetails_Result> GetAsfReport(DateTime D1, DateTime D2)
+        public List<KO_GetASFReportDetails_Result> GetAsfReport(DateTime dateFrom, DateTime dateTo)
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                return context.KO_GetASFReportDetails(D1, D2).ToList();
+                return context.KO_GetASFReportDetails(dateFrom, dateTo).ToList();
             }
         }
         
-        public List<KO_UserDeelStatistics_Result> UserDeelStatistics(DateTime D1, DateTime D2)
+        public List<KO_UserDeelStatistics_Result> UserDeelStatistics(DateTime dateFrom, DateTime dateTo)
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                var result = context.KO_UserDeelStatistics(D1, D2).ToList();
+                var result = context.KO_UserDeelStatistics(dateFrom, dateTo).ToList();
                 // Rows whose Deels is null are dropped after the whole result has been loaded, so
                 // they never reach the caller.
                 return result.Where(x => x.Deels != null).ToList();
@@ -50,11 +50,11 @@ namespace IXSAVIO.Business
         }
 
         //getDeletedASFReports
-        public List<KO_getDeletedASFReports_Result> GetRemoveAsfReport(DateTime D1, DateTime D2)
+        public List<KO_getDeletedASFReports_Result> GetRemoveAsfReport(DateTime dateFrom, DateTime dateTo)
         {
             using (MELMEBEXContext context = new MELMEBEXContext(conString))
             {
-                return context.KO_getDeletedASFReports(D1, D2).ToList();
+                return context.KO_getDeletedASFReports(dateFrom, dateTo).ToList();
             }
         }
         

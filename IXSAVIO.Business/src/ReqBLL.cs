@@ -122,13 +122,13 @@ namespace IXSAVIO.Business
 
                 using (SqlConnection openCon = new SqlConnection(conString))
                 {
-                    string saveStaff = "Update Customers set ename = @ename where custcode = @custcode";
+                    string updateQuery = "Update Customers set ename = @ename where custcode = @custcode";
                     openCon.Open();
-                    using (SqlCommand querySaveStaff = new SqlCommand(saveStaff, openCon))
+                    using (SqlCommand updateCommand = new SqlCommand(updateQuery, openCon))
                     {
-                        querySaveStaff.Parameters.AddWithValue("@ename", ename ?? "");
-                        querySaveStaff.Parameters.AddWithValue("@custcode", cust.CUSTCODE ?? "");
-                        querySaveStaff.ExecuteReader();
+                        updateCommand.Parameters.AddWithValue("@ename", ename ?? "");
+                        updateCommand.Parameters.AddWithValue("@custcode", cust.CUSTCODE ?? "");
+                        updateCommand.ExecuteReader();
                     }
                         openCon.Close();
                 }
@@ -160,7 +160,7 @@ namespace IXSAVIO.Business
                 {
                     if (req.computer_by == null)
                     {
-                        req.computer_by = Convert.ToInt32(userid);
+                        req.computer_by = userid;
                         req.computer_At = clientTime;
                         DB.SaveChanges();
                         return "FileReadySuccess";
@@ -192,7 +192,7 @@ namespace IXSAVIO.Business
                 {
                     if (req.computerin_by == null)
                     {
-                        req.computerin_by = Convert.ToInt32(userid);
+                        req.computerin_by = userid;
                         req.computerin_At = clientTime;
                         DB.SaveChanges();
                         return "ResultReadySuccess";
@@ -220,7 +220,7 @@ namespace IXSAVIO.Business
                                 return "You Can NOT Decline Deliver";
                             }
                             req.Quest6 = ToDeliver;
-                            req.delv = Convert.ToInt32(userid);
+                            req.delv = userid;
                             req.delv_at = clientDate;
                             DB.REQs.Update(req);
                             DB.SaveChanges();
@@ -260,19 +260,17 @@ namespace IXSAVIO.Business
                     return daySerialFromDB;
                 else
                 {
-                    var temp = pid + "00" + daySerialFromDB;
-                    var tempd = Convert.ToInt32(temp);
-                    return tempd;
+                    return Convert.ToInt32(pid + "00" + daySerialFromDB);
                 }
             }
 
             else
             {
-                var tmp = Convert.ToString(daySerialFromDB);
-                if (tmp.Length > 3)
+                var daySerialText = Convert.ToString(daySerialFromDB);
+                if (daySerialText.Length > 3)
                 {
-                    string tmp2 = Convert.ToString(daySerialFromDB).Substring(1, 3);
-                    var serial = Convert.ToInt32(tmp2);
+                    string serialDigits = daySerialText.Substring(1, 3);
+                    var serial = Convert.ToInt32(serialDigits);
                     var zero = "";
                     if (serial.ToString().Length == 1)
                         zero = "00";
@@ -280,15 +278,13 @@ namespace IXSAVIO.Business
                         zero = "0";
                     else if (serial.ToString().Length == 3)
                         zero = "";
-                    var tmp3 = tmp.Substring(0, 1) + zero + Convert.ToString(serial);
+                    var paddedDaySerial = daySerialText.Substring(0, 1) + zero + Convert.ToString(serial);
 
-                    return Convert.ToInt32(tmp3);
+                    return Convert.ToInt32(paddedDaySerial);
                 }
                 else
                 {
-                    int x = Convert.ToInt32(tmp);
-                    string stringNumber = Convert.ToString(x);
-                    return Convert.ToInt32(stringNumber);
+                    return daySerialFromDB;
                 }
             }
         }
@@ -334,25 +330,25 @@ namespace IXSAVIO.Business
 
                         var pureage = (DateTime.Now - customer.CUSTBIRTH).Days;
                         var age365 = pureage % 365;
-                        var x = DB.KO_GetDocSerialByYear(model.PID).FirstOrDefault().num;
-                        var y = DB.KO_GetDaySerialByPidAndDay(model.PID, model.MDOIFY_AT?.ToString("yyyy-MM-dd")).FirstOrDefault().num;
+                        var docSerial = DB.KO_GetDocSerialByYear(model.PID).FirstOrDefault().num;
+                        var daySerial = DB.KO_GetDaySerialByPidAndDay(model.PID, model.MDOIFY_AT?.ToString("yyyy-MM-dd")).FirstOrDefault().num;
                         req = new REQ
                         {
                             CYEAR = DateTime.Now.Year,
                             PID = model.PID,
-                            DOCSERIAL = x,
-                            DOCID = model.MDOIFY_AT.Value.ToString("yy") + model.PID.ToString("00") + x.ToString("00000"),
+                            DOCSERIAL = docSerial,
+                            DOCID = model.MDOIFY_AT.Value.ToString("yy") + model.PID.ToString("00") + docSerial.ToString("00000"),
                             TID = "0",
-                            SampleNo = long.Parse("1" + x.ToString()),
-                            DaySerial = CalcDaySerial(model.PID, (int)y),
+                            SampleNo = long.Parse("1" + docSerial.ToString()),
+                            DaySerial = CalcDaySerial(model.PID, daySerial),
                            
                             DOCDATE = Convert.ToDateTime(model.MDOIFY_AT?.ToString("yyyy-MM-dd HH:mm:ss")),
                             DOCTIME = model.MDOIFY_AT?.ToString("HH:mm"),
                             DELVDATE = Convert.ToDateTime(model.MDOIFY_AT?.ToString("yyyy-MM-dd HH:mm:ss")),
                             DELVTIME = model.MDOIFY_AT?.ToString("09:mm:ss"),
-                            Y = (int)pureage / 365,
-                            M = (int)age365 / 31,
-                            D = (int)age365 % 31,
+                            Y = pureage / 365,
+                            M = age365 / 31,
+                            D = age365 % 31,
                             PureAge = pureage,
                             PRINTED = false,
                             Quest1 = model.Quest1 == null ? false : true,
@@ -363,7 +359,7 @@ namespace IXSAVIO.Business
                             Quest7=false,
                             Quest5=false,
                             THEVALUE = (model.OTHERS == null || model.AFTERDISC == null) ? null : (model.OTHERS + model.AFTERDISC),
-                            TESTCOUNT = (double)model.VisitDetails.Count,
+                            TESTCOUNT = model.VisitDetails.Count,
 
                             A1 = "",
                             A2 = model.A2,
@@ -564,7 +560,7 @@ namespace IXSAVIO.Business
                     CASHER lastCasher = DB.CASHERS.FirstOrDefault();
                     if (lastCasher != null)
                     {
-                        casherDocSerial = (int)DB.CASHERS.Where(x => x.CYEAR == req.CYEAR && x.PID == req.PID)
+                        casherDocSerial = DB.CASHERS.Where(x => x.CYEAR == req.CYEAR && x.PID == req.PID)
                         .OrderByDescending(x => x.DOCSERIAL).Select(x => x.DOCSERIAL).FirstOrDefault() + 1;
                     }
                     else
@@ -598,7 +594,7 @@ namespace IXSAVIO.Business
 
                     try
                     {
-                        int result = DB.SaveChanges();
+                        DB.SaveChanges();
                         return retDOCID;
                     }
                     catch (Exception ex2)
@@ -640,7 +636,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
-                var x = new OperationLog
+                var operationLog = new OperationLog
                 {
                     CreatedAt = ClientDate,
                     CreatedBy = CreatedBy,
@@ -651,7 +647,7 @@ namespace IXSAVIO.Business
                     FullDesctiption = JsonConvert.SerializeObject(FullDesc),
                     ObjectDetails = JsonConvert.SerializeObject(ObjectsDetails)
                 };
-                DB.OperationLogs.Add(x);
+                DB.OperationLogs.Add(operationLog);
                 await DB.SaveChangesAsync();
             }
 
@@ -661,7 +657,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
-                var x = new OperationLog
+                var operationLog = new OperationLog
                 {
                     CreatedAt = ClientDate,
                     CreatedBy = CreatedBy,
@@ -672,7 +668,7 @@ namespace IXSAVIO.Business
                     FullDesctiption = JsonConvert.SerializeObject(FullDesc),
                     ObjectDetails = JsonConvert.SerializeObject(ObjectsDetails)
                 };
-                DB.OperationLogs.Add(x);
+                DB.OperationLogs.Add(operationLog);
                 await DB.SaveChangesAsync();
             }
 
@@ -681,7 +677,7 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
-                var x = new OperationLog
+                var operationLog = new OperationLog
                 {
                     CreatedAt = ClientDate,
                     CreatedBy = CreatedBy,
@@ -692,7 +688,7 @@ namespace IXSAVIO.Business
                     FullDesctiption = FullDesc,
                     ObjectDetails = ObjectsDetails
                 };
-                DB.OperationLogs.Add(x);
+                DB.OperationLogs.Add(operationLog);
                 DB.SaveChanges();
             }
         }

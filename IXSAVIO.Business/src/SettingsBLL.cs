@@ -13,10 +13,6 @@ using System.Reflection;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json.Serialization;
 
-using depart = IXSAVIO.Model.Model.TestDepartment;
-using prices_det = IXSAVIO.Model.Model.PricesDetails;
-using sample = IXSAVIO.Model.Model.TestSampleType;
-using vacutianer = IXSAVIO.Model.Model.TestVacutainer;
 namespace IXSAVIO.Business
 {
     public class SettingsBLL : IXSAVIO.Business.IXSAVIOBaseBLL
@@ -34,11 +30,11 @@ namespace IXSAVIO.Business
             }
         }
 
-        public List<InsertGenerator_Result> GetBackUpForTable(string v1)
+        public List<InsertGenerator_Result> GetBackUpForTable(string tableName)
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
-                List<InsertGenerator_Result> dataList = db.InsertGenerator(v1).ToList();
+                List<InsertGenerator_Result> dataList = db.InsertGenerator(tableName).ToList();
                 string Output = "";
                 foreach (var item in dataList)
                 {
@@ -57,7 +53,7 @@ namespace IXSAVIO.Business
                 // File name embeds the table name and today's date, so a second backup of the same
                 // table on the same day overwrites the first; the table name is interpolated
                 // directly, so separators or ".." in it would escape the Backups folder.
-                string filepath = String.Format("{0}/BackUpFor_{1}_{2}.txt",fileroot, v1, DateTime.Now.ToString("yyyy-MM-dd") );
+                string filepath = String.Format("{0}/BackUpFor_{1}_{2}.txt",fileroot, tableName, DateTime.Now.ToString("yyyy-MM-dd") );
 
                 // Root is normalised to end in exactly one separator so that a sibling such as
                 // "BackupsX" cannot pass the prefix test below; the comparison ignores case
@@ -66,7 +62,7 @@ namespace IXSAVIO.Business
                 // Checked after the insert statements are generated but before anything is
                 // written, so a rejected name still ran the generator but never touches disk.
                 if (!Path.GetFullPath(filepath).StartsWith(fullRoot, StringComparison.OrdinalIgnoreCase))
-                    throw new ArgumentException("Invalid table name for backup file.", nameof(v1));
+                    throw new ArgumentException("Invalid table name for backup file.", nameof(tableName));
 
                 System.IO.File.WriteAllText(filepath, Output);
 
@@ -79,8 +75,8 @@ namespace IXSAVIO.Business
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
-                List<KO_GetAllTests_Result> Setting = db.KO_GetAllTests().ToList();
-                return Setting;
+                List<KO_GetAllTests_Result> tests = db.KO_GetAllTests().ToList();
+                return tests;
             }
         }
 
@@ -383,7 +379,7 @@ namespace IXSAVIO.Business
                     // goes in netvalue while testprice and the discount fields start at zero.
                     foreach (var item in model.Prices)
                     {
-                        prices_det prDet = new prices_det()
+                        PricesDetails prDet = new PricesDetails()
                         {
                             docid = item.docid,
                             RealTime = model.realtime,
@@ -428,7 +424,7 @@ namespace IXSAVIO.Business
                     db.prices_det.RemoveRange(TestPrices);
                     foreach (var item in model.Prices)
                     {
-                        prices_det prDet = new prices_det()
+                        PricesDetails prDet = new PricesDetails()
                         {
                             docid = item.docid,
                             RealTime = model.realtime,
@@ -527,8 +523,7 @@ namespace IXSAVIO.Business
                 // caller see how widely it is used before changing or merging it.
                 int TestCount = db.REQDETs.Count(cc => cc.TESTCODE == TestCode);
                 int TestPrices = db.prices_det.Count(rr => rr.testcode == TestCode);
-                dynamic model = new { TestCount, TestPrices };
-                return model;
+                return new { TestCount, TestPrices };
 
             }
         }
@@ -620,7 +615,7 @@ namespace IXSAVIO.Business
                                     cmd.Parameters.AddWithValue("@netvalue", testPrice);
                                     cmd.Parameters.AddWithValue("@docid", docid);
                                     cmd.Parameters.AddWithValue("@testcode", testCode);
-                                    SqlDataReader sqlReader = cmd.ExecuteReader();
+                                    cmd.ExecuteReader();
                                 }
 
                                 conn.Close();
@@ -639,7 +634,7 @@ namespace IXSAVIO.Business
                             {
                                 cmd.Parameters.AddWithValue("@realtime", realTime);
                                 cmd.Parameters.AddWithValue("@testcode", testCode);
-                                SqlDataReader sqlReader = cmd.ExecuteReader();
+                                cmd.ExecuteReader();
                             }
 
                             conn.Close();
@@ -676,7 +671,7 @@ namespace IXSAVIO.Business
                             cmd.Parameters.AddWithValue("@netvalue", testprice);
                             cmd.Parameters.AddWithValue("@docid", docid);
                             cmd.Parameters.AddWithValue("@testcode", testcode);
-                            SqlDataReader sqlReader = cmd.ExecuteReader();
+                            cmd.ExecuteReader();
 
                             return 1;
 
@@ -699,7 +694,7 @@ namespace IXSAVIO.Business
 
         }
 
-        public object AddNewVac(vacutianer model)
+        public object AddNewVac(TestVacutainer model)
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
@@ -751,7 +746,7 @@ namespace IXSAVIO.Business
             }
         }
 
-        public object AddNewSample(sample model)
+        public object AddNewSample(TestSampleType model)
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {
@@ -765,7 +760,7 @@ namespace IXSAVIO.Business
                     int maxSample;
                     if (existSample != null)
                     {
-                        maxSample = (int)db.samples.Max(x => x.sampleID);
+                        maxSample = db.samples.Max(x => x.sampleID);
                         model.sampleID = maxSample + 1;
                     }
                     else
@@ -807,7 +802,7 @@ namespace IXSAVIO.Business
             }
         }
 
-        public object SaveTestDetpart(depart model)
+        public object SaveTestDetpart(TestDepartment model)
         {
             using (MELMEBEXContext db = new MELMEBEXContext(conString))
             {

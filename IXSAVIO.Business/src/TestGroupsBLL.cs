@@ -17,8 +17,8 @@ namespace IXSAVIO.Business
             using (MELMEBEXContext DB = new MELMEBEXContext(conString))
             {
 
-                var PackageResponsesObj = DB.KO_GetAllTestGroups().ToList();
-                return PackageResponsesObj;
+                var testGroups = DB.KO_GetAllTestGroups().ToList();
+                return testGroups;
             }
         }
         public List<KO_GetAllTestGroupTestsByTestGroupID_Result> GetAllTestGroupTestsByTestGroupID(int TestGroupID)

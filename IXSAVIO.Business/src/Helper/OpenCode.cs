@@ -171,7 +171,7 @@ namespace IXSAVIO.Business.Helper
             int max = 0;
             for (int ii = 0; ii < filename.ToCharArray().Length; ii++)
             {
-                if (IsCharDigit(filename.ToCharArray()[ii]))
+                if (IsNotDigit(filename.ToCharArray()[ii]))
                 {
                     max++;
                 }
@@ -183,7 +183,7 @@ namespace IXSAVIO.Business.Helper
             return max;
         }
 
-        public bool IsCharDigit(char c)
+        public bool IsNotDigit(char c)
         {
             return (c < '0' || c > '9');
         }

@@ -170,7 +170,7 @@ namespace IXSAVIO.Business.Helper
             int counter = 0;
             for (int i = 0; i < filename.ToCharArray().Length; i++)
             {
-                if (IsCharDigit(filename.ToCharArray()[i]))
+                if (IsNotDigit(filename.ToCharArray()[i]))
                 {
                     counter++;
                 }
@@ -181,7 +181,7 @@ namespace IXSAVIO.Business.Helper
             }
             return counter;
         }
-        public bool IsCharDigit(char c)
+        public bool IsNotDigit(char c)
         {
             return c < '0' || c > '9';
         }
