@@ -146,7 +146,7 @@ public class LookupsTests(ApiFixture api)
     [Fact]
     public async Task DeletingAnIdThatDoesNotExistAnswersWithTheErrorHandlersServerError()
     {
-        // The lookup finds no row and hands null to Remove (ArgumentNullException): 005's middleware answers 500 with the message.
+        // The lookup finds no row and hands null to Remove (ArgumentNullException): the error middleware answers 500 with the message.
         var response = await api.Client.PostAsync("/Titles/DeleteTitle?id=-1", null);
         Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
         var body = JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
