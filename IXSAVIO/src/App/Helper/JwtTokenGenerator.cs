@@ -41,32 +41,32 @@ namespace IXSAVIO.App.Helper
         {
             var handler = new JwtSecurityTokenHandler();
             var jwtToken = handler.ReadJwtToken(token);
-            var list = jwtToken.Payload;
-            return Convert.ToString(list["SecretLabId"]);
+            var payload = jwtToken.Payload;
+            return Convert.ToString(payload["SecretLabId"]);
         }
         
         public static bool GetIsDesktop(string token)
         {
             var handler = new JwtSecurityTokenHandler();
             var jwtToken = handler.ReadJwtToken(token);
-            var list = jwtToken.Payload;
-            return Convert.ToBoolean(list["IsDesktop"]);
+            var payload = jwtToken.Payload;
+            return Convert.ToBoolean(payload["IsDesktop"]);
         }
 
         public static string GetUsername(string token)
         {
             var handler = new JwtSecurityTokenHandler();
             var jwtToken = handler.ReadJwtToken(token);
-            var list = jwtToken.Payload;
-            return Convert.ToString(list["UserName"]);
+            var payload = jwtToken.Payload;
+            return Convert.ToString(payload["UserName"]);
         }
         
         public static string GetUserId(string token)
         {
             var handler = new JwtSecurityTokenHandler();
             var jwtToken = handler.ReadJwtToken(token);
-            var list = jwtToken.Payload;
-            return Convert.ToString(list["UserId"]);
+            var payload = jwtToken.Payload;
+            return Convert.ToString(payload["UserId"]);
         }
     }
 }
